@@ -1,0 +1,4 @@
+public class AchievementConst
+{
+    public const int NewPlayerID = 11;
+}

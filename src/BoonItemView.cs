@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BoonItemView : MonoBehaviour
+{
+    public bool MonthCardActive = false;
+
+    // Use this for initialization
+    private void Start()
+    {
+    }
+}

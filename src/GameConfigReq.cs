@@ -1,0 +1,9 @@
+using UnityEngine;
+public class GameConfigReq
+{
+	public GameConfigReq ()
+	{
+	}
+
+	public string store{get;set;}
+}

@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public class MailGetattachmentsReq
+{
+    public string id { get; set; }
+
+    public MailGetattachmentsReq()
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StickerInfoRes {
+    public StickerInfoRes()
+    {
+    }
+
+    public StickerInfoResult result { get; set; }
+}

@@ -1,0 +1,9 @@
+using System;
+/// <summary>
+/// <UpdateHighLevelAIAutoRes>
+/// </summary>
+[System.Serializable]
+public class UpdateHighLevelAIAutoRes 
+{
+    public UpdateHighLevelAIAutoRes() { }
+}

@@ -1,0 +1,7 @@
+public class UserLoginReq
+{
+    public UserLoginReq() { }
+
+    public string token { get; set; }
+
+}

@@ -1,0 +1,6 @@
+public class UserLoginRes
+{
+    public UserLoginRes() { }
+  
+    public string token { get; set; }
+}

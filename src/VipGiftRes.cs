@@ -1,0 +1,10 @@
+using System;
+
+/// <summary>
+/// <VipGift>
+/// </summary>
+[System.Serializable]
+public class VipGiftRes
+{
+    public VipGiftRes() { }
+}

@@ -1,0 +1,11 @@
+using System;
+/// <summary>
+/// <ItemRewardRes>
+/// </summary>
+[System.Serializable]
+public class VipGiftRewardRes
+{
+    public VipGiftRewardRes() { }
+    //message:result
+    public ItemRewardRes result { get; set; }
+}
