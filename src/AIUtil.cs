@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using com.miletro.sanguo.proto;
 
 public class AIUtil {
 

@@ -35,12 +35,12 @@ public class ActivityDetailMediator : Mediator, IMediator
     public override IList<string> ListNotificationInterests()
     {
         IList<string> list = new List<string>();
-        list.Add(MsgConst.VIEW_ACTIVITY_DETAIL_INIT);
-        list.Add(MsgConst.VIEW_ACTIVITY_DETAIL_PAGE);
-        list.Add(MsgConst.VIEW_DAILY_DETAIL_UPDATE_NORMAL);
-        list.Add(MsgConst.VIEW_DAILY_DETAIL_UPDATE_PERSION);
-        list.Add(MsgConst.VIEW_ACTIVITY_RANK_UPDATE_ROLE_RANK);
-        list.Add(MsgConst.VIEW_DAILY_DETAIL_UPDATE_GUILD_RANK);
+        list.Add(NotiConst.VIEW_ACTIVITY_DETAIL_INIT);
+        list.Add(NotiConst.VIEW_ACTIVITY_DETAIL_PAGE);
+        list.Add(NotiConst.VIEW_ACTIVITY_DETAIL_UPDATE_NORMAL);
+        list.Add(NotiConst.VIEW_ACTIVITY_DETAIL_UPDATE_PERSION);
+        list.Add(NotiConst.VIEW_ACITIVITY_RANK_ROLE_RANK);
+        list.Add(NotiConst.VIEW_ACTIVITY_GUILD_RANK);
         return list;
     }
 
@@ -48,7 +48,7 @@ public class ActivityDetailMediator : Mediator, IMediator
     {
         switch (noti.Name)
         {
-            case MsgConst.VIEW_ACTIVITY_DETAIL_INIT:
+            case NotiConst.VIEW_ACTIVITY_DETAIL_INIT:
                 {
                     // The bodies are cast directly, so the init body must be a string and the page
                     // body a boxed int, or the cast throws.
@@ -57,33 +57,33 @@ public class ActivityDetailMediator : Mediator, IMediator
                 }
                 break;
 
-            case MsgConst.VIEW_ACTIVITY_DETAIL_PAGE:
+            case NotiConst.VIEW_ACTIVITY_DETAIL_PAGE:
                 {
                     int page = (int)noti.Body;
                     ActivityDetailInfoByPage(page);
                 }
                 break;
 
-            case MsgConst.VIEW_DAILY_DETAIL_UPDATE_NORMAL:
+            case NotiConst.VIEW_ACTIVITY_DETAIL_UPDATE_NORMAL:
                 {
                     ActivityDetailUpdateNormal(noti.Body as DailyActivityNormalDatailRes);
                 }
                 break;
 
-            case MsgConst.VIEW_DAILY_DETAIL_UPDATE_PERSION:
+            case NotiConst.VIEW_ACTIVITY_DETAIL_UPDATE_PERSION:
                 {
                     ActivityDetailUpdatePersion(noti.Body as DailyActivityPersionDatailRes);
                 }
                 break;
 
-            case MsgConst.VIEW_ACTIVITY_RANK_UPDATE_ROLE_RANK:
+            case NotiConst.VIEW_ACITIVITY_RANK_ROLE_RANK:
                 {
                     ActivityDetailUpdateRank(noti.Body as DailyActivityRankDatailRes);
                 }
                 break;
 
 
-            case MsgConst.VIEW_DAILY_DETAIL_UPDATE_GUILD_RANK:
+            case NotiConst.VIEW_ACTIVITY_GUILD_RANK:
                 {
                     ActivityDetailUpdateGuildRank(noti.Body as DailyActivityGuildRankDatailRes);
                 }

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using LuaInterface;
 using PureMVC.Interfaces;
 using System.Collections.Generic;
 using UnityEngine;

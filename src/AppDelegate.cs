@@ -361,4 +361,5 @@ public enum enTableState
     Playing = 4,
     RoundEnd = 5,
     AllEnd = 6,
+    AllMoveNext = 7,
 }

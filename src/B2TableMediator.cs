@@ -399,7 +399,7 @@ public class B2TableMediator : Mediator, IMediator
 
         enTableSite site = B2TableUtil.GetPlaySiteById(m_tableMgr.Site, data.player);
 
-        if (data.rule != enB2Rule.None)
+        if (data.rule != enB2Rule.Pass)
         {
             //出牌
             m_tableMgr.PlayCards(site, data.cards, false);

@@ -8,7 +8,6 @@
  */
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using Zalmevia.Net;
 using UnityEngine;
 
 public class B2TableProxy : Proxy

@@ -62,7 +62,7 @@ public class B2TableUtil
         return enTableSite.None;
     }
 
-    public static void StartClock(GameObject ClockGo, Image ClockImg, TimerUtil timerUtil, int timeout, bool isMe)
+    public static void StartClock(GameObject ClockGo, Image ClockImg, TimerUtil timerUtil, int timeout, bool isMe = false)
     {
         if(ClockGo != null)
         {

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using System;
 using System.Collections.Generic;
-using AssetBundles;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -39,13 +39,13 @@ public class ChatProxy : Proxy, IProxy
     {
         ChatMsgReq req = new ChatMsgReq();
         // Every channel other than PUBLIC is sent as guild.
-        req.channel = channel != enChatChannel.PUBLIC ? "guild" : "public";
+        req.channel = channel != enChatChannel.Public ? "guild" : "public";
         req.message = message;
         NetHelper.Instance.Send(enServerType.Chat, "sendMessage", req,
         new SocketCallBackOne<ChatMsgRes>((ChatMsgRes res) =>
         {
             ((INotifier)AppFacade.Instance).SendNotification("view_chat_send_guild_msg_res", res);
-            if (channel == enChatChannel.PUBLIC)
+            if (channel == enChatChannel.Public)
             {
                 // Coins are deducted only when the server replies to a public message, and only
                 // from the local user info; the hall view is then told to refresh.

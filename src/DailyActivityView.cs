@@ -1,4 +1,3 @@
-using LuaInterface;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using System.Collections.Generic;

@@ -26,13 +26,11 @@ public delegate void ProcessNetErrorMessage(string errorCode);
 public delegate void HttpReqCallback<T>(T t);
 public delegate void DealCallBack();
 public delegate void LoginCallBack();
-public delegate void ConnectedCallBack();
 
 public delegate void LoadingProgress(int percent, string msg);
 public delegate void ZipFileCallback();
 public delegate void UpdateMeDataCallback();
 public delegate void ResultViewCallback();
-public delegate void PopWinViewCallback();
 public delegate void MessageBoxLeftBtnCallback();
 public delegate void MessageBoxRightBtnCallback();
 public delegate void MessageBoxMiddleBtnCallback();
@@ -40,11 +38,6 @@ public delegate void ChatCompleteCallback();
 public delegate void WaitingViewCallBack();
 public delegate void AnimationEndCallBack();
 public delegate void ParticleAutoDestroyCallBack();
-/// <summary>
-/// SocketCallBackOne passes one result; SocketCallBack adds a second object of a separate type.
-/// </summary>
-public delegate void SocketCallBackOne<T>(T res);
-public delegate void SocketCallBack<T,T2>(T res, T2 obj);
 public delegate void UpdateCallBack();
 public delegate void ProtocolCallBack();
 public delegate void LoadNativeCfgCallBack();

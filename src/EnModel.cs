@@ -305,7 +305,7 @@ public class CardRule
     public static int SortCommonRule(CardVo lhm, CardVo rhm)
     {
         enCardCompare compare = m_rule.CompareCardNum(lhm.Num, rhm.Num);
-        if (compare == enCardCompare.Equal)
+        if (compare == enCardCompare.enEqual)
         {
             compare = m_rule.CompareCardColor(lhm.Color, rhm.Color);
         }

@@ -12,7 +12,6 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using PureMVC.Patterns;
 using DG.Tweening;
-using DG.Tweening.Core;
 
 public class ItemProxy : Proxy, IProxy
 {

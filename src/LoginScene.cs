@@ -66,7 +66,7 @@ public class LoginScene : MonoBehaviour
 
     public void Send<T>(string action, string json, HttpReqCallback<T> callback)
     {
-        string url = "https://api.example/";
+        string url = AppConst.WebUrl;
         string gameCode = "big2tycoontw";
         string token = string.Empty;
         string version = "1";

@@ -29,7 +29,7 @@ public class NetworkManager : Manager
         // endpoint, whatever the action.
         Dictionary<string, string> postParams = StringUtil.SortePlayload (action, payload);
 
-        string url = "https://api.example/big2tycoontw/";
+        string url = AppConst.WebUrl + "big2tycoontw/";
 
         StartCoroutine (PostHttp<T> (action, url, postParams, callback));
     }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG;
 using System.Collections.Generic;
 
 public class PlayerGameView : MonoBehaviour {

@@ -392,7 +392,7 @@ public class SdkManager : MonoBehaviour
             {
                 userProxy.SdkInfo.touchUser = userinfo;
 
-                AppFacade.Instance.SendNotification(MsgConst.VIEW_SETTING_BIND_NET_USER, userinfo);
+                AppFacade.Instance.SendNotification(NotiConst.VIEW_SETTING_BIND_NET_USER, userinfo);
 
 
             }
@@ -527,7 +527,7 @@ public class SdkManager : MonoBehaviour
                 userProxy.SdkInfo.touchUser = userinfo;
             }
 
-            AppFacade.Instance.SendNotification(MsgConst.VIEW_SETTING_BIND_NET_USER, userinfo); //設置界面圖標切換用
+            AppFacade.Instance.SendNotification(NotiConst.VIEW_SETTING_BIND_NET_USER, userinfo); //設置界面圖標切換用
 
         }
         else
@@ -674,7 +674,7 @@ public class SdkManager : MonoBehaviour
         // The code is ignored, and msg must be integer text or int.Parse throws. The count goes to
         // the hall view as the offer number.
         int count = int.Parse(msg);
-        AppFacade.Instance.SendNotification(MsgConst.VIEW_HALL_OFFER_NUM, count);
+        AppFacade.Instance.SendNotification(NotiConst.VIEW_HALL_OFFER_NUM, count);
     }
 
     /// <summary>

@@ -115,7 +115,7 @@ public class SelectZoneView : UIView
         if (t4)
         {
             t4.text = coinDesc;
-            t4.color = ColorUtil.GetColor(valid ? enColor.lightYellow : enColor.gray);
+            t4.color = ColorUtil.GetColor(valid ? enColor.enLightYellow : enColor.enGray);
         }
 
         Button btnJoin = panel.Find("btn_join").GetComponent<Button>();

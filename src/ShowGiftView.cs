@@ -1,8 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
-using UnityEngine.Assertions;
-using com.miletro.sanguo.proto;
 public class ShowGiftView : UIView
 {
 

@@ -2,8 +2,6 @@ using UnityEngine;
 using System;
 using DG.Tweening;
 using UnityEngine.UI;
-using UnityEngine.Assertions;
-using com.miletro.sanguo.proto;
 public class ShowStickerView : UIView {
 
     Transform m_list;

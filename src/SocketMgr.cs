@@ -6,27 +6,6 @@ using PureMVC.Patterns;
 
 //單一socket
 //需要区分游戏的网络通信以及聊天等网络通信
-public enum enServerType
-{
-    enNull,
-    enHall,
-    enGame,
-    enChatRoom,
-}
-
-public enum enGameModel
-{
-    enOnlineGame,       //线上模式
-    enSingleGame        //单人模式
-}
-
-public enum enSocketState
-{
-    enOffline,              //斷線
-    enConnected,            //连接成功，尚未发送登录
-    enOnline,               //身份验证成功
-}
-
 public delegate void SocketCallBack<T1, in T2>(T1 res, T2 req) where T1 : class;
 public delegate void SocketCallBackOne<T1>(T1 res) where T1 : class;
 
@@ -60,7 +39,7 @@ public class SocketMgr
     //連線
     private bool TryReconnect()
     {
-        if (m_serverType == enServerType.enNull)
+        if (m_serverType == enServerType.None)
             return false;
 
         if (m_socketState != enSocketState.enOffline)

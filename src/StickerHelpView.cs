@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using SimpleJson;
 
 public class StickerHelpView : UIView
 {

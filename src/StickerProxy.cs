@@ -3,7 +3,6 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;
 using UnityEngine.UI;
-using Protocol;
 
 //表情信息
 public class StickerInfoVo
@@ -295,7 +294,7 @@ public class StickerProxy : Proxy , IProxy
 	public void SendInfo()
 	{
 		StickerInfoReq req = new StickerInfoReq();
-		NetHelper.Instance.Send<StickerInfoRes>(Protocol.enServerType.Hall,"stickerInfo", req, delegate (StickerInfoRes res)
+		NetHelper.Instance.Send<StickerInfoRes>(enServerType.Hall,"stickerInfo", req, delegate (StickerInfoRes res)
 		{
      		SetStickers (res);
 			AppFacade.Instance.SendNotification("view_sticker_update_list", res.result);
@@ -306,7 +305,7 @@ public class StickerProxy : Proxy , IProxy
     {
         StickerDrawReq req = new StickerDrawReq();
         req.type = type == StickerDrawType.Gem ? "gem" : "coin";
-        NetHelper.Instance.Send<CommonRewarRes>(Protocol.enServerType.Hall, "stickerDraw", req, delegate (CommonRewarRes res)
+        NetHelper.Instance.Send<CommonRewarRes>(enServerType.Hall, "stickerDraw", req, delegate (CommonRewarRes res)
         {
             UserProxy proxy = AppFacade.Instance.RetrieveProxy(UserProxy.NAME) as UserProxy;
             proxy.SendMeImportantInfoWithCb( ()=> {
@@ -319,7 +318,7 @@ public class StickerProxy : Proxy , IProxy
     {
         StickerSetReq req = new StickerSetReq();
         req.id = info.stickerId;
-        NetHelper.Instance.Send<StickerSetRes>(Protocol.enServerType.Hall, "stickerSet", req, delegate (StickerSetRes res)
+        NetHelper.Instance.Send<StickerSetRes>(enServerType.Hall, "stickerSet", req, delegate (StickerSetRes res)
         {
             this.SendInfo();  //重新发送一次
             Debug.Log("proxy SendStickerSetRes id ="+ info.stickerId);
@@ -347,7 +346,7 @@ public class StickerProxy : Proxy , IProxy
         {
             strCmd = "stickerUpgrade";
         }
-        NetHelper.Instance.Send<StickerUpgradeRes>(Protocol.enServerType.Hall, strCmd, req, delegate (StickerUpgradeRes res)
+        NetHelper.Instance.Send<StickerUpgradeRes>(enServerType.Hall, strCmd, req, delegate (StickerUpgradeRes res)
         {
             Debug.Log("SendStickerUpgradeRes id " + info.stickerId);
             //重新发送

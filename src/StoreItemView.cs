@@ -224,7 +224,7 @@ public class StoreItemView : MonoBehaviour
                             bgIcon.gameObject.SetActive(true);
                             desc.text = "活动优惠";
                         }
-                        else if (value == StoreActivityType.VIP)
+                        else if (value == StoreActivityType.Vip)
                         {
                             bgIcon.gameObject.SetActive(true);
                             desc.text = "VIP优惠";

@@ -79,7 +79,7 @@ public class StoreMediator : Mediator, IMediator {
 
         if (tab == StoreTab.Vip) {
             UpdateVipList();
-        } else if (tab == StoreTab.Product) {
+        } else if (tab == StoreTab.Purchase) {
             UpdateProductList();
         } else {
             UpdateCommonList();

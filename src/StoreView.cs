@@ -52,7 +52,7 @@ public class StoreView : UIView
 	}
 
 	/// <summary>
-	/// Exactly one toggle ends up on, and any tab other than Vip or Product selects common.
+	/// Exactly one toggle ends up on, and any tab other than Vip or Purchase selects common.
 	/// Changing isOn fires the listeners from initView when the value changes, which sends the
 	/// list-update notifications.
 	/// </summary>
@@ -64,7 +64,7 @@ public class StoreView : UIView
 			m_commonTog.isOn = false;
 			m_vipTog.isOn = true;
 		}
-		else if (tab == StoreTab.Product)
+		else if (tab == StoreTab.Purchase)
 		{
 			m_purchaseTog.isOn = true;
 			m_commonTog.isOn = false;

@@ -28,7 +28,7 @@ public class TimerUtil : MonoBehaviour
     TimerSecondCallback m_secondCallback;
     enTimerFormatType m_formatType = enTimerFormatType.HHMMSS;
 
-    public void SetBegin(int time, bool begin)
+    public void SetBegin(int time, bool begin = false)
     {
         m_time = time;
 

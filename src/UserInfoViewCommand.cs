@@ -1,7 +1,6 @@
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using UnityEngine;
-using UnityEngine.Networking;
 
 public class UserInfoViewCommand : SimpleCommand, ICommand
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using PureMVC.Patterns;
 using System.Collections.Generic;
-using Net;
 using PureMVC.Interfaces;
 using System.Linq;
 
@@ -58,7 +57,7 @@ public class UserProxy : Proxy
                     this.CheckBankrupt();      // 只有输钱才检查，转账收钱不用检查
                 }
 
-                AppFacade.Instance.SendNotification(NotiConst.view_update_coin_gen);
+                AppFacade.Instance.SendNotification(NotiConst.VIEW_UPDATE_COIN_GEN);
             }
 
 			user.availableTitle = vo.availableTitle;
@@ -68,7 +67,7 @@ public class UserProxy : Proxy
 	            user.level = vo.level;
 
 	            // 等级可能变化
-	            AppFacade.Instance.SendNotification(NotiConst.ui_VIEW_HALL_UPDATE_INFO);
+	            AppFacade.Instance.SendNotification(NotiConst.VIEW_HALL_UPDATE_INFO);
 				var storeProxy = AppFacade.Instance.RetrieveProxy(StoreProxy.NAME) as StoreProxy;
 				storeProxy.SendStoreInfo(true);
 			}
@@ -77,8 +76,8 @@ public class UserProxy : Proxy
         var itemProxy = AppFacade.Instance.RetrieveProxy(ItemProxy.NAME) as ItemProxy;
         itemProxy.SetBagItems(vo.items);
 
-        AppFacade.Instance.SendNotification(NotiConst.ui_VIEW_HALL_UPDATE_INFO);
-        AppFacade.Instance.SendNotification(NotiConst.ui_bag_view_currency);
+        AppFacade.Instance.SendNotification(NotiConst.VIEW_HALL_UPDATE_INFO);
+        AppFacade.Instance.SendNotification(NotiConst.BAG_VIEW_CURRENCY);
     }
 
     private List<TitleCfgVo> m_unGetTitle = new List<TitleCfgVo>();
@@ -175,7 +174,7 @@ public class UserProxy : Proxy
             delegate (UserRes res3)
             {
                 UserInfo = res3.result;
-                AppFacade.Instance.SendNotification(NotiConst.ui_VIEW_HALL_UPDATE_INFO);
+                AppFacade.Instance.SendNotification(NotiConst.VIEW_HALL_UPDATE_INFO);
             });
     }
 
@@ -193,9 +192,9 @@ public class UserProxy : Proxy
             UserResResult userRes = userProxy.UserInfo;
             userRes.avatar = vo.id;
 
-            AppFacade.Instance.SendNotification(NotiConst.view_user_info_update_avatar, vo.id);
+            AppFacade.Instance.SendNotification(NotiConst.VIEW_USER_INFO_UPDATE_AVATAR, vo.id);
 
-            AppFacade.Instance.SendNotification(NotiConst.ui_VIEW_HALL_UPDATE_INFO);
+            AppFacade.Instance.SendNotification(NotiConst.VIEW_HALL_UPDATE_INFO);
         });
     }
 
@@ -214,9 +213,9 @@ public class UserProxy : Proxy
             UserResResult userRes = userProxy.UserInfo;
             userRes.title = title;
 
-            AppFacade.Instance.SendNotification(NotiConst.view_user_update_title, title);
+            AppFacade.Instance.SendNotification(NotiConst.VIEW_USER_INFO_UPDATE_TITLE, title);
 
-            AppFacade.Instance.SendNotification(NotiConst.ui_VIEW_HALL_UPDATE_INFO);
+            AppFacade.Instance.SendNotification(NotiConst.VIEW_HALL_UPDATE_INFO);
         });
     }
 
@@ -227,7 +226,7 @@ public class UserProxy : Proxy
 
         NetHelper.Instance.Send<UserUpdateCountryRes>(enServerType.Hall, "userUpdateCountry", req, delegate (UserUpdateCountryRes res)
         {
-            AppFacade.Instance.SendNotification(NotiConst.view_user_info_update_flag, vo);
+            AppFacade.Instance.SendNotification(NotiConst.VIEW_USER_INFO_UPDATE_FLAG, vo);
         });
     }
 
@@ -344,7 +343,7 @@ public class UserProxy : Proxy
                 string tip = use ? "已激活高階代打" : "已取消高階代打"; 
                 TipsNoticeView.getInstance.ShowTips(tip);
                 this.UserInfo.useHighLevelAiAuto = use; 
-                AppFacade.Instance.SendNotification(NotiConst.view_user_info_set_data); 
+                AppFacade.Instance.SendNotification(NotiConst.VIEW_USER_INFO_SET_DATA); 
             });
     }
 

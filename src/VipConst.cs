@@ -59,7 +59,7 @@ public class VipGiftMediator : Mediator
     public override IList<string> ListNotificationInterests()
     {
         IList<string> list = new List<string>();
-        list.Add(NotiConst.view_vip_gift_init);
+        list.Add(NotiConst.VIEW_VIP_GIFT_INIT);
         return list;
     }
 
@@ -67,7 +67,7 @@ public class VipGiftMediator : Mediator
     {
         switch (noti.Name)
         {
-            case NotiConst.view_vip_gift_init:
+            case NotiConst.VIEW_VIP_GIFT_INIT:
                 SetData((int)noti.Body);
                 break;
         }

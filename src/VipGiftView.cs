@@ -13,19 +13,19 @@ public class VipGiftView : UIView
     {
         uiPath = PathUtil.GetHallUIPath("UIVipGift");
 
-        AppFacade.Instance.RegisterCommand(NotiConst.view_vip_gift, typeof(VipGiftViewCommand));
+        AppFacade.Instance.RegisterCommand(NotiConst.COMMAND_VIP_GIFT, typeof(VipGiftViewCommand));
     }
 
     public override void Awake(GameObject go)
     {
         base.Awake(go);
-        AppFacade.Instance.SendNotification(NotiConst.view_vip_gift, this);
+        AppFacade.Instance.SendNotification(NotiConst.COMMAND_VIP_GIFT, this);
     }
 
     public override void Active()
     {
         base.Active();
-        AppFacade.Instance.SendNotification(NotiConst.view_vip_gift_init, GetVipLevel());
+        AppFacade.Instance.SendNotification(NotiConst.VIEW_VIP_GIFT_INIT, GetVipLevel());
 
         if (m_playing)
         {

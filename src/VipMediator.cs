@@ -38,11 +38,11 @@ public class VipMediator : Mediator
     public override IList<string> ListNotificationInterests()
     {
         IList<string> list = new List<string>();
-        list.Add(NotiConst.view_vip_center);
-        list.Add(NotiConst.view_vip_recharge);
-        list.Add(NotiConst.view_vip_help);
-        list.Add(NotiConst.view_vip_send_gift);
-        list.Add(NotiConst.view_vip_benefit_lv);
+        list.Add(NotiConst.VIEW_VIP_UPDATE_CENTER);
+        list.Add(NotiConst.VIEW_VIP_RECHARGE);
+        list.Add(NotiConst.VIEW_VIP_HELP);
+        list.Add(NotiConst.VIEW_VIP_SEND_GIFT);
+        list.Add(NotiConst.VIEW_VIP_BENEFIT_LV);
         return list;
     }
 
@@ -50,19 +50,19 @@ public class VipMediator : Mediator
     {
         switch (noti.Name)
         {
-            case NotiConst.view_vip_center:
+            case NotiConst.VIEW_VIP_UPDATE_CENTER:
                 SetVipCenterInfo();
                 break;
-            case NotiConst.view_vip_recharge:
+            case NotiConst.VIEW_VIP_RECHARGE:
                 OpenRechargeUI();
                 break;
-            case NotiConst.view_vip_help:
+            case NotiConst.VIEW_VIP_HELP:
                 OpenVipHelpUI();
                 break;
-            case NotiConst.view_vip_send_gift:
+            case NotiConst.VIEW_VIP_SEND_GIFT:
                 SendVipGiftReward((int)noti.Body);
                 break;
-            case NotiConst.view_vip_benefit_lv:
+            case NotiConst.VIEW_VIP_BENEFIT_LV:
                 SetVipBenefitItem((int)noti.Body);
                 break;
 

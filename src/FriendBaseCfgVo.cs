@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class FriendBaseCfgVo
+{
+    public int max { get; set; }
+}
