@@ -43,6 +43,7 @@ public class ChatView : UIView
             if (isOn)
             {
                 m_isGuild = false;
+                m_guildTog.isOn = false;
                 AppFacade.Instance.SendNotification("view_chat_public_tog");
             }
         });
@@ -52,6 +53,7 @@ public class ChatView : UIView
             if (isOn)
             {
                 m_isGuild = true;
+                m_publicTog.isOn = false;
                 AppFacade.Instance.SendNotification("view_chat_guild_tog");
             }
         });
@@ -91,7 +93,6 @@ public class ChatView : UIView
     /// </summary>
     public void InitView(UserResResult user, List<ChatNoticeRes> publicMsgs)
     {
-        m_guildTog.isOn = false;
         m_publicTog.isOn = true;
         m_isGuild = false;
         ClearMessage();

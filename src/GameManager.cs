@@ -365,28 +365,15 @@ public class GameManager : Manager
 
     public void RestartGame()
     {
-        // Steps run in this order: SDK logout, close all sockets, return to the Loading scene,
-        // then restart login through LoadingProxy. Login goes through SDK initialization when the
-        // SDK is enabled and through the test user otherwise.
+        // Steps run in this order: SDK logout, close all sockets, return to the Loading scene.
+        // The Loading scene registers fresh proxies and restarts login itself when its logo ends
+        // (view_loading_end -> LoadingProxy.DoInitSdk), so no login is started here on the old ones.
         Debug.Log("SDK LogOut");
         SdkManager.DoLogout();
 
         Debug.Log("RestartGame");
         NetHelper.Instance.Disconnect();
         SceneUtil.ReplaceScene("Loading");
-        LoadingProxy loadingProxy = AppFacade.Instance.RetrieveProxy(LoadingProxy.NAME) as LoadingProxy;
-        // If no LoadingProxy is registered, the Loading scene is shown but no login starts.
-        if (loadingProxy != null)
-        {
-            if (AppConst.OpenSDK)
-            {
-                loadingProxy.SdkInitCallback();
-            }
-            else
-            {
-                loadingProxy.SdkLoginCallback(TestUser.GetUser());
-            }
-        }
     }
 
     void OnEnable()

@@ -37,6 +37,7 @@ public class HallMediator : Mediator
 		lst.Add("ui_view_chat_message");
 		lst.Add("notification_s");
 		lst.Add("VIEW_HALL_ANNOUNCEMEN");
+		lst.Add("ui_view_reset_time");
 		lst.Add("view_hall_offer_num");
 		lst.Add("socket_connect_disconnect");
 		lst.Add("ui_view_hall_check_game_again");

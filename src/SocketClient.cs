@@ -145,9 +145,17 @@ public class SocketClient
 
         lock (p)
         {
-            lock (p.client.GetStream())
+            // A write of a connection that was replaced or closed meanwhile ends in an exception.
+            try
             {
-                p.client.GetStream().EndWrite(ar);
+                lock (p.client.GetStream())
+                {
+                    p.client.GetStream().EndWrite(ar);
+                }
+            }
+            catch (Exception ex)
+            {
+                Debug.Log(ex.Message);
             }
         }
 
@@ -162,20 +170,29 @@ public class SocketClient
         {
             TcpClient client = p.client;
 
-            lock (client.GetStream())
+            // A read of a connection that was replaced or closed meanwhile ends in an exception;
+            // a break of the current one is seen by UpdateMsg.
+            try
             {
-                int read_len = client.GetStream().EndRead(ar);
-                if (read_len > 0)
+                lock (client.GetStream())
                 {
-                    p.RecvOk(read_len);
-                    client.GetStream().BeginRead(p.recvBuffer, 0, MAX_NET_BUFFER_SIZE, RecvThread, p);
+                    int read_len = client.GetStream().EndRead(ar);
+                    if (read_len > 0)
+                    {
+                        p.RecvOk(read_len);
+                        client.GetStream().BeginRead(p.recvBuffer, 0, MAX_NET_BUFFER_SIZE, RecvThread, p);
+                    }
+                    else
+                    {
+                        string str = "網絡連接已中斷";
+                        Debug.Log(str);
+                        p.PushConnectMsg("connect_break_off");
+                    }
                 }
-                else
-                {
-                    string str = "網絡連接已中斷";
-                    Debug.Log(str);
-                    p.PushConnectMsg("connect_break_off");
-                }
+            }
+            catch (Exception ex)
+            {
+                Debug.Log(ex.Message);
             }
         }
     }

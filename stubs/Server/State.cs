@@ -11,7 +11,7 @@ using Newtonsoft.Json.Linq;
 
 namespace StubServer
 {
-    public class ServerState
+    public partial class ServerState
     {
         /// <summary>Currency typeId of coins (gems are 2).</summary>
         public const int CoinId = 1;
