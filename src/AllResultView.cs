@@ -235,6 +235,7 @@ public class AllResultView : UIView
         // The replay flag is set before the scene switch. Hide only starts the fade, and the
         // fade's callback does the rest.
         MgrHelper.GameMgr.IsGameAgain = bGameAgain;
+        SingleGame.Instance.ExitSingleGame();
         SceneUtil.ReplaceScene("Hall");
     }
 }

@@ -755,11 +755,13 @@ public class B2AIUtil:IAIUtil {
 		List<CardListVo> pairs = GetAllCardSuit_Pair (myCards, null);
 		List<CardListVo> gourds = GetAllCardSuit_Gourd (myCards, null);
 		List<CardListVo> straight = GetAllCardSuit_Straight (myCards, null);
+		List<CardListVo> fours = GetAllCardSuit_FourWithSingle (myCards, null);
 		List<CardListVo> strFlush = GetAllCardSuit_StraightFlush (myCards, null);
 
 		CardUtil.AddCardListVo (singles, pairs);
 		CardUtil.AddCardListVo (singles, gourds);
 		CardUtil.AddCardListVo (singles, straight);
+		CardUtil.AddCardListVo (singles, fours);
 		CardUtil.AddCardListVo (singles, strFlush);
 
 		return singles;

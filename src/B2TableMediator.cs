@@ -216,6 +216,7 @@ public class B2TableMediator : Mediator, IMediator
         bool isActiveSticker = (stickerTypeId > 0) ? true : false;
         this.View.SetStickerBtnActive(isActiveSticker);
 
+        m_tableMgr.InitHistory(data.history);
         if (m_tableMgr.State == enTableState.RequestMove)
         {
             DoDeal(data.me.cards);
@@ -235,8 +236,6 @@ public class B2TableMediator : Mediator, IMediator
             }
             this.View.SetGameInit(playerSite, data.stateData.timeout - TimeUtil.GetUtcTime(), ctrl, IsLastOneTips(playerSite));
         }
-
-        m_tableMgr.InitHistory(data.history);
     }
     private void OnStart(StatusRespondStatus data)
     {

@@ -1,7 +1,7 @@
 // Plain stand-in for the Unity player: boot and the typed commands (the screen and the finger), also
 // called by the tests. A path is names joined by '/': each name is a direct active child first, else
 // the first active descendant of that name (breadth first); the first name is looked up among the
-// roots the same way. "X" also matches "X(Clone)", and "X#2" is the third active sibling named X.
+// roots the same way. "X" also matches "X(Clone)", and "X#2" is the third match (as tree shows it).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -323,9 +323,17 @@ namespace StubPlayer
             return null;
         }
 
+        // The name itself, or the name followed by "(Clone)" once or more.
         private static bool Matches(GameObject go, string name)
         {
-            return go.name == name || go.name == name + "(Clone)";
+            string n = go.name ?? "";
+            if (n == name) return true;
+            while (n.EndsWith("(Clone)"))
+            {
+                n = n.Substring(0, n.Length - 7);
+                if (n == name) return true;
+            }
+            return false;
         }
 
         private static List<GameObject> ActiveRoots()

@@ -29,6 +29,11 @@ namespace StubServer
             for (int i = 0; i < m_table.Length; i++) m_table[i] = new Dictionary<string, Handler>();
             RegisterLogin();
             RegisterHall();
+            RegisterGame();
+            RegisterShop();
+            RegisterBoon();
+            RegisterSocial();
+            RegisterProfile();
         }
 
         public void On(Role role, string action, Handler handler)
@@ -73,6 +78,13 @@ namespace StubServer
             JToken t = req != null && req.Type == JTokenType.Object ? req[key] : null;
             return t == null || t.Type == JTokenType.Null ? fallback : t.ToString();
         }
+
+        // Each area's handlers, in a file of its own (HandlersGame.cs, HandlersShop.cs ...).
+        partial void RegisterGame();
+        partial void RegisterShop();
+        partial void RegisterBoon();
+        partial void RegisterSocial();
+        partial void RegisterProfile();
 
         private void RegisterLogin()
         {
