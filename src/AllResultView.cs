@@ -232,9 +232,10 @@ public class AllResultView : UIView
     void GoHall(bool bGameAgain)
     {
         Hide();
-        // The replay flag is set before the scene switch. Hide only starts the fade, and the
-        // fade's callback does the rest.
+        // The replay flag is set before the scene switch. The switch destroys this page before
+        // its fade ends, so the close command that the fade would send is sent here.
         MgrHelper.GameMgr.IsGameAgain = bGameAgain;
+        AppFacade.Instance.SendNotification("command_colse_b2table_all_result");
         SingleGame.Instance.ExitSingleGame();
         SceneUtil.ReplaceScene("Hall");
     }

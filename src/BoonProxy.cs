@@ -147,7 +147,7 @@ public class BoonProxy : Proxy, IProxy
                 
                 AppFacade.Instance.SendNotification("ui_VIEW_HALL_UPDATE_INFO");
                 AppFacade.Instance.SendNotification("ui_view_boon_tips_num");
-                AppFacade.Instance.SendNotification("view_boon_set_data_month_card");
+                AppFacade.Instance.SendNotification("view_month_card_set_data");
             }));
     }
 

@@ -34,6 +34,7 @@ public class GuildApplyForView : UIView
     public override void Active()
     {
         base.Active();
+        AppFacade.Instance.SendNotification("command_guild_apply_for", this);
         AppFacade.Instance.SendNotification("view_guild_apply_for_SET_data");
         if (m_playing)
         {

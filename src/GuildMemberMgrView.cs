@@ -104,6 +104,7 @@ public class GuildMemberMgrView : UIView
     {
         base.Active();
 
+        AppFacade.Instance.SendNotification("command_guild_member_mgr", this);
         AppFacade.Instance.SendNotification("view_guild_member_set_data");
         if(m_playing)
         {

@@ -385,7 +385,7 @@ public class GuildProxy : Proxy, IProxy
     {
         Gid = 0;
         Info = null;
-        UserInfoResult = null;
+        UserInfoResult = new GuildUserInfoResult();
         RemainExchangeCount = -1;
     }
 

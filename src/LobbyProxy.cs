@@ -121,11 +121,7 @@ public class LobbyProxy : Proxy, IProxy
         UIView.ShowUI<WaitingView>(new WaitingContent()
         {
             Desc = "正在連接遊戲伺服器...",
-            ListenList = { "user_login_respond" },
-            CallBack = delegate
-            {
-                AppFacade.Instance.SendNotification("ui_view_goto_game");
-            }
+            ListenList = { "user_login_respond" }
         });
 
         Debug.Log("匹配成功");
@@ -238,6 +234,7 @@ public class LobbyProxy : Proxy, IProxy
     {
         NetHelper.Instance.Register(enServerType.Lobby, "queueUpdate_s", OnRecvLobbyQueueUpdate);
         NetHelper.Instance.Register(enServerType.Lobby, "queueComplete_s", OnRecvAssignRoom);
+        NetHelper.Instance.Register(enServerType.Lobby, "queueExit", OnRecvLobbyQueueExit);
     }
 
     void RemoveMessage()

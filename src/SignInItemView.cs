@@ -71,6 +71,7 @@ public class SignInItemView : MonoBehaviour
 
     private void RegisterLister()
     {
+        m_btnSignIn.onClick.RemoveAllListeners();
         m_btnSignIn.onClick.AddListener(() =>
         {
             Debug.Log("m_sigIn.onClick");

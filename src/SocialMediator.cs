@@ -59,6 +59,7 @@ public class SocialMediator : Mediator, IMediator
 
 
         mNotifications.Add("view_guild_member_on_kick");
+        mNotifications.Add("view_guild_member_send_kick_sure");
         mNotifications.Add("view_guild_on_dismiss_guild");
         mNotifications.Add("view_guild_member_on_change_position");
 

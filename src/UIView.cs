@@ -83,7 +83,8 @@ public class UIView
 
     /// <summary>
     /// Destroys every view's GameObject, as a scene change does with the UI of the old scene; the
-    /// views are loaded again (and their Awake run again) when next shown.
+    /// views are loaded again (and their Awake run again) when next shown. A view keeps its destroyed
+    /// objects until then, so a mediator that outlives its page still finds them.
     /// </summary>
     public static void DestroyAll()
     {
@@ -93,8 +94,6 @@ public class UIView
             {
                 UnityEngine.Object.Destroy(view.gameObject);
             }
-            view.gameObject = null;
-            view.transform = null;
             view.m_playing = false;
         }
     }

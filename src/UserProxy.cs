@@ -226,6 +226,7 @@ public class UserProxy : Proxy
 
         NetHelper.Instance.Send<UserUpdateCountryRes>(enServerType.Hall, "userUpdateCountry", req, delegate (UserUpdateCountryRes res)
         {
+            UserInfo.country = vo.code;
             AppFacade.Instance.SendNotification(NotiConst.VIEW_USER_INFO_UPDATE_FLAG, vo);
         });
     }

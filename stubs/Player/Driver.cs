@@ -45,6 +45,10 @@ namespace StubPlayer
             {
                 Application.platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), options.Platform, true);
             }
+            if (Application.platform == RuntimePlatform.Android)
+            {
+                StubSdk.AndroidSdk.Register();
+            }
             AppConst.UpdateMode = options.Update;
             AppConst.WebUrl = url;
 

@@ -102,6 +102,7 @@ namespace StubPlayer
             SceneManager.RegisterScene("Hall", BuildHall);
             SceneManager.RegisterScene("B2Game", BuildB2Game);
             SceneManager.RegisterScene("Login", BuildLogin);
+            Prefabs.Register();
         }
 
         // The Main object and the loading screen; the logo animation on its UILogo ends the logo.

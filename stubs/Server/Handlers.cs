@@ -104,15 +104,7 @@ namespace StubServer
                 }
             };
             // HTTP: LoginScene's account list; the scene skips an account with no access token.
-            m_http["user_get_accounts"] = req => new
-            {
-                accounts = new object[]
-                {
-                    new { uid = S.Player.uid.ToString(), token = "tok-" + S.Player.uid, access_token = "YOUR_ACCESS_TOKEN_HERE" },
-                    new { uid = "100002", token = "tok-100002", access_token = "access-100002" },
-                    new { uid = "100003", token = "tok-100003", access_token = (string)null },
-                }
-            };
+            m_http["user_get_accounts"] = req => new { accounts = S.Accounts };
 
             foreach (Role role in Enum.GetValues(typeof(Role)))
             {

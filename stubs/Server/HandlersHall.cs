@@ -27,7 +27,7 @@ namespace StubServer
             On(Role.Lobby, "stickerInfo", (s, req) => R(new
             {
                 sticker = S.StickerSet,
-                list = S.Stickers.ToDictionary(t => "sticker_" + t.stickerId),
+                list = S.SettleStickers().ToDictionary(t => "sticker_" + t.stickerId),
             }));
 
             On(Role.Lobby, "friendInfo", (s, req) => R(new { friends = S.Friends, invitation = S.Invitations }));
@@ -102,25 +102,29 @@ namespace StubServer
             On(Role.Lobby, "rankList", (s, req) =>
             {
                 int id = Int(req, "id", 1);
+                // Only ranks the config's reward brackets cover are sent (RankView shows each one's reward).
+                JToken brackets = S.Cfg("Rank", "list", "rank_" + id, "reward_rank");
+                int covered = brackets == null ? 0 : brackets.Max(b => (int)b["max"]);
                 if (id == 4)
                 {
-                    var guilds = S.Guilds.OrderByDescending(g => g.guildCoin).ToList();
+                    var guilds = S.Guilds.OrderByDescending(g => g.guildCoin).Take(covered).ToList();
+                    int myGuild = guilds.FindIndex(g => g.gid == S.Membership.gid) + 1;
                     return R(new
                     {
                         list = guilds.Select((g, i) => new { roleId = g.gid, lastRank = i + 1, rank = i + 1, profile = g }).ToList(),
-                        myRankData = new { rankId = id, roleId = S.Membership.gid.ToString(), value = 0, lastRank = 0, rank = 0 },
+                        myRankData = myGuild == 0 ? null : new { rankId = id, roleId = S.Membership.gid.ToString(), value = guilds[myGuild - 1].guildCoin, lastRank = myGuild, rank = myGuild },
                     });
                 }
                 Func<Profile, int> value = p => id == 1 ? p.coin : id == 2 ? p.gameStat.winCount : p.giftPoint;
                 var players = new List<Profile> { S.Brief() };
                 players.AddRange(S.Friends);
                 players.AddRange(S.Others);
-                players = players.OrderByDescending(value).ToList();
+                players = players.OrderByDescending(value).Take(covered).ToList();
                 int mine = players.FindIndex(p => p.uid == S.Player.uid) + 1;
                 return R(new
                 {
                     list = players.Select((p, i) => new { rankId = id, roleId = p.uid.ToString(), value = value(p), lastRank = i + 1, rank = i + 1, profile = p }).ToList(),
-                    myRankData = new { rankId = id, roleId = S.Player.uid.ToString(), value = value(S.Brief()), lastRank = mine, rank = mine },
+                    myRankData = mine == 0 ? null : new { rankId = id, roleId = S.Player.uid.ToString(), value = value(S.Brief()), lastRank = mine, rank = mine },
                 });
             });
 
@@ -137,6 +141,7 @@ namespace StubServer
             int offset = S.Player.timeZoneOffset;
             int local = ServerState.Now() + offset;
             int start = local - local % (24 * 3600);
+            if (S.LoginRewardTakenDay >= start) start = S.LoginRewardTakenDay + 24 * 3600;
             return new
             {
                 nextReward = new

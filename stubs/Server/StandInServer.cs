@@ -80,9 +80,12 @@ namespace StubServer
             }
         }
 
-        /// <summary>Sends a push to every client connected to the sockets that carry this action.</summary>
+        /// <summary>Sends a push to every client connected to the sockets that carry this action, after
+        /// the state takes in what it tells (Handlers.OnPushed).</summary>
         public int Push(string action, string payloadJson)
         {
+            m_handlers.OnPushed(action, payloadJson);
+            lock (State) State.ShopApplyPush(action, payloadJson);
             return Push(PushRoles(action), action, payloadJson);
         }
 
@@ -238,6 +241,14 @@ namespace StubServer
             }
             if (action != "ping") Write("{0} -> {1} {2}", c.Session.Role, replyAction, replyPayload);
             c.Send(Frame(replyAction, messageId, replyPayload));
+            // What the handler left to follow its reply (pushes such as start_s after playerJoin).
+            Action then = c.Session.Then;
+            c.Session.Then = null;
+            if (then != null)
+            {
+                try { lock (State) then(); }
+                catch (Exception e) { Write("{0} after reply failed: {1}", action, e); }
+            }
         }
 
         private static JToken ParsePayload(JToken raw)
@@ -415,6 +426,8 @@ namespace StubServer
         public readonly Role Role;
         public string Token;
         public int Uid;
+        /// <summary>Set by a handler: runs once its reply is sent.</summary>
+        public Action Then;
 
         public Session(Role role)
         {

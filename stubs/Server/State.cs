@@ -3,7 +3,7 @@
 // Row classes use the wire names, so they serialize as the client's classes read them.
 // Ids that point into the client's local tables (Resources/Configs): items 1..24 as in ItemConst plus
 // sticker fragments 101..106, stickers 1..6, titles 1..3, avatars 1..4, missions 1..5, achievements
-// 1..3, event types 2/11/13 (enActivity), countries TW/HK/US; currency typeId 1 = coin, 2 = gem.
+// 1..3, event types 2/9/11/13 (enActivity), countries TW/HK/US; currency typeId 1 = coin, 2 = gem.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
@@ -61,7 +61,7 @@ namespace StubServer
             {
                 uid = 382052, name = "Player", avatar = 1, title = 1, exp = 350, level = 5, gem = 120, coin = 50000,
                 giftPoint = 30, vip = 0, inviteCode = "AB12CD", country = "TW", registerDateline = now - 30 * day,
-                lastDateline = now - day, gameStat = stat, buff = new Buff(),
+                lastDateline = now - day, gameStat = stat, buff = new Buff { highLevelAiAuto = 5 },
                 availableTitle = new List<TitleRow>
                 {
                     new TitleRow { title = 1, expireDateline = 0 },
@@ -73,7 +73,12 @@ namespace StubServer
             Items.Add(new ItemRow { typeId = 8, quantity = 2, createDateline = now - day });
             Items.Add(new ItemRow { typeId = 12, quantity = 1, createDateline = now - day });
             Items.Add(new ItemRow { typeId = 23, quantity = 3, createDateline = now - day });
-            Items.Add(new ItemRow { typeId = 101, quantity = 3, createDateline = now - day });
+            Items.Add(new ItemRow { typeId = 101, quantity = 12, createDateline = now - day });
+            Items.Add(new ItemRow { typeId = 104, quantity = 5, createDateline = now - day });
+            Items.Add(new ItemRow { typeId = 7, quantity = 1, createDateline = now - day });
+            Items.Add(new ItemRow { typeId = 11, quantity = 5, createDateline = now - day });
+            Items.Add(new ItemRow { typeId = 13, quantity = 1, createDateline = now - day });
+            Items.Add(new ItemRow { typeId = 6, quantity = 1, createDateline = now - day });
 
             Mails.Add(new MailRow
             {
@@ -121,9 +126,10 @@ namespace StubServer
             Achievements.Add(new AchievementRow { id = 3, level = 0, values = new[] { 0, 0, 0, 0, 0, 0 } });
 
             int weekStart = now - 2 * day;
-            Events.Add(new EventRow { id = "1", typeId = "2", param1 = "0", param2 = "0", startDateline = weekStart.ToString(), endDateline = (weekStart + 7 * day).ToString() });
-            Events.Add(new EventRow { id = "2", typeId = "11", param1 = "1000", param2 = "0", startDateline = weekStart.ToString(), endDateline = (weekStart + 7 * day).ToString() });
+            Events.Add(new EventRow { id = "1", typeId = "2", param1 = "0", param2 = "20", startDateline = weekStart.ToString(), endDateline = (weekStart + 7 * day).ToString() });
+            Events.Add(new EventRow { id = "2", typeId = "11", param1 = "1000", param2 = "10", startDateline = weekStart.ToString(), endDateline = (weekStart + 7 * day).ToString() });
             Events.Add(new EventRow { id = "3", typeId = "13", param1 = "80", param2 = "0", startDateline = weekStart.ToString(), endDateline = (weekStart + 3 * day).ToString() });
+            Events.Add(new EventRow { id = "4", typeId = "9", param1 = "0", param2 = "0", startDateline = weekStart.ToString(), endDateline = (weekStart + 7 * day).ToString() });
 
             LoginRewardId = 1;
             OnlineRewardLevel = 0;

@@ -60,7 +60,16 @@ namespace UnityEngine
 
         public static string persistentDataPath { get { return Folder("persistent"); } }
         public static string dataPath { get { return Folder("data"); } }
-        public static string streamingAssetsPath { get { return Folder("data/StreamingAssets"); } }
+        // On Android the packaged files are inside the package and read through WWW, so the path is a
+        // URL (Unity: jar:file://...!/assets); here a file:// URL of the folder.
+        public static string streamingAssetsPath
+        {
+            get
+            {
+                string path = Folder("data/StreamingAssets");
+                return platform == RuntimePlatform.Android ? new Uri(Path.GetFullPath(path)).AbsoluteUri : path;
+            }
+        }
         public static string temporaryCachePath { get { return Folder("cache"); } }
 
         private static string Folder(string sub)
