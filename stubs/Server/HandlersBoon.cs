@@ -50,12 +50,12 @@ namespace StubServer
                 }
                 int fragmentId = (int)cfg["fragment_item_id"];
                 int need = (int)level["fragment"];
-                if (S.BoonItemCount(fragmentId) < need) throw new ServerError("NOT_ENOUGH_ITEM", "Not enough fragments.");
+                if (S.ShopItemCount(fragmentId) < need) throw new ServerError("NOT_ENOUGH_ITEM", "Not enough fragments.");
                 S.BoonTakeItem(fragmentId, need);
                 int time = (int)level["time"];
                 if (time > 0) sticker.upgradeEndDateline = ServerState.Now() + time;
                 else sticker.level++;
-                return R(new { fragment = S.BoonItemCount(fragmentId), sticker = sticker });
+                return R(new { fragment = S.ShopItemCount(fragmentId), sticker = sticker });
             });
 
             // Ends a running upgrade for one gem a speed_up_per_gem seconds left.
@@ -70,7 +70,7 @@ namespace StubServer
                 S.Player.gem -= cost;
                 sticker.level++;
                 sticker.upgradeEndDateline = 0;
-                return R(new { fragment = S.BoonItemCount((int)cfg["fragment_item_id"]), sticker = sticker });
+                return R(new { fragment = S.ShopItemCount((int)cfg["fragment_item_id"]), sticker = sticker });
             });
 
             // ---- tasks and achievements ----

@@ -15,12 +15,7 @@ namespace StubServer
         public int LoginRewardTakenDay;
         private readonly Random m_boonRandom = new Random();
 
-        public int BoonItemCount(int typeId)
-        {
-            return Items.Where(i => i.typeId == typeId).Sum(i => i.quantity);
-        }
-
-        /// <summary>Takes quantity of an item the player has (callers check BoonItemCount first).</summary>
+        /// <summary>Takes quantity of an item the player has (callers check ShopItemCount first).</summary>
         public void BoonTakeItem(int typeId, int quantity)
         {
             foreach (var item in Items.Where(i => i.typeId == typeId))

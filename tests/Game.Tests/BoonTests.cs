@@ -86,7 +86,7 @@ public class BoonTests
     {
         lock (State)
         {
-            int have = State.BoonItemCount(typeId);
+            int have = State.ShopItemCount(typeId);
             if (have < quantity) State.BoonGrant(new List<Reward> { new Reward { type = "item", typeId = typeId, quantity = quantity - have } });
             else State.BoonTakeItem(typeId, have - quantity);
         }
@@ -167,12 +167,12 @@ public class BoonTests
         foreach (bool gem in new[] { false, true })
         {
             int money = gem ? State.Player.gem : State.Player.coin;
-            var before = State.Stickers.ToDictionary(Fragment, t => State.BoonItemCount(Fragment(t)));
+            var before = State.Stickers.ToDictionary(Fragment, t => State.ShopItemCount(Fragment(t)));
             Assert.True(Driver.Click(Draw + (gem ? "/btn_senior" : "/btn_ordinary")));
             TestGame.Until(() => TestGame.Text(DrawResult + "/txt_amount") == (gem ? "x3" : "x1"));
             Driver.Wait(0.3f);
-            int drawn = before.Keys.Single(id => State.BoonItemCount(id) != before[id]);
-            Assert.Equal(before[drawn] + (gem ? 3 : 1), State.BoonItemCount(drawn));
+            int drawn = before.Keys.Single(id => State.ShopItemCount(id) != before[id]);
+            Assert.Equal(before[drawn] + (gem ? 3 : 1), State.ShopItemCount(drawn));
             Assert.Equal(money - (gem ? gemCost : coinCost), gem ? State.Player.gem : State.Player.coin);
             Assert.Equal(ItemUtil.GetName(drawn.ToString()), TestGame.Text(DrawResult + "/txt_sticker_name"));
             TestGame.Until(() => TestGame.Text(Sticker + "/txt_top_coin") == State.Player.coin.ToString()
@@ -200,7 +200,7 @@ public class BoonTests
         TestGame.Until(() => sticker.level == 1 && Driver.Find(Unlock) == null && Driver.Find(Upgrade + "/pan_cur_level/item_level_star_mini") != null
             && TestGame.Text(Row(sticker) + "/txt_btname") == "裝備");
         Assert.Equal(StickerUtil.GetName(sticker.stickerId) + ",表情强化成功！", TestGame.Text(Tip));
-        Assert.Equal(0, State.BoonItemCount(Fragment(sticker)));
+        Assert.Equal(0, State.ShopItemCount(Fragment(sticker)));
         Assert.Equal("強 化", TestGame.Text(Upgrade + "/txt_free"));
         Close(Upgrade);
         Close(Sticker);
@@ -280,7 +280,7 @@ public class BoonTests
         Assert.True(Driver.Click(Unlock + "/btn_upgrade"));
         TestGame.Until(() => TestGame.Text(Tip) == "Not enough items.");
         Assert.Equal(0, sticker.level);
-        Assert.Equal(need - 1, State.BoonItemCount(Fragment(sticker)));
+        Assert.Equal(need - 1, State.ShopItemCount(Fragment(sticker)));
         Close(Unlock);
         Close(Sticker);
         Money(keep, 0);
