@@ -510,6 +510,7 @@ public class BagView : UIView
         {
             Toggle toggle = GoHelper.Get<Toggle>(m_openBoxNode, OpenToggleName[index]);
             // Only the first toggle starts on, which matches m_boxOpenNum being reset to 1.
+            toggle.onValueChanged.RemoveAllListeners();
             toggle.isOn = index == 0 ? true : false;
 
             Text togText = GoHelper.Get<Text>(toggle, "txt_tab");
@@ -531,7 +532,6 @@ public class BagView : UIView
                 togText.color = new Color(0xE0 / 255.0f, 0xBF / 255.0f, 0x89 / 255.0f, 1.0f);
                 // Enabled toggles get a fresh listener. Whenever one changes, it sets m_boxOpenNum
                 // from the toggle that is on and updates the key text to chosen/keys.
-                toggle.onValueChanged.RemoveAllListeners();
                 toggle.onValueChanged.AddListener(delegate(bool bOn)
                 {
                     for (int i = 0; i < OpenToggleName.Length; i++)

@@ -109,6 +109,7 @@ public class GuildRankItemView : MonoBehaviour
         //国旗
         if (m_imgCountry)
         {
+            m_imgCountry.gameObject.SetActive(true);
             var flagName = StringUtil.GetFlagName(Country);
             m_imgCountry.sprite = PathUtil.GetFlag(flagName);
         }
@@ -116,6 +117,7 @@ public class GuildRankItemView : MonoBehaviour
         //等级
         if (m_txtLevel)
         {
+            m_txtLevel.gameObject.SetActive(true);
             m_txtLevel.text = string.Format("LV.{0}", Level);
         }
 
@@ -123,6 +125,7 @@ public class GuildRankItemView : MonoBehaviour
         m_txtName.text = UserName;
 
         //排名数值
+        m_txtValue.gameObject.SetActive(true);
         m_txtValue.text = Value;
 
         //奖励

@@ -262,6 +262,7 @@ public class HallView : UIView
 		AddBtnEvent("btn_activty", OnClick_DailyActivity);
 		AddBtnEvent("btn_face", OnClick_Emoji);
 		AddBtnEvent("btn_free", OnClick_ShowOfferWall);
+		AddBtnEvent("btn_more", OnClick_More);
 		m_name = GoHelper.Get<Text>(transform, "text_name");
 		Transform trans_lv = GoHelper.Get<Transform>(transform, "img_lvbg");
 		m_expBar = GoHelper.Get<Image>(trans_lv, "img_lvload");
@@ -444,6 +445,7 @@ public class HallView : UIView
 	private void OnClick_More()
 	{
 		MgrHelper.SoundMgr.PlayOnClick();
+		ShowUI<SettingView>();
 	}
 
 	private void OnClick_Emoji()

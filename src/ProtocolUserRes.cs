@@ -25,6 +25,6 @@ public class ProtocolUserRes : AppProtocol
         {
             proxy.UserInfo = response.result;
         }
-        AppFacade.Instance.SendNotification("view_boon_set_data_month_card");
+        AppFacade.Instance.SendNotification("view_month_card_set_data");
     }
 }

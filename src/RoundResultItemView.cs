@@ -57,6 +57,7 @@ public class RoundResultItemView : MonoBehaviour
             int count = player.cards.Count;
             if (count > 0)
             {
+                m_cardCount.gameObject.SetActive(true);
                 m_cardCount.text = string.Format("剩餘 {0} 張", count);
             }
             else

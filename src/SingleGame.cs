@@ -35,6 +35,8 @@ public class SingleGame
     List<CardVo> m_lastCards = null;
     int m_curGameIndex = 1;
     int m_maxGameIndex = 4;
+    int[] m_accCoin = new int[4];
+    int[] m_accExp = new int[4];
     int m_RobotThinkTime = 0;
     int m_StartTime = 0;
     int m_lastEndTime = 0;
@@ -59,6 +61,8 @@ public class SingleGame
     {
         m_SingleGame = true;
         m_curGameIndex = 1;
+        m_accCoin = new int[4];
+        m_accExp = new int[4];
         NetHelper.Instance.SetModel(enGameModel.enSingleGame);
     }
 
@@ -347,6 +351,10 @@ public class SingleGame
             result.coin = win ? 200 : -20;
             result.exp = win ? 100 : 10;
             result.totalMultiplier = win ? 0 : 1;
+            m_accCoin[i] += result.coin;
+            m_accExp[i] += result.exp;
+            p.accumulateCoin = m_accCoin[i];
+            p.accumulateExp = m_accExp[i];
             p.profile = m_players[i];
             p.stamp = new List<string>();
             res.players.Add(p);

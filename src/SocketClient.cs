@@ -335,14 +335,15 @@ public class SocketClient
                 continue;
             }
 
-            if (msgRes.payload == null || msgRes.payload.IndexOf("error") == -1)
+            NetMsgError msgError = JsonUtil.DeserializeJsonToObject<NetMsgError>(msgRes.payload);
+            if (msgError == null || msgError.error == null)
             {
                 if (CallBack != null)
                     CallBack(new NetMsg(msgRes));
             }
             else
             {
-                UIHelper.ShowNetMsgError(m_serverType, JsonUtil.DeserializeJsonToObject<NetMsgError>(msgRes.payload));
+                UIHelper.ShowNetMsgError(m_serverType, msgError);
             }
         }
     }
