@@ -506,11 +506,15 @@ public class BagView : UIView
         // The fourth label has its own text because it shows the cap. Each text is a format string
         // filled with that slot's count.
         string[] tabContent = new string[] { content , content , content , contentAll };
+        // The previous box's listeners go first: turning one toggle on turns the others off.
+        foreach (string name in OpenToggleName)
+        {
+            GoHelper.Get<Toggle>(m_openBoxNode, name).onValueChanged.RemoveAllListeners();
+        }
         for (int index = 0; index < OpenBoxNumArray.Length; ++index)
         {
             Toggle toggle = GoHelper.Get<Toggle>(m_openBoxNode, OpenToggleName[index]);
             // Only the first toggle starts on, which matches m_boxOpenNum being reset to 1.
-            toggle.onValueChanged.RemoveAllListeners();
             toggle.isOn = index == 0 ? true : false;
 
             Text togText = GoHelper.Get<Text>(toggle, "txt_tab");

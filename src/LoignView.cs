@@ -59,6 +59,7 @@ public class LoignView : UIView
         Button btn_login = GoHelper.Get<Button>(go.transform, "btn_login");
         btn_login.onClick.AddListener(() =>
         {
+            TestUser.Account = m;
             SceneUtil.ReplaceScene("Loading");
         });
     }

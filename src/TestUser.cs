@@ -2,12 +2,16 @@
 /// The Class Test User is for development purposes & testing
 /// </summary>
 public class TestUser {
+    /// <summary>The account picked in the account list; null: the fixed sample user.</summary>
+    public static AccountsVo Account;
+
     /// <summary>Initializes a new instance of the <see cref="TestUser"/> class.</summary>
     public TestUser(){
     }
 
     /// <summary>
-    /// Every call builds a new login record with fixed values, so a caller may edit the result
+    /// Every call builds a new login record with fixed values (or the picked account's uid and
+    /// access token), so a caller may edit the result
     /// without affecting later calls.
     /// </summary>
     public static SdkLoginInfo GetUser(){
@@ -19,6 +23,11 @@ public class TestUser {
 		user.name = "Player";
 		user.token = "YOUR_TOKEN_HERE";
 		user.accessToken = "YOUR_ACCESS_TOKEN_HERE";
+		if (Account != null)
+		{
+			user.uid = Account.uid;
+			user.accessToken = Account.access_token;
+		}
 		user.googleId = string.Empty;
 		loginInfo.touchUser = user;
 		loginInfo.deviceId = "POSTMAN";

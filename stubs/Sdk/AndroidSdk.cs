@@ -1,7 +1,8 @@
 // Plain stand-in for the Android SDK: the static Java class the game calls through
 // AndroidJavaClass.CallStatic. A call the game hears back from is answered as the SDK answers, with
 // UnitySendMessage("SdkManager", "SdkCallbackMessage", json) on the main thread in a later frame;
-// the other calls get no answer. It signs in one device user, prices products from their ids,
+// the other calls get no answer. It signs in one device user (the account of the sample user the
+// game's TestUser holds, whose access token the stand-in server knows), prices products from their ids,
 // answers every purchase unpaid, keeps a small offer count, and has no account service, so a bind
 // answers failed.
 using System;
@@ -15,7 +16,7 @@ namespace StubSdk
     public static class AndroidSdk
     {
         public const string ClassName = "com.galrovex.sdk.UnityCallAndroid";
-        public const string Uid = "100001";
+        public const string Uid = "382052";
 
         // Billing answers unpaid; only tests set it.
         public static bool Paid;
@@ -24,7 +25,6 @@ namespace StubSdk
         public static string AccessToken { get; private set; }
 
         private static readonly List<KeyValuePair<int, string>> s_answers = new List<KeyValuePair<int, string>>();
-        private static string s_appId = "";
 
         public static void Register()
         {
@@ -39,11 +39,10 @@ namespace StubSdk
             switch (method)
             {
                 case "initSDK":
-                    s_appId = Arg(args, 0);
                     Answer("initSdk", 0, "");
                     break;
                 case "login":
-                    AccessToken = "at." + s_appId + "." + rand;
+                    AccessToken = "YOUR_ACCESS_TOKEN_HERE";
                     Answer("login", 0, JsonConvert.SerializeObject(new
                     {
                         touchUser = new { uid = Uid, name = "Guest" + Uid, token = "tk." + rand, accessToken = AccessToken, googleId = "" },

@@ -5,6 +5,7 @@
 // ServerError for an error reply.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace StubServer
@@ -111,9 +112,13 @@ namespace StubServer
                 On(role, "ping", (s, req) => new Reply("pong", "{}"));
             }
 
-            // Login server: the SDK access token for a session token (GameLoginReq -> r:{token}).
+            // Login server: the SDK access token for a session token (GameLoginReq -> r:{token}); the
+            // account of that access token becomes the player.
             On(Role.Login, "userExchangeToken", (s, req) =>
             {
+                Account account = S.Accounts.FirstOrDefault(a => a.access_token != null && a.access_token == Str(req, "value"));
+                if (account == null) throw new ServerError("INVALID_PARAMS", "No account has this access token.");
+                S.Player = S.Players[int.Parse(account.uid)];
                 S.Player.timeZoneOffset = Int(req, "timeZoneOffset");
                 string token = "tok-" + S.Player.uid + "-" + Guid.NewGuid().ToString("N").Substring(0, 8);
                 S.Tokens[token] = S.Player.uid;

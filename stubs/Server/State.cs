@@ -68,6 +68,14 @@ namespace StubServer
                     new TitleRow { title = 2, expireDateline = now + 7 * day },
                 },
             };
+            Players[Player.uid] = Player;
+            Players[100002] = new Player
+            {
+                uid = 100002, name = "Mei", avatar = 2, title = 2, exp = 120, level = 8, gem = 40, coin = 82000,
+                giftPoint = 55, vip = 1, inviteCode = "MEI002", country = "HK", registerDateline = now - 200 * day,
+                lastDateline = now - 600, gameStat = new GameStat { playCount = 300, winCount = 110, loseCount = 185, winStreak = 1, last100WinRate = 38 },
+                availableTitle = new List<TitleRow> { new TitleRow { title = 2, expireDateline = 0 } },
+            };
             Items.Add(new ItemRow { typeId = 1, quantity = 1, createDateline = now - day });
             Items.Add(new ItemRow { typeId = 3, quantity = 1, createDateline = now - day });
             Items.Add(new ItemRow { typeId = 8, quantity = 2, createDateline = now - day });

@@ -1,5 +1,5 @@
 // Plain stand-in for the game's servers: the profile area's state. The countries a player may pick,
-// the gift codes and which of them are redeemed, and the dev accounts LoginScene lists.
+// the gift codes and which of them are redeemed, and the dev accounts LoginScene lists with their profiles.
 using System.Collections.Generic;
 
 namespace StubServer
@@ -16,6 +16,10 @@ namespace StubServer
             { "GEMS10", new List<Reward> { new Reward { type = "currency", typeId = 2, quantity = 10 } } },
         };
         public HashSet<string> RedeemedCodes = new HashSet<string>();
+
+        /// <summary>The profile of each account with an access token, by uid; userExchangeToken makes
+        /// the one it logs in the Player.</summary>
+        public Dictionary<int, Player> Players = new Dictionary<int, Player>();
 
         /// <summary>user_get_accounts: uid, session token and SDK access token (null: not usable).</summary>
         public List<Account> Accounts = new List<Account>

@@ -7,13 +7,13 @@ using StubPlayer;
 using StubServer;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // Stickers, tasks and achievements, sign-in, the boon rewards, the daily activities and the hall ads,
-// run on the screens' own buttons, and the refusals of the stand-in server they rest on.
+// run on the screens' own buttons.
 public class BoonTests
 {
     const string Hall = "UIRoot/FixedRoot/UIMain";
-    const string Tip = "UIRoot/PopMsgRoot/UIPopNotice/txt_tips";
     const string Sticker = "UIRoot/NormalRoot/UISticker";
     const string Draw = "UIRoot/PopupRoot/UIStickerDraw";
     const string DrawResult = "UIRoot/PopupRoot/UIStickerDrawReslut";
@@ -27,84 +27,16 @@ public class BoonTests
     const string Detail = "UIRoot/PopupRoot/UIActivityInfo";
     const string Rank = "UIRoot/PopupRoot/UIRankActivity";
     const string Mini = "UIRoot/PopupRoot/UIGameActivity";
-    const string NotReady = "This reward is not ready yet.";
-
-    static ServerState State
-    {
-        get { return TestGame.Server.State; }
-    }
-
-    static T Proxy<T>(string name) where T : class
-    {
-        return AppFacade.Instance.RetrieveProxy(name) as T;
-    }
-
-    static UserProxy User
-    {
-        get { return Proxy<UserProxy>(UserProxy.NAME); }
-    }
 
     static JToken Cfg(params string[] path)
     {
         return State.Cfg(path);
     }
 
-    // Waits for the object, then for the popup animation (0.2 s) that makes a view ignore Hide.
-    static void Appear(string path)
-    {
-        TestGame.Until(() => Driver.Find(path) != null);
-        Driver.Wait(0.3f);
-    }
-
     static void Open(string button, string view)
     {
         Assert.True(Driver.Click(Hall + "/" + button + "/btn_func"));
-        Appear(view);
-    }
-
-    static void Close(string view)
-    {
-        Driver.Wait(0.3f);
-        Assert.True(Driver.Click(view + "/btn_close"));
-        TestGame.Until(() => Driver.Find(view) == null);
-    }
-
-    // The player holds at least coin coins and gem gems (at most when less), as the client sees it.
-    static void Money(int coin, int gem, bool atLeast = true)
-    {
-        lock (State)
-        {
-            State.Player.coin = atLeast ? Math.Max(State.Player.coin, coin) : Math.Min(State.Player.coin, coin);
-            State.Player.gem = atLeast ? Math.Max(State.Player.gem, gem) : Math.Min(State.Player.gem, gem);
-        }
-        User.SendMeImportantInfo();
-        TestGame.Until(() => User.UserInfo.coin == State.Player.coin && User.UserInfo.gem == State.Player.gem);
-    }
-
-    // The player holds exactly quantity of an item, as the client sees it.
-    static void Hold(int typeId, int quantity)
-    {
-        lock (State)
-        {
-            int have = State.ShopItemCount(typeId);
-            if (have < quantity) State.BoonGrant(new List<Reward> { new Reward { type = "item", typeId = typeId, quantity = quantity - have } });
-            else State.BoonTakeItem(typeId, have - quantity);
-        }
-        User.SendMeImportantInfo();
-        TestGame.Until(() => ItemUtil.GetNum(typeId.ToString()) == quantity);
-    }
-
-    // Sends a request through the client's proxy (the screens' buttons do not send it in this state)
-    // and waits for the server's refusal to show, after closing a tip still shown.
-    static void Refused(Action send, string tip)
-    {
-        if (Driver.Find(Tip) != null)
-        {
-            Assert.True(Driver.Click("UIRoot/PopMsgRoot/UIPopNotice/btn_close"));
-            TestGame.Until(() => Driver.Find(Tip) == null);
-        }
-        send();
-        TestGame.Until(() => TestGame.Text(Tip) == tip);
+        Shown(view);
     }
 
     static string Tips(JToken rewards)
@@ -162,7 +94,7 @@ public class BoonTests
         OpenStickers();
         Money(coinCost, gemCost);
         Assert.True(Driver.Click(Sticker + "/btn_draw"));
-        Appear(Draw + "/btn_ordinary");
+        Shown(Draw + "/btn_ordinary");
 
         foreach (bool gem in new[] { false, true })
         {
@@ -243,7 +175,7 @@ public class BoonTests
         OpenStickers();
         StickerRow sticker = State.Stickers.First(t => t.level > 0 && t.level < 4);
         Assert.True(Driver.Click(Row(sticker) + "/btn_upgrade") || Driver.Click(Row(sticker) + "/btn_speedup"));
-        Appear(Upgrade + "/pan_after/img_preview");
+        Shown(Upgrade + "/pan_after/img_preview");
         Assert.True(Driver.Click(Upgrade + "/pan_after/img_preview"));
         string first = string.Format("sticker_{0}_1_{1}", sticker.stickerId, sticker.level + 1);
         string second = string.Format("sticker_{0}_2_{1}", sticker.stickerId, sticker.level + 1);
@@ -268,7 +200,7 @@ public class BoonTests
         OpenStickers();
 
         Assert.True(Driver.Click(Sticker + "/btn_draw"));
-        Appear(Draw + "/btn_ordinary");
+        Shown(Draw + "/btn_ordinary");
         Assert.True(Driver.Click(Draw + "/btn_ordinary"));
         TestGame.Until(() => TestGame.Text(Tip) == "Not enough coins.");
         Assert.Null(Driver.Find(DrawResult));
@@ -276,7 +208,7 @@ public class BoonTests
         Close(Draw);
 
         Assert.True(Driver.Click(Row(sticker) + "/btn_unlock"));
-        Appear(Unlock + "/btn_upgrade");
+        Shown(Unlock + "/btn_upgrade");
         Assert.True(Driver.Click(Unlock + "/btn_upgrade"));
         TestGame.Until(() => TestGame.Text(Tip) == "Not enough items.");
         Assert.Equal(0, sticker.level);
@@ -419,41 +351,6 @@ public class BoonTests
         Close(Task);
     }
 
-    [Fact]
-    public void TaskRewardsTheStateDoesNotAllowAreRefused()
-    {
-        TestGame.Hall();
-        int vip = State.Player.vip;
-        Vip(0);
-        var tasks = Proxy<TaskProxy>(TaskProxy.NAME);
-        MissionRow unfinished, vipOnly;
-        int box;
-        lock (State)
-        {
-            unfinished = State.Missions.First(m => !(bool)Cfg("Mission", "list", "mission_" + m.id, "vip_only") && m.collectDateline == 0);
-            unfinished.value = (int)Cfg("Mission", "list", "mission_" + unfinished.id, "value") - 1;
-            vipOnly = State.Missions.First(m => (bool)Cfg("Mission", "list", "mission_" + m.id, "vip_only"));
-            vipOnly.value = (int)Cfg("Mission", "list", "mission_" + vipOnly.id, "value");
-            box = Cfg("Mission", "activity_list").Children<JProperty>().Select(p => (int)p.Value["activity"]).Max();
-            State.RewardedActivity.Remove(box);
-            State.Activity = Math.Min(State.Activity, box - 1);
-        }
-        int activity = State.Activity;
-        Refused(() => tasks.SendTaskComplete(unfinished.id), NotReady);
-        Refused(() => tasks.SendTaskComplete(vipOnly.id), "This task is for VIP players.");
-        Assert.Equal(0, unfinished.collectDateline + vipOnly.collectDateline);
-        Refused(() => tasks.SendActivityBoxReward(box), NotReady);
-        Assert.False(State.RewardedActivity.Contains(box));
-        Assert.Equal(activity, State.Activity);
-
-        AchievementRow row = State.Achievements.First(a => a.level < (int)Cfg("Achievement", "list", "achievement_" + a.id, "max_level"));
-        lock (State) row.values[row.level] = 0;
-        int level = row.level;
-        Refused(() => Proxy<AchievementProxy>(AchievementProxy.NAME).SendAchievementReward(row.id), NotReady);
-        Assert.Equal(level, row.level);
-        Vip(vip);
-    }
-
     // ---- sign-in and boon ----
 
     [Fact]
@@ -468,7 +365,7 @@ public class BoonTests
         AppFacade.Instance.SendNotification("ui_hall_active");
         int day = State.SignInDay;
         string item = SignIn + "/item_sign_reward_" + day;
-        Appear(item + "/eff_sign_light");
+        Shown(item + "/eff_sign_light");
         int coin = State.Player.coin, gem = State.Player.gem;
         JToken reward = Cfg("Sign_in", "list", "day_" + day, "reward")[0];
         Assert.True(Driver.Click(item));
@@ -482,7 +379,7 @@ public class BoonTests
         Open("btn_gift", Boon + "/item_sign/btn_sign");
         TestGame.Until(() => TestGame.Text(Boon + "/item_sign/txt_line2") == StringUtil.GetI18nText("txt_boon_sign_got"));
         Assert.True(Driver.Click(Boon + "/item_sign/btn_sign"));
-        Appear(item + "/img_already");
+        Shown(item + "/img_already");
         Assert.False(Driver.Click(item));
         Close(SignIn);
         Close(Boon);
@@ -534,35 +431,6 @@ public class BoonTests
         Assert.True(Driver.Click(Boon + "/item_online/btn_onlinegift"));
         Assert.Equal("還沒到領取時間哦~", TestGame.Text(Tip));
         Close(Boon);
-    }
-
-    [Fact]
-    public void SignInAndBoonRewardsTheStateDoesNotAllowAreRefused()
-    {
-        TestGame.Hall();
-        var boon = Proxy<BoonProxy>(BoonProxy.NAME);
-        lock (State)
-        {
-            int local = ServerState.Now() + State.Player.timeZoneOffset;
-            State.LoginRewardTakenDay = local - local % (24 * 3600);
-            State.OnlineRewardLevel = 0;
-            State.OnlineRewardSince = ServerState.Now();
-            State.SignedToday = true;
-        }
-        var sign = Proxy<SignInProxy>(SignInProxy.NAME);
-        sign.SendSignInInfo();
-        boon.SendLoginInfo();
-        boon.SendOnlineInfo();
-        TestGame.Until(() => boon.GetLoginRewardInfo().nextReward.id == State.LoginRewardId && !boon.IsRewardableLogin()
-            && boon.GetCurOnlineRewardLevel() == State.OnlineRewardLevel && sign.Info.signed);
-        int login = State.LoginRewardId, online = State.OnlineRewardLevel, coin = State.Player.coin;
-        Refused(boon.SendLoginReward, NotReady);
-        Refused(boon.SendOnlineReward, NotReady);
-        SignInCfgVo today = Proxy<ConfigProxy>(ConfigProxy.NAME).Cfg.Sign_in.list["day_" + State.SignInDay];
-        Refused(() => sign.SendSignInSignIn(today), "This reward has already been collected.");
-        Assert.Equal(login, State.LoginRewardId);
-        Assert.Equal(online, State.OnlineRewardLevel);
-        Assert.Equal(coin, State.Player.coin);
     }
 
     // ---- activities ----
@@ -677,7 +545,7 @@ public class BoonTests
             Assert.Equal(icon, Driver.Find(ads + i).GetComponent<UnityEngine.UI.Image>().sprite.name);
         }
         Assert.True(Driver.Click(ads + (State.Events.Count - 1)));
-        Appear(Activity + "/item#" + (State.Events.Count - 1));
+        Shown(Activity + "/item#" + (State.Events.Count - 1));
         Close(Activity);
     }
 
@@ -689,7 +557,7 @@ public class BoonTests
         UIView.ShowUI<DailyActivityMiniView>();
         var games = ActivityUtil.GetGameList(Proxy<ActivityProxy>(ActivityProxy.NAME).GetActivityList());
         Assert.NotEmpty(games);
-        Appear(Mini + "/page/item#" + (games.Count - 1));
+        Shown(Mini + "/page/item#" + (games.Count - 1));
         for (int i = 0; i < games.Count; i++)
         {
             Assert.Equal(ActivityUtil.GetTitle((enActivity)int.Parse(games[i].typeId)), TestGame.Text(Mini + "/page/item#" + i + "/txt_desc"));

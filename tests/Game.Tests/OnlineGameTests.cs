@@ -7,6 +7,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 // The online game from the hall's buttons against the stand-in server: zones, quick play, matching,
 // a table played to its end, and the table's tools.
@@ -19,11 +20,6 @@ public class OnlineGameTests
     const string MeView = TableView + "go_me/UIGameMe/";
     const string RoundResult = "UIRoot/NormalRoot/UIRountReslut";
     const string AllResult = "UIRoot/NormalRoot/UIAllResult";
-
-    static ServerState State
-    {
-        get { return TestGame.Server.State; }
-    }
 
     static T Locked<T>(Func<ServerState, T> read)
     {
@@ -234,6 +230,8 @@ public class OnlineGameTests
                 // Settings open from the table and close.
                 Assert.True(Driver.Click(TableView + "content_setting/btn_setting"));
                 TestGame.Until(() => Driver.Find("UIRoot/PopupRoot/UISetting/btn_close") != null);
+                Assert.False(Driver.Find("UIRoot/PopupRoot/UISetting/btn_redeem").GetComponent<Button>().interactable);
+                Assert.False(Driver.Find("UIRoot/PopupRoot/UISetting/btn_google").GetComponent<Button>().interactable);
                 Driver.Wait(0.3f);
                 Assert.True(Driver.Click("UIRoot/PopupRoot/UISetting/btn_close"));
                 TestGame.Until(() => Driver.Find("UIRoot/PopupRoot/UISetting") == null);

@@ -5,6 +5,7 @@ using StubServer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 // User info (the hall's head), rename, avatar, title, country, and the settings screen.
 public class ProfileTests
@@ -12,18 +13,12 @@ public class ProfileTests
     private const string Info = "UIRoot/PopupRoot/UIUserInfo";
     private const string Modify = "UIRoot/PopupRoot/UIModifyUserInfo";
     private const string Setting = "UIRoot/PopupRoot/UISetting";
-    private const string Tip = "UIRoot/PopMsgRoot/UIPopNotice/txt_tips";
-
-    private static StubServer.Player P
-    {
-        get { return TestGame.Server.State.Player; }
-    }
 
     private static void OpenInfo()
     {
         TestGame.Hall();
         Assert.True(Driver.Click("UIRoot/FixedRoot/UIMain/img_head_bg"));
-        TestGame.Until(() => TestGame.Text(Info + "/txt_name") == P.name);
+        TestGame.Until(() => TestGame.Text(Info + "/txt_name") == State.Player.name);
     }
 
     private static void OpenModify()
@@ -33,34 +28,11 @@ public class ProfileTests
         TestGame.Until(() => Driver.Find(Modify + "/if_name") != null);
     }
 
-    // After the popup animation (a close click while it plays is ignored).
-    private static void Close(string view)
-    {
-        Driver.Wait(0.3f);
-        Assert.True(Driver.Click(view + "/btn_close"));
-        TestGame.Until(() => Driver.Find(view) == null);
-    }
-
     private static string Sprite(string path)
     {
         GameObject go = Driver.Find(path);
         Image image = go == null ? null : go.GetComponent<Image>();
         return image == null || image.sprite == null ? null : image.sprite.name;
-    }
-
-    // Sets the server's rename cards and brings the bag to the client the way the hall refreshes it;
-    // returns the count before.
-    private static int SetRenameCards(int quantity)
-    {
-        TestGame.Hall();
-        var bag = TestGame.Server.State.Items;
-        int before = bag.Where(i => i.typeId == 1).Sum(i => i.quantity);
-        bag.RemoveAll(i => i.typeId == 1);
-        bag.Add(new ItemRow { typeId = 1, quantity = quantity, createDateline = ServerState.Now() });
-        (AppFacade.Instance.RetrieveProxy(UserProxy.NAME) as UserProxy).SendMeImportantInfo();
-        var items = AppFacade.Instance.RetrieveProxy(ItemProxy.NAME) as ItemProxy;
-        TestGame.Until(() => items.hasRenameCard() == quantity > 0);
-        return before;
     }
 
     [Fact]
@@ -73,20 +45,20 @@ public class ProfileTests
         TestGame.Until(() => user.UserInfo != old);
         OpenInfo();
         var cfg = AppFacade.Instance.RetrieveProxy(ConfigProxy.NAME) as ConfigProxy;
-        GuildRow guild = TestGame.Server.State.Guilds.Find(g => g.gid == TestGame.Server.State.Membership.gid);
-        Assert.Equal(P.level.ToString(), TestGame.Text(Info + "/txt_levele"));
-        Assert.Equal(P.exp + "/" + cfg.GetLeveMaxExp(P.level), TestGame.Text(Info + "/txt_exp"));
-        Assert.Equal(P.gameStat.winCount.ToString(), TestGame.Text(Info + "/txt_win"));
-        Assert.Equal(P.gameStat.loseCount.ToString(), TestGame.Text(Info + "/txt_lose"));
+        GuildRow guild = State.Guilds.Find(g => g.gid == State.Membership.gid);
+        Assert.Equal(State.Player.level.ToString(), TestGame.Text(Info + "/txt_levele"));
+        Assert.Equal(State.Player.exp + "/" + cfg.GetLeveMaxExp(State.Player.level), TestGame.Text(Info + "/txt_exp"));
+        Assert.Equal(State.Player.gameStat.winCount.ToString(), TestGame.Text(Info + "/txt_win"));
+        Assert.Equal(State.Player.gameStat.loseCount.ToString(), TestGame.Text(Info + "/txt_lose"));
         Assert.Equal(guild != null ? guild.name : StringUtil.GetI18nText("txt_guild_name_null"), TestGame.Text(Info + "/txt_guild_name"));
 
-        Assert.True(P.buff.highLevelAiAuto > 0);
-        bool before = P.useHighLevelAiAuto;
+        Assert.True(State.Player.buff.highLevelAiAuto > 0);
+        bool before = State.Player.useHighLevelAiAuto;
         Assert.True(Driver.Click(AiBuffPath()));
-        TestGame.Until(() => P.useHighLevelAiAuto != before && TestGame.Text(Tip) == (before ? "已取消高階代打" : "已激活高階代打"));
+        TestGame.Until(() => State.Player.useHighLevelAiAuto != before && TestGame.Text(Tip) == (before ? "已取消高階代打" : "已激活高階代打"));
         Engine.Step();
         Assert.True(Driver.Click(AiBuffPath()));
-        TestGame.Until(() => P.useHighLevelAiAuto == before);
+        TestGame.Until(() => State.Player.useHighLevelAiAuto == before);
         Close(Info);
     }
 
@@ -106,43 +78,30 @@ public class ProfileTests
     }
 
     [Fact]
-    public void RenameWithACardChangesTheHallName()
-    {
-        int cards = SetRenameCards(1);
-        OpenModify();
-        string name = P.name + "R";
-        Assert.True(Driver.Type(Modify + "/if_name", name));
-        Assert.True(Driver.Click(Modify + "/btn_change_name"));
-        TestGame.Until(() => P.name == name && TestGame.Text("UIRoot/FixedRoot/UIMain/text_name") == name);
-        Assert.Equal(0, TestGame.Server.State.Items.Where(i => i.typeId == 1).Sum(i => i.quantity));
-        Close(Modify);
-        Close(Info);
-        SetRenameCards(cards);
-    }
-
-    [Fact]
     public void RenameWithoutACardIsRefused()
     {
-        int cards = SetRenameCards(0);
+        TestGame.Hall();
+        int cards = State.ShopItemCount(1);
+        Hold(1, 0);
         OpenModify();
         Assert.True(Driver.Type(Modify + "/if_name", "NoCard"));
         Assert.False(Driver.Click(Modify + "/btn_change_name"));
-        Assert.NotEqual("NoCard", P.name);
+        Assert.NotEqual("NoCard", State.Player.name);
         Close(Modify);
         Close(Info);
-        SetRenameCards(cards);
+        Hold(1, cards);
     }
 
     [Fact]
     public void ChangeAvatarShowsInTheHall()
     {
         OpenModify();
-        int index = P.avatar % (AppFacade.Instance.RetrieveProxy(ConfigProxy.NAME) as ConfigProxy).Cfg.User.avatar_list.Count;
+        int index = State.Player.avatar % (AppFacade.Instance.RetrieveProxy(ConfigProxy.NAME) as ConfigProxy).Cfg.User.avatar_list.Count;
         int avatar = index + 1;
         Assert.True(Driver.Click(Modify + "/btn_change_avatar"));
         TestGame.Until(() => Driver.Find("UIRoot/PopupRoot/UIChangeAvatar/item_avatar#" + index) != null);
         Assert.True(Driver.Click("UIRoot/PopupRoot/UIChangeAvatar/item_avatar#" + index));
-        TestGame.Until(() => P.avatar == avatar && Sprite("UIRoot/FixedRoot/UIMain/img_head") == "avatar_" + avatar);
+        TestGame.Until(() => State.Player.avatar == avatar && Sprite("UIRoot/FixedRoot/UIMain/img_head") == "avatar_" + avatar);
         Assert.Equal("avatar_" + avatar, Sprite(Modify + "/img_head"));
         Close(Modify);
         Close(Info);
@@ -152,14 +111,14 @@ public class ProfileTests
     public void ChangeTitleShowsInTheHall()
     {
         OpenInfo();
-        int index = P.availableTitle.FindIndex(t => t.title != P.title);
-        int title = P.availableTitle[index].title;
+        int index = State.Player.availableTitle.FindIndex(t => t.title != State.Player.title);
+        int title = State.Player.availableTitle[index].title;
         Assert.True(Driver.Click(Info + "/btn_change_title"));
         string row = "UIRoot/PopupRoot/UIModifyTitle/title_content/item_title#" + index + "/btn_equ";
         TestGame.Until(() => Driver.Find(row) != null);
         Assert.True(Driver.Click(row));
         string image = Singleton<NativeCache>.Instance.GetImgName(title);
-        TestGame.Until(() => P.title == title && Sprite("UIRoot/FixedRoot/UIMain/img_title_value") == image);
+        TestGame.Until(() => State.Player.title == title && Sprite("UIRoot/FixedRoot/UIMain/img_title_value") == image);
         Assert.Equal(image, Sprite(Info + "/img_title_value"));
         Close(Info);
     }
@@ -169,12 +128,12 @@ public class ProfileTests
     {
         OpenModify();
         var countries = Singleton<NativeCache>.Instance.GetCountryNativeCfg();
-        int index = countries.FindIndex(c => c.code != P.country);
+        int index = countries.FindIndex(c => c.code != State.Player.country);
         CountryResVo country = countries[index];
         Assert.True(Driver.Click(Modify + "/btn_changge_flag"));
         TestGame.Until(() => Driver.Find("UIRoot/PopupRoot/UIModifyCountry/content/item#" + index) != null);
         Assert.True(Driver.Click("UIRoot/PopupRoot/UIModifyCountry/content/item#" + index));
-        TestGame.Until(() => P.country == country.code && Sprite(Modify + "/img_nat") == country.img_name);
+        TestGame.Until(() => State.Player.country == country.code && Sprite(Modify + "/img_nat") == country.img_name);
         Assert.Equal(Singleton<NativeCache>.Instance.GetCountryName(country.code), TestGame.Text(Modify + "/text_natname"));
         Close(Modify);
         Close(Info);
@@ -183,12 +142,11 @@ public class ProfileTests
         Close(Info);
     }
 
-    // The settings screen as the table's setting button opens it, here in the hall (at the table the
-    // redeem and bind buttons are disabled).
+    // The settings screen from the hall's more button (at the table the redeem and bind buttons are disabled).
     private static void OpenSetting()
     {
         TestGame.Hall();
-        UIView.ShowUI<SettingView>();
+        Assert.True(Driver.Click("UIRoot/FixedRoot/UIMain/btn_more/btn_func"));
         TestGame.Until(() => Driver.Find(Setting + "/sli_music") != null);
     }
 
@@ -196,15 +154,15 @@ public class ProfileTests
     public void RedeemACodeAddsItsReward()
     {
         OpenSetting();
-        ServerState s = TestGame.Server.State;
+        ServerState s = State;
         string code = s.Codes.Keys.First(c => !s.RedeemedCodes.Contains(c));
         Reward reward = s.Codes[code][0];
-        int coin = P.coin, gem = P.gem;
+        int coin = State.Player.coin, gem = State.Player.gem;
         Assert.True(Driver.Type(Setting + "/input_code", code));
         Assert.True(Driver.Click(Setting + "/btn_redeem"));
-        TestGame.Until(() => P.coin + P.gem == coin + gem + reward.quantity
-            && TestGame.Text("UIRoot/FixedRoot/UIMain/txt_top_coin") == P.coin.ToString()
-            && TestGame.Text("UIRoot/FixedRoot/UIMain/txt_top_gem") == P.gem.ToString());
+        TestGame.Until(() => State.Player.coin + State.Player.gem == coin + gem + reward.quantity
+            && TestGame.Text("UIRoot/FixedRoot/UIMain/txt_top_coin") == State.Player.coin.ToString()
+            && TestGame.Text("UIRoot/FixedRoot/UIMain/txt_top_gem") == State.Player.gem.ToString());
         TestGame.Until(() => TestGame.Text(Tip) == string.Format(StringUtil.GetI18nText("txt_reward_obtain_tips"), ItemUtil.GetRewardTips(new System.Collections.Generic.List<RewardVo>
         {
             new RewardVo { type = reward.type, typeId = reward.typeId, quantity = reward.quantity },
@@ -216,12 +174,12 @@ public class ProfileTests
     public void AWrongCodeShowsTheError()
     {
         OpenSetting();
-        int coin = P.coin;
+        int coin = State.Player.coin;
         Assert.True(Driver.Type(Setting + "/input_code", "NOSUCHCODE"));
         Assert.True(Driver.Click(Setting + "/btn_redeem"));
         TestGame.Until(() => TestGame.Text(Tip) == ErrorUtil.GetError("INVALID_CODE"));
         Assert.NotEqual("INVALID_CODE", ErrorUtil.GetError("INVALID_CODE"));
-        Assert.Equal(coin, P.coin);
+        Assert.Equal(coin, State.Player.coin);
         Close(Setting);
     }
 

@@ -4,6 +4,7 @@ using StubSdk;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static TestGame;
 
 // The SDK path on the stand-in Android. The shared program restarts on Android for a test and on the
 // desktop after it: a new SdkManager reads the platform in Awake, as at start.
@@ -17,6 +18,7 @@ public class SdkTests
             var user = (UserProxy)AppFacade.Instance.RetrieveProxy(UserProxy.NAME);
             Assert.Equal(AndroidSdk.AccessToken, user.SdkInfo.touchUser.accessToken);
             Assert.Equal(AndroidSdk.Uid, user.SdkInfo.touchUser.uid);
+            Assert.Equal("Guest" + AndroidSdk.Uid, user.SdkInfo.touchUser.name);
         });
     }
 
@@ -35,6 +37,22 @@ public class SdkTests
             Assert.Equal(gem, TestGame.Server.State.Player.gem);
             Assert.Equal(coin, TestGame.Server.State.Player.coin);
             Driver.Click("UIRoot/NormalRoot/UIStore/btn_close");
+        });
+    }
+
+    [Fact]
+    public void BindingFromTheHallsSettingsGoesThroughTheSdkAndShowsItsFailure()
+    {
+        OnAndroid(() =>
+        {
+            const string setting = "UIRoot/PopupRoot/UISetting";
+            Assert.True(Driver.Click("UIRoot/FixedRoot/UIMain/btn_more/btn_func"));
+            Shown(setting + "/btn_google");
+            Assert.True(Driver.Click(setting + "/btn_google"));
+            Until(() => Driver.Find("UIRoot/PopMsgRoot/UIMessageBox/btn_right") != null);
+            Assert.True(Driver.Click("UIRoot/PopMsgRoot/UIMessageBox/btn_right"));
+            Until(() => Text(Tip) == "綁定賬號失敗！");
+            Close(setting);
         });
     }
 

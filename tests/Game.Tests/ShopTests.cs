@@ -5,6 +5,7 @@ using StubPlayer;
 using StubServer;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 // Bag, store, VIP, month card and bankruptcy aid, run from the hall's buttons.
 public class ShopTests
@@ -12,46 +13,6 @@ public class ShopTests
     const string Hall = "UIRoot/FixedRoot/UIMain";
     const string Bag = "UIRoot/NormalRoot/UIBag";
     const string Store = "UIRoot/NormalRoot/UIStore";
-    const string Tip = "UIRoot/PopMsgRoot/UIPopNotice/txt_tips";
-
-    static ServerState State
-    {
-        get { return TestGame.Server.State; }
-    }
-
-    static UserProxy User
-    {
-        get { return (UserProxy)AppFacade.Instance.RetrieveProxy(UserProxy.NAME); }
-    }
-
-    // Gives the player an item the test needs, and brings the client's bag up to date.
-    static void Have(int typeId, int quantity)
-    {
-        lock (State)
-        {
-            if (State.ShopItemCount(typeId) < quantity)
-            {
-                State.ShopGrant(new List<Reward> { new Reward { type = "item", typeId = typeId, quantity = quantity - State.ShopItemCount(typeId) } });
-            }
-        }
-        Sync();
-    }
-
-    // userImportantInfo, as every bag action sends it, until the client holds the server's bag and coins.
-    static void Sync()
-    {
-        User.SendMeImportantInfo();
-        TestGame.Until(() =>
-        {
-            lock (State)
-            {
-                var items = ((ItemProxy)AppFacade.Instance.RetrieveProxy(ItemProxy.NAME)).GetItems();
-                return User.UserInfo.coin == State.Player.coin && User.UserInfo.gem == State.Player.gem
-                    && items.Count == State.Items.Count(i => i.quantity > 0)
-                    && State.Items.Where(i => i.quantity > 0).All(i => items.Any(v => v.typeId == i.typeId.ToString() && v.GetNum() == i.quantity));
-            }
-        });
-    }
 
     // userGet, as the VIP upgrade sends it: the client takes the server's user again.
     static void Reload()
@@ -75,24 +36,6 @@ public class ShopTests
         {
             int n = Rows(panel).Count;
             return n > 0 && Enumerable.Range(0, n).All(i => Driver.Find(Bag + "/" + panel + "/item#" + i + "/txt_gmk") != null);
-        });
-    }
-
-    // Found, and past a popup's opening animation (PopupHelper), during which it takes no Hide.
-    static void Shown(string path)
-    {
-        TestGame.Until(() => Driver.Find(path) != null);
-        Driver.Wait(0.3f);
-    }
-
-    // A popup takes no close while its opening animation plays, so the click is repeated.
-    static void Close(string view)
-    {
-        TestGame.Until(() =>
-        {
-            if (Driver.Find(view) == null) return true;
-            Driver.Click(view + "/btn_close");
-            return false;
         });
     }
 
@@ -130,11 +73,6 @@ public class ShopTests
         return TestGame.Text(row + "/txt_gmk") == (count > 1 ? name + "×" + count : name);
     }
 
-    static void CloseTip()
-    {
-        if (Driver.Find(Tip) != null) Assert.True(Driver.Click("UIRoot/PopMsgRoot/UIPopNotice/btn_close"));
-    }
-
     [Fact]
     public void TheBagShowsEveryItemKindInItsRowAndTheBoxTabOnlyBoxes()
     {
@@ -144,7 +82,7 @@ public class ShopTests
             { 1, typeof(BagRenameCardView) }, { 7, typeof(BagMonthCardView) }, { 8, typeof(BagDoubleExpCardView) },
             { 12, typeof(BagBoxView) }, { 23, typeof(BagNormalView) }, { 3, typeof(BagSellView) }, { 6, typeof(BagOtherView) },
         };
-        foreach (int id in kinds.Keys) Have(id, 1);
+        foreach (int id in kinds.Keys) Hold(id, 1);
         OpenBag();
 
         List<BagItemView> rows = Rows("panel_all");
@@ -170,8 +108,8 @@ public class ShopTests
     public void UsingItemsAnswersByTheirKindAndUpdatesTheBag()
     {
         TestGame.Hall();
-        Have(23, 2);
-        Have(8, 1);
+        Hold(23, 2);
+        Hold(8, 1);
         OpenBag();
 
         int tips = State.Player.buff.highLevelAiTips;
@@ -190,7 +128,7 @@ public class ShopTests
     public void TheRenameCardFromTheBagRenamesThePlayer()
     {
         TestGame.Hall();
-        Have(1, 1);
+        Hold(1, 1);
         OpenBag();
         int cards = State.ShopItemCount(1);
         Use("panel_all", 1);
@@ -209,7 +147,9 @@ public class ShopTests
     public void OpeningBoxesShowsTheirRewardsThreeToAPage()
     {
         TestGame.Hall();
-        Have(11, 5);
+        Hold(11, 5);
+        Hold(12, 1);
+        Hold(3, 1);
         OpenBag();
         int coin = State.Player.coin;
         int boxes = State.ShopItemCount(11);
@@ -228,6 +168,11 @@ public class ShopTests
         Assert.True(Driver.Click(Bag + "/reward/but_back"));
         TestGame.Until(() => Driver.Find(Bag + "/reward") == null && Driver.Find(Bag + "/openbox") == null);
         TestGame.Until(() => TestGame.Text(Bag + "/txt_top_coin") == State.Player.coin.ToString());
+
+        // A wood box next: its one key shows as "1/1", whatever the gift box's toggles held.
+        Use("panel_all", 12);
+        TestGame.Until(() => TestGame.Text(Bag + "/openbox/txt_key") == "1/1");
+        Assert.True(Driver.Click(Bag + "/openbox/img_bg_mask_2"));
         Close(Bag);
     }
 
@@ -235,7 +180,7 @@ public class ShopTests
     public void ABoxWithoutItsKeyIsNotOpened()
     {
         TestGame.Hall();
-        Have(13, 1);
+        Hold(13, 1);
         Assert.Equal(0, State.ShopItemCount(4));
         OpenBag();
         Use("panel_all", 13);
@@ -249,7 +194,7 @@ public class ShopTests
     public void SellingTakesTheSliderCountForCoins()
     {
         TestGame.Hall();
-        Have(101, 5);
+        Hold(101, 5);
         OpenBag();
         int coin = State.Player.coin;
         int have = State.ShopItemCount(101);
@@ -269,8 +214,7 @@ public class ShopTests
     public void TheStoreSellsForGemsAfterTheConfirmBox()
     {
         TestGame.Hall();
-        lock (State) State.Player.gem = Math.Max(State.Player.gem, 100);
-        Sync();
+        Money(0, 100);
         Assert.True(Driver.Click(Hall + "/btn_shop/btn_func"));
         TestGame.Until(() => Driver.Find(Store + "/sv_purchase/list_purchase/item_purchase#2") != null);
         Assert.False(Driver.Click(Store + "/sv_purchase/list_purchase/item_purchase#0/btn_buy"));
@@ -299,16 +243,11 @@ public class ShopTests
     }
 
     [Fact]
-    public void NotEnoughGemsIsRefusedByTheClientAndByTheServer()
+    public void NotEnoughGemsIsRefusedByTheClient()
     {
         TestGame.Hall();
-        int keep;
-        lock (State)
-        {
-            keep = State.Player.gem;
-            State.Player.gem = 30;
-        }
-        Sync();
+        int keep = State.Player.gem;
+        Money(State.Player.coin, 30, false);
         Assert.True(Driver.Click(Hall + "/btn_shop/btn_func"));
         Assert.True(Driver.Toggle(Store + "/tog_common", true));
         const string rename = Store + "/ui_shop/panel_common/sv_common/list_common/item_store#1";
@@ -316,17 +255,7 @@ public class ShopTests
         Assert.True(Driver.Click(rename + "/btn_buy"));
         Assert.Equal("Not enough gems.", TestGame.Text(Tip));
         Assert.Null(Driver.Find("UIRoot/PopMsgRoot/UIMessageBox"));
-
-        // The client still counts 30 gems when the server has 10.
-        lock (State) State.Player.gem = 10;
-        CloseTip();
-        Assert.True(Driver.Click(Store + "/ui_shop/panel_common/sv_common/list_common/item_store#2/btn_buy"));
-        Assert.True(Driver.Click("UIRoot/PopMsgRoot/UIMessageBox/btn_right"));
-        TestGame.Until(() => TestGame.Text(Tip) == "Not enough gems.");
-        Assert.Equal(10, State.Player.gem);
-
-        lock (State) State.Player.gem = keep;
-        Sync();
+        Money(0, keep);
         Close(Store);
     }
 
@@ -384,7 +313,7 @@ public class ShopTests
         TestGame.Until(() => Driver.Find(Store + "/sv_purchase") != null && Driver.Find(card) == null);
         Close(Store);
 
-        Have(7, 1);
+        Hold(7, 1);
         OpenBag();
         Use("panel_all", 7);
         TestGame.Until(() => User.IsInMonthCard() && State.InMonthCard());

@@ -20,15 +20,15 @@ public class SingleGameTests
     public void AGameIsPlayedOnTheTablesButtonsAndTheResultsLeadBackToTheHall()
     {
         TestGame.Hall();
-        // Started as the player's --single option does; the game is made the last of the four, so
-        // that its end leads on to the all-result screen.
+        // Started as the player's --single option does; the game is made the third of the four, so
+        // that the fourth's end leads on to the all-result screen.
         SingleGame.Instance.InitSingleGame();
-        typeof(SingleGame).GetField("m_curGameIndex", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(SingleGame.Instance, 4);
+        typeof(SingleGame).GetField("m_curGameIndex", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(SingleGame.Instance, 3);
         AppFacade.Instance.SendNotification("command_close_hall");
         SceneUtil.ReplaceScene("B2Game");
 
         TestGame.Until(() => Hand().Count == 13 && MgrHelper.TabelMgr.State == enTableState.Playing);
-        Assert.Equal("4/4", TestGame.Text(TableView + "txt_progress"));
+        Assert.Equal("3/4", TestGame.Text(TableView + "txt_progress"));
 
         B2TableManager table = MgrHelper.TabelMgr;
         bool refused = false, passed = false, hinted = false;
@@ -94,11 +94,36 @@ public class SingleGameTests
         }
         Assert.Contains(table.m_players, p => p.GetHandCardCount() == 0);
 
+        // Its result screen leads on to the last game, played with Hint; there every seat that still
+        // holds cards shows how many, the first game's winner too.
+        string[] seats = { "me", "2", "3", "4" };
+        enTableSite[] sites = { enTableSite.Me, enTableSite.Next, enTableSite.Face, enTableSite.Front };
+        int[] total = seats.Select(Settlement).ToArray();
+        TestGame.Until(() => Driver.Find(RoundResult) == null && Hand().Count == 13, 40);
+        Assert.Equal("4/4", TestGame.Text(TableView + "txt_progress"));
+        TestGame.Until(() =>
+        {
+            if (Driver.Find(MeView + "game_clock") != null)
+            {
+                Driver.Click(MeView + "btn_hint");
+                if (!Driver.Click(MeView + "btn_play")) Driver.Click(MeView + "btn_pass");
+            }
+            return Driver.Find(RoundResult) != null;
+        }, 150);
+        for (int i = 0; i < seats.Length; i++)
+        {
+            int left = table.GetPlayer(sites[i]).GetHandCardCount();
+            if (left > 0) Assert.Equal("剩餘 " + left + " 張", TestGame.Text(RoundResult + "/play_settlement_" + seats[i] + "/txt_not_out"));
+            total[i] += Settlement(seats[i]);
+        }
+
         // The last game's result opens the all-result screen, whose leave goes back to the hall.
         TestGame.Until(() => Interactable(RoundResult + "/img_bg_mask", ""));
         Driver.Wait(0.5f);
         Assert.True(Driver.Click(RoundResult + "/img_bg_mask"));
         TestGame.Until(() => Driver.Find(AllResult + "/btn_leave") != null);
+        // Each seat's total is the sum of its round results.
+        Assert.Equal(total, seats.Select(s => Coin(TestGame.Text(AllResult + "/sett_" + s + "/txt_sett_num"))));
         Driver.Wait(0.5f);
         Assert.True(Driver.Click(AllResult + "/btn_leave"));
         TestGame.Until(() => SceneManager.GetActiveScene().name == "Hall" && Driver.Find("UIRoot/FixedRoot/UIMain") != null);
@@ -233,6 +258,17 @@ public class SingleGameTests
             if (card != null && card.activeInHierarchy) names.Add(card.name);
         }
         return names;
+    }
+
+    // A seat's coins on the round-result screen.
+    static int Settlement(string seat)
+    {
+        return Coin(TestGame.Text(RoundResult + "/play_settlement_" + seat + "/txt_settlement_num"));
+    }
+
+    static int Coin(string text)
+    {
+        return int.Parse(text.Replace(",", ""));
     }
 
     static string Number(string card)

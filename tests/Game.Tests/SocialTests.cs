@@ -5,6 +5,7 @@ using StubServer;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static TestGame;
 
 // Friends, guild, chat, mail and rank, run from the hall's buttons.
 public class SocialTests
@@ -12,13 +13,7 @@ public class SocialTests
     private const string Main = "UIRoot/FixedRoot/UIMain";
     private const string Social = "UIRoot/NormalRoot/UISocial";
     private const string Popup = "UIRoot/PopupRoot";
-    private const string Tip = "UIRoot/PopMsgRoot/UIPopNotice/txt_tips";
     private const string Box = "UIRoot/PopMsgRoot/UIMessageBox";
-
-    private static ServerState S
-    {
-        get { return TestGame.Server.State; }
-    }
 
     private static GuildProxy Guild
     {
@@ -60,20 +55,6 @@ public class SocialTests
     {
         Click(Social + "/btn_close");
         TestGame.Until(() => Driver.Find(Social) == null);
-    }
-
-    // A popup once its opening animation is over (a view hides only when no animation plays).
-    private static void Opened(string path)
-    {
-        TestGame.Until(() => Driver.Find(path) != null);
-        Driver.Wait(0.3f);
-    }
-
-    private static void Close(string view)
-    {
-        Driver.Wait(0.3f);
-        Click(view + "/btn_close");
-        TestGame.Until(() => Driver.Find(view) == null);
     }
 
     // The active rows of a list, and the path of the one whose Text named text shows value.
@@ -145,11 +126,11 @@ public class SocialTests
     private static void NoGuild()
     {
         TestGame.Hall();
-        if (S.Membership.gid > 0)
+        if (State.Membership.gid > 0)
         {
             // The guild's screens fetch on a join; their answers come first.
             Driver.Wait(0.2f);
-            Push(S.Membership.role == "leader" ? "GUILD_DISMISS" : "GUILD_KICK");
+            Push(State.Membership.role == "leader" ? "GUILD_DISMISS" : "GUILD_KICK");
             TestGame.Until(() => Driver.Find(Box + "/btn_middle") != null && Guild.Gid == 0);
             Click(Box + "/btn_middle");
         }
@@ -160,9 +141,9 @@ public class SocialTests
     private static void Join(GuildRow guild, string role = "member", int days = 0)
     {
         NoGuild();
-        lock (S)
+        lock (State)
         {
-            S.AddGuildMember(guild, S.Brief(), role, ServerState.Now() - days * 24 * 3600 - 1);
+            State.AddGuildMember(guild, State.Brief(), role, ServerState.Now() - days * 24 * 3600 - 1);
         }
         Push("GUILD_ACCEPT", guild.gid);
         TestGame.Until(() => Guild.Gid == guild.gid && Guild.Info != null && Guild.Info.gid == guild.gid
@@ -171,24 +152,24 @@ public class SocialTests
 
     private static GuildRow Dragons
     {
-        get { return S.GuildOf(1); }
+        get { return State.GuildOf(1); }
     }
 
     // A new guild led by the player, made with the create popup (gems topped up to its price).
     private static GuildRow Create(string name)
     {
         NoGuild();
-        lock (S)
+        lock (State)
         {
-            S.Player.gem = System.Math.Max(S.Player.gem, (int)S.Cfg("Guild", "create_gem"));
+            State.Player.gem = System.Math.Max(State.Player.gem, (int)State.Cfg("Guild", "create_gem"));
         }
         OpenSocial(false);
         Click(Social + "/btn_create");
-        Opened(Popup + "/UIGuildCreate/if_input");
+        Shown(Popup + "/UIGuildCreate/if_input");
         Type(Popup + "/UIGuildCreate/if_input", name);
         Click(Popup + "/UIGuildCreate/btn_create");
         TestGame.Until(() => TestGame.Text(Social + "/txt_guild_name") == name && Driver.Find(Popup + "/UIGuildCreate") == null);
-        return S.Guilds.Single(g => g.name == name);
+        return State.Guilds.Single(g => g.name == name);
     }
 
     // ---- friends ----
@@ -197,11 +178,11 @@ public class SocialTests
     public void FriendTabShowsTheFriendsAndTheAddPopupTheRecommendedPlayers()
     {
         OpenSocial(true);
-        int max = (int)S.Cfg("friend", "max");
-        TestGame.Until(() => TestGame.Text(Social + "/txt_friendsNum") == S.Friends.Count + "/" + max);
-        Assert.Equal(S.Friends.Select(f => f.name).OrderBy(n => n), Rows(Social + "/content_friend").Select(r => RowText(r, "txt_name")).OrderBy(n => n));
+        int max = (int)State.Cfg("friend", "max");
+        TestGame.Until(() => TestGame.Text(Social + "/txt_friendsNum") == State.Friends.Count + "/" + max);
+        Assert.Equal(State.Friends.Select(f => f.name).OrderBy(n => n), Rows(Social + "/content_friend").Select(r => RowText(r, "txt_name")).OrderBy(n => n));
 
-        var recommended = S.Others.Where(p => !S.Invitations.Any(i => i.inviterUid == p.uid)).Select(p => p.name).ToList();
+        var recommended = State.Others.Where(p => !State.Invitations.Any(i => i.inviterUid == p.uid)).Select(p => p.name).ToList();
         var friends = AppFacade.Instance.RetrieveProxy(FriendProxy.NAME) as FriendProxy;
         TestGame.Until(() => friends.Recommends.Count == recommended.Count);
         Click(Social + "/but_add");
@@ -217,14 +198,14 @@ public class SocialTests
         OpenSocial(true);
         Click(Social + "/but_add");
         string add = Popup + "/UIFriendAdd";
-        Profile other = S.Others.Last();
+        Profile other = State.Others.Last();
 
         Type(add + "/InputField", other.uid.ToString());
         Click(add + "/bnt_search");
         TestGame.Until(() => Rows(add + "/content_add").Count == 1 && Row(add + "/content_add", "txt_name", other.name) != null);
 
         string part = other.name.Substring(1, 2).ToUpper();
-        var named = S.Friends.Concat(S.Others).Where(p => p.name.ToUpper().Contains(part)).Select(p => p.name).OrderBy(n => n).ToList();
+        var named = State.Friends.Concat(State.Others).Where(p => p.name.ToUpper().Contains(part)).Select(p => p.name).OrderBy(n => n).ToList();
         Type(add + "/InputField", part);
         Click(add + "/bnt_search");
         TestGame.Until(() => Rows(add + "/content_add").Select(r => RowText(r, "txt_name")).OrderBy(n => n).SequenceEqual(named));
@@ -236,7 +217,7 @@ public class SocialTests
     public void InvitingAPlayerMakesAFriendWhenTheyAccept()
     {
         OpenSocial(true);
-        Profile other = S.Others.First(p => !S.Invitations.Any(i => i.inviterUid == p.uid));
+        Profile other = State.Others.First(p => !State.Invitations.Any(i => i.inviterUid == p.uid));
         var friends = AppFacade.Instance.RetrieveProxy(FriendProxy.NAME) as FriendProxy;
         TestGame.Until(() => friends.Recommends.Any(p => p.uid == other.uid));
         Click(Social + "/but_add");
@@ -246,7 +227,7 @@ public class SocialTests
 
         ShowsTip(string.Format("向{0}发送好友请求成功！请等待好友同意！", other.name));
         TestGame.Until(() => Row(Social + "/content_friend", "txt_name", other.name) != null);
-        Assert.Contains(S.Friends, f => f.uid == other.uid);
+        Assert.Contains(State.Friends, f => f.uid == other.uid);
         Assert.Null(Row(add + "/content_add", "txt_name", other.name));
         Close(add);
         CloseSocial();
@@ -257,16 +238,16 @@ public class SocialTests
     {
         TestGame.Hall();
         var friends = AppFacade.Instance.RetrieveProxy(FriendProxy.NAME) as FriendProxy;
-        lock (S)
+        lock (State)
         {
-            if (S.Invitations.Count == 0)
+            if (State.Invitations.Count == 0)
             {
-                Profile p = S.Others.First();
-                S.Invitations.Add(new Invitation { id = 100 + S.Friends.Count, inviterUid = p.uid, inviteeUid = S.Player.uid, inviterProfile = p, dateline = ServerState.Now(), lastDateline = ServerState.Now(), status = "pending" });
+                Profile p = State.Others.First();
+                State.Invitations.Add(new Invitation { id = 100 + State.Friends.Count, inviterUid = p.uid, inviteeUid = State.Player.uid, inviterProfile = p, dateline = ServerState.Now(), lastDateline = ServerState.Now(), status = "pending" });
                 friends.SendInfo();
             }
         }
-        Invitation invitation = S.Invitations[0];
+        Invitation invitation = State.Invitations[0];
         TestGame.Until(() => friends.Invitations.Any(i => i.id == invitation.id));
         OpenSocial(true);
         Click(Social + "/but_req");
@@ -276,8 +257,8 @@ public class SocialTests
 
         ShowsTip(string.Format("同意添加{0}为好友！", invitation.inviterProfile.name));
         TestGame.Until(() => Row(Social + "/content_friend", "txt_name", invitation.inviterProfile.name) != null);
-        Assert.Contains(S.Friends, f => f.uid == invitation.inviterUid);
-        Assert.DoesNotContain(S.Invitations, i => i.id == invitation.id);
+        Assert.Contains(State.Friends, f => f.uid == invitation.inviterUid);
+        Assert.DoesNotContain(State.Invitations, i => i.id == invitation.id);
         Assert.Null(Row(req + "/content_req", "txt_name", invitation.inviterProfile.name));
         Close(req);
         CloseSocial();
@@ -287,7 +268,7 @@ public class SocialTests
     public void DeletingASelectedFriendRemovesIt()
     {
         OpenSocial(true);
-        Profile friend = S.Friends.First();
+        Profile friend = State.Friends.First();
         string row = Row(Social + "/content_friend", "txt_name", friend.name);
         Assert.False(Driver.Click(Social + "/but_del"));
         Assert.True(Driver.Toggle(row + "/tog_bg", true));
@@ -295,8 +276,8 @@ public class SocialTests
 
         ShowsTip("删除好友成功！");
         TestGame.Until(() => Row(Social + "/content_friend", "txt_name", friend.name) == null);
-        Assert.DoesNotContain(S.Friends, f => f.uid == friend.uid);
-        Assert.Equal(S.Friends.Count + "/" + S.Cfg("friend", "max"), TestGame.Text(Social + "/txt_friendsNum"));
+        Assert.DoesNotContain(State.Friends, f => f.uid == friend.uid);
+        Assert.Equal(State.Friends.Count + "/" + State.Cfg("friend", "max"), TestGame.Text(Social + "/txt_friendsNum"));
         CloseSocial();
     }
 
@@ -308,14 +289,14 @@ public class SocialTests
         NoGuild();
         OpenSocial(false);
         string list = Social + "/join_social_content";
-        TestGame.Until(() => Row(list, "txt_name_social", S.Guilds.First(g => g.country == S.Player.country).name) != null);
+        TestGame.Until(() => Row(list, "txt_name_social", State.Guilds.First(g => g.country == State.Player.country).name) != null);
 
         Click(Social + "/img_bt_flat_bt");
-        Opened(Popup + "/UIModifyCountry/content");
+        Shown(Popup + "/UIModifyCountry/content");
         var countries = Singleton<NativeCache>.Instance.GetCountryNativeCfg();
         int hk = countries.FindIndex(c => c.code == "HK");
         Click(Popup + "/UIModifyCountry/content/item#" + hk);
-        var expected = S.Guilds.Where(g => g.country == "HK").Select(g => g.name).ToList();
+        var expected = State.Guilds.Where(g => g.country == "HK").Select(g => g.name).ToList();
         TestGame.Until(() => Rows(list).Select(r => RowText(r, "txt_name_social")).SequenceEqual(expected));
         TestGame.Until(() => Driver.Find(Popup + "/UIModifyCountry") == null);
         CloseSocial();
@@ -353,23 +334,23 @@ public class SocialTests
 
         // The leader accepts at once (GUILD_ACCEPT closes the screen) and sends a welcome mail.
         TestGame.Until(() => Guild.Gid == Dragons.gid && Driver.Find(Social) == null);
-        Assert.Equal("member", S.Membership.role);
+        Assert.Equal("member", State.Membership.role);
         TestGame.Until(() => (AppFacade.Instance.RetrieveProxy(MailProxy.NAME) as MailProxy).GetMails().Any(m => m.title == "Welcome to " + Dragons.name));
 
         OpenSocial(false);
-        var level = S.Cfg("Guild", "level_list", "level_" + Dragons.level);
+        var level = State.Cfg("Guild", "level_list", "level_" + Dragons.level);
         TestGame.Until(() => TestGame.Text(Social + "/txt_member") == Dragons.population + "/" + level["max_member"]);
         Assert.Equal(Dragons.name, TestGame.Text(Social + "/txt_guild_name"));
         Assert.Equal(Dragons.guildCoin + "/" + level["upgrade_gc"], TestGame.Text(Social + "/txt_fund_member"));
         Assert.Equal(Dragons.leaderProfile.name, TestGame.Text(Social + "/txt_president_name"));
         Assert.Null(Driver.Find(Social + "/btn_audit"));
         Assert.True(Driver.Toggle(Social + "/tab_member", true));
-        TestGame.Until(() => Rows(Social + "/list_content").Count == S.GuildMembers[Dragons.gid].Count);
+        TestGame.Until(() => Rows(Social + "/list_content").Count == State.GuildMembers[Dragons.gid].Count);
         Assert.All(Rows(Social + "/list_content"), r => Assert.False(Child(r, "btn_kick").gameObject.activeSelf));
 
         Assert.True(Driver.Toggle(Social + "/tab_event", true));
-        TestGame.Until(() => RowText(Rows(Social + "/list_content")[0], "txt_event_content") == SocialUtil.GetActionDesc("join", S.Player.name, "", Dragons.name));
-        Assert.Equal(S.GuildHistory[Dragons.gid].Count, Rows(Social + "/list_content").Count);
+        TestGame.Until(() => RowText(Rows(Social + "/list_content")[0], "txt_event_content") == SocialUtil.GetActionDesc("join", State.Player.name, "", Dragons.name));
+        Assert.Equal(State.GuildHistory[Dragons.gid].Count, Rows(Social + "/list_content").Count);
         CloseSocial();
         NoGuild();
     }
@@ -380,7 +361,7 @@ public class SocialTests
     public void ContributingAPackageRaisesTheGuildCoinAndTheContribution()
     {
         Join(Dragons);
-        int coin = S.Player.coin;
+        int coin = State.Player.coin;
         int guildCoin = Dragons.guildCoin;
         OpenSocial(false);
         Click(Social + "/btn_contribution");
@@ -388,15 +369,15 @@ public class SocialTests
         TestGame.Until(() => Driver.Find(view + "/item_guild_contribute/btn_expend") != null);
         Click(view + "/item_guild_contribute#0/btn_expend");
 
-        var package = S.Cfg("Guild", "contribution_package", "list", "package_1");
+        var package = State.Cfg("Guild", "contribution_package", "list", "package_1");
         int quantity = (int)package["quantity"];
-        int added = quantity / (int)S.Cfg("Guild", "donate_coin_to_1_guild_coin");
-        TestGame.Until(() => TestGame.Text(view + "/txt_coin_value") == (guildCoin + added) + "/" + S.Cfg("Guild", "level_list", "level_" + Dragons.level)["upgrade_gc"]);
-        Assert.Equal(coin - quantity, S.Player.coin);
+        int added = quantity / (int)State.Cfg("Guild", "donate_coin_to_1_guild_coin");
+        TestGame.Until(() => TestGame.Text(view + "/txt_coin_value") == (guildCoin + added) + "/" + State.Cfg("Guild", "level_list", "level_" + Dragons.level)["upgrade_gc"]);
+        Assert.Equal(coin - quantity, State.Player.coin);
         Assert.Equal(guildCoin + added, Dragons.guildCoin);
-        Assert.Equal(quantity / (int)S.Cfg("Guild", "vip_donate_1_gem_to_coin"), S.Membership.contribution);
+        Assert.Equal(quantity / (int)State.Cfg("Guild", "vip_donate_1_gem_to_coin"), State.Membership.contribution);
         Close(view);
-        TestGame.Until(() => TestGame.Text(Social + "/txt_fund_member").StartsWith(Dragons.guildCoin + "/") && Guild.UserInfoResult.contribution == S.Membership.contribution);
+        TestGame.Until(() => TestGame.Text(Social + "/txt_fund_member").StartsWith(Dragons.guildCoin + "/") && Guild.UserInfoResult.contribution == State.Membership.contribution);
         CloseSocial();
         NoGuild();
     }
@@ -405,23 +386,23 @@ public class SocialTests
     public void ExchangingContributionGivesCoinsFromTheSecondDay()
     {
         Join(Dragons, "member", 2);
-        lock (S)
+        lock (State)
         {
-            S.Membership.contribution = 5;
+            State.Membership.contribution = 5;
         }
         Guild.SendUserInfo();
         TestGame.Until(() => Guild.UserInfoResult.contribution == 5);
-        int coin = S.Player.coin;
+        int coin = State.Player.coin;
         OpenSocial(false);
         Click(Social + "/btn_exchange");
         string view = Popup + "/UIGuildExContribute";
-        int max = (int)S.Cfg("Guild", "level_list", "level_" + Dragons.level)["max_exchange_reward"];
+        int max = (int)State.Cfg("Guild", "level_list", "level_" + Dragons.level)["max_exchange_reward"];
         TestGame.Until(() => TestGame.Text(view + "/txt_num") == "(" + max + ")" && TestGame.Text(view + "/txt_contribution_num") == "5");
         Click(view + "/btn_exchange");
 
         TestGame.Until(() => TestGame.Text(view + "/txt_num") == "(" + (max - 1) + ")");
-        Assert.Equal(coin + 1000, S.Player.coin);
-        Assert.Equal(4, S.Membership.contribution);
+        Assert.Equal(coin + 1000, State.Player.coin);
+        Assert.Equal(4, State.Membership.contribution);
         Assert.StartsWith("獲得 ", TestGame.Text(Tip));
         Close(view);
         CloseSocial();
@@ -438,8 +419,8 @@ public class SocialTests
         Click(Box + "/btn_right");
         ShowsTip("你已经离开" + Dragons.name + "公会");
         TestGame.Until(() => Guild.Gid == 0 && Driver.Find(Social) == null);
-        Assert.Equal(0, S.Membership.gid);
-        Assert.DoesNotContain(S.GuildMembers[Dragons.gid], m => m.uid == S.Player.uid.ToString());
+        Assert.Equal(0, State.Membership.gid);
+        Assert.DoesNotContain(State.GuildMembers[Dragons.gid], m => m.uid == State.Player.uid.ToString());
 
         OpenSocial(false);
         TestGame.Until(() => Driver.Find(Social + "/guild_un_join/btn_create") != null);
@@ -450,7 +431,7 @@ public class SocialTests
         Assert.True(Driver.Toggle(Popup + "/UIRank/top_guild", true));
         TestGame.Until(() => Driver.Find(Popup + "/UIRank/my_guild_item_2") != null && Driver.Find(Popup + "/UIRank/my_guild_item") == null);
         Close(Popup + "/UIRank");
-        Assert.Contains(S.Events, e => e.typeId == ((int)enActivity.enRank_Guild).ToString());
+        Assert.Contains(State.Events, e => e.typeId == ((int)enActivity.enRank_Guild).ToString());
         string bar = PathUtil.GetActivityBar(ActivityUtil.GetIcon(enActivity.enRank_Guild)).name;
         string activity = "UIRoot/NormalRoot/UIActivity";
         Click(Main + "/btn_activty/btn_func");
@@ -474,19 +455,19 @@ public class SocialTests
         Push("GUILD_KICK");
         TestGame.Until(() => TestGame.Text(Box + "/txt_content") == "你被踢出工會了。" && Guild.Gid == 0);
         Click(Box + "/btn_middle");
-        Assert.Equal(0, S.Membership.gid);
-        Assert.DoesNotContain(S.GuildMembers[Dragons.gid], m => m.uid == S.Player.uid.ToString());
+        Assert.Equal(0, State.Membership.gid);
+        Assert.DoesNotContain(State.GuildMembers[Dragons.gid], m => m.uid == State.Player.uid.ToString());
 
         GuildRow other;
-        lock (S)
+        lock (State)
         {
-            other = S.NewGuild("Short Lived", new Profile { uid = 100100, name = "Rex", country = "US" });
+            other = State.NewGuild("Short Lived", new Profile { uid = 100100, name = "Rex", country = "US" });
         }
         Join(other);
         Push("GUILD_DISMISS");
         TestGame.Until(() => TestGame.Text(Box + "/txt_content") == "你所在的工會解散了。" && Guild.Gid == 0);
         Click(Box + "/btn_middle");
-        Assert.Null(S.GuildOf(other.gid));
+        Assert.Null(State.GuildOf(other.gid));
         OpenSocial(false);
         TestGame.Until(() => Driver.Find(Social + "/guild_un_join/btn_create") != null);
         CloseSocial();
@@ -498,29 +479,29 @@ public class SocialTests
     public void CreatingAGuildChecksTheNameLengthAndSpendsGems()
     {
         NoGuild();
-        lock (S)
+        lock (State)
         {
-            S.Player.gem = System.Math.Max(S.Player.gem, (int)S.Cfg("Guild", "create_gem"));
+            State.Player.gem = System.Math.Max(State.Player.gem, (int)State.Cfg("Guild", "create_gem"));
         }
-        int gem = S.Player.gem;
+        int gem = State.Player.gem;
         OpenSocial(false);
         Click(Social + "/btn_create");
         string view = Popup + "/UIGuildCreate";
-        Opened(view + "/if_input");
+        Shown(view + "/if_input");
         Type(view + "/if_input", "Owls");
         Click(view + "/btn_create");
         ShowsTip("請輸入大於5少於20個字的公會名字。");
-        Assert.Equal(0, S.Membership.gid);
+        Assert.Equal(0, State.Membership.gid);
 
         Type(view + "/if_input", "Night Owls");
         Click(view + "/btn_create");
         ShowsTip("創建Night Owls公會成功！");
         TestGame.Until(() => TestGame.Text(Social + "/txt_guild_name") == "Night Owls" && Driver.Find(view) == null);
-        Assert.Equal(gem - (int)S.Cfg("Guild", "create_gem"), S.Player.gem);
-        Assert.Equal("leader", S.Membership.role);
-        TestGame.Until(() => TestGame.Text(Main + "/txt_top_gem") == S.Player.gem.ToString());
+        Assert.Equal(gem - (int)State.Cfg("Guild", "create_gem"), State.Player.gem);
+        Assert.Equal("leader", State.Membership.role);
+        TestGame.Until(() => TestGame.Text(Main + "/txt_top_gem") == State.Player.gem.ToString());
         // The leader's panel: the join requests button with their count, the dismiss button on the own row.
-        TestGame.Until(() => TestGame.Text(Social + "/btn_audit/txt_tips") == S.GuildRequests[S.Membership.gid].Count.ToString());
+        TestGame.Until(() => TestGame.Text(Social + "/btn_audit/txt_tips") == State.GuildRequests[State.Membership.gid].Count.ToString());
         Assert.NotNull(Driver.Find(Social + "/list_content/item_guild_mgr/btn_dimiss"));
         CloseSocial();
         NoGuild();
@@ -530,13 +511,13 @@ public class SocialTests
     public void TheLeaderAcceptsARequestAndPromotesDemotesAndKicksInTheMemberPopup()
     {
         GuildRow guild = Create("Night Owls");
-        GuildRequestRow request = S.GuildRequests[guild.gid][0];
+        GuildRequestRow request = State.GuildRequests[guild.gid][0];
         Click(Social + "/btn_audit");
         string apply = Popup + "/UIGuildApplyFor";
         TestGame.Until(() => Row(apply + "/audit_content", "txt_name_member", request.profile.name) != null);
         Click(Row(apply + "/audit_content", "txt_name_member", request.profile.name) + "/btn_adopt");
         TestGame.Until(() => Row(apply + "/audit_content", "txt_name_member", request.profile.name) == null);
-        Assert.Contains(S.GuildMembers[guild.gid], m => m.uid == request.uid);
+        Assert.Contains(State.GuildMembers[guild.gid], m => m.uid == request.uid);
         Close(apply);
 
         Click(Social + "/btn_member");
@@ -544,18 +525,18 @@ public class SocialTests
         TestGame.Until(() => Row(members, "txt_name_member", request.profile.name) != null);
         Click(Row(members, "txt_name_member", request.profile.name) + "/btn_up");
         TestGame.Until(() => RowText(Driver.Find(Row(members, "txt_name_member", request.profile.name)).transform, "txt_position") == StringUtil.GetI18nText("coleader"));
-        Assert.Equal("coleader", S.GuildMembers[guild.gid].Single(m => m.uid == request.uid).role);
+        Assert.Equal("coleader", State.GuildMembers[guild.gid].Single(m => m.uid == request.uid).role);
         Click(Row(members, "txt_name_member", request.profile.name) + "/btn_drop");
-        TestGame.Until(() => S.GuildMembers[guild.gid].Single(m => m.uid == request.uid).role == "member");
+        TestGame.Until(() => State.GuildMembers[guild.gid].Single(m => m.uid == request.uid).role == "member");
 
         TestGame.Until(() => Driver.Find(Row(members, "txt_name_member", request.profile.name) + "/btn_kick") != null);
         Click(Row(members, "txt_name_member", request.profile.name) + "/btn_kick");
         string confirm = Popup + "/UIGuildMemberMgr/ui_confirm";
         TestGame.Until(() => TestGame.Text(confirm + "/txt_name_info") == request.profile.name);
-        Assert.Contains(S.GuildMembers[guild.gid], m => m.uid == request.uid);
+        Assert.Contains(State.GuildMembers[guild.gid], m => m.uid == request.uid);
         Click(confirm + "/btn_yes");
         TestGame.Until(() => Row(members, "txt_name_member", request.profile.name) == null && Driver.Find(confirm) == null);
-        Assert.DoesNotContain(S.GuildMembers[guild.gid], m => m.uid == request.uid);
+        Assert.DoesNotContain(State.GuildMembers[guild.gid], m => m.uid == request.uid);
         Close(Popup + "/UIGuildMemberMgr");
         CloseSocial();
         NoGuild();
@@ -567,14 +548,14 @@ public class SocialTests
         GuildRow guild = Create("Night Owls");
         Click(Social + "/btn_declaration");
         string declaration = Popup + "/UIGuildDeclaration";
-        Opened(declaration + "/if_input");
+        Shown(declaration + "/if_input");
         Type(declaration + "/if_input", "We play at night");
         Click(declaration + "/btn_confirm");
         TestGame.Until(() => TestGame.Text(Social + "/txt_declaration") == "We play at night");
         Assert.Equal("We play at night", guild.introduction);
 
         Click(Social + "/btn_change_flag");
-        Opened(Popup + "/UIModifyCountry/content");
+        Shown(Popup + "/UIModifyCountry/content");
         var countries = Singleton<NativeCache>.Instance.GetCountryNativeCfg();
         int us = countries.FindIndex(c => c.code == "US");
         Click(Popup + "/UIModifyCountry/content/item#" + us);
@@ -600,11 +581,11 @@ public class SocialTests
         Click(Social + "/list_content/item_guild_mgr/btn_dimiss");
         string box = "UIRoot/PopMsgRoot/UIMessageBoxTitle";
         TestGame.Until(() => TestGame.Text(box + "/txt_title") == StringUtil.GetI18nText("txt_guild_dismiss_title"));
-        Assert.NotNull(S.GuildOf(guild.gid));
+        Assert.NotNull(State.GuildOf(guild.gid));
         Click(box + "/btn_right");
         TestGame.Until(() => Guild.Gid == 0 && Driver.Find(Social) == null);
-        Assert.Null(S.GuildOf(guild.gid));
-        Assert.Equal(0, S.Membership.gid);
+        Assert.Null(State.GuildOf(guild.gid));
+        Assert.Equal(0, State.Membership.gid);
         OpenSocial(false);
         TestGame.Until(() => Driver.Find(Social + "/guild_un_join/btn_create") != null);
         CloseSocial();
@@ -625,15 +606,15 @@ public class SocialTests
     public void APublicMessageCostsCoinsAndShowsInTheChatAndTheMarquee()
     {
         OpenChat();
-        int coin = S.Player.coin;
-        Type(Chat + "/input_chat", "Good game all");
+        int coin = State.Player.coin;
+        Type(Chat + "/input_chat", "My error, good game all");
         Click(Chat + "/btn_send");
-        TestGame.Until(() => Row(Chat + "/content_chat", "txt_chat_content", "Good game all") != null);
-        Assert.Equal("我", RowText(Driver.Find(Row(Chat + "/content_chat", "txt_chat_content", "Good game all")).transform, "txt_name"));
-        Assert.Equal(coin - 10, S.Player.coin);
-        TestGame.Until(() => TestGame.Text(Main + "/txt_top_coin") == S.Player.coin.ToString());
+        TestGame.Until(() => Row(Chat + "/content_chat", "txt_chat_content", "My error, good game all") != null);
+        Assert.Equal("我", RowText(Driver.Find(Row(Chat + "/content_chat", "txt_chat_content", "My error, good game all")).transform, "txt_name"));
+        Assert.Equal(coin - 10, State.Player.coin);
+        TestGame.Until(() => TestGame.Text(Main + "/txt_top_coin") == State.Player.coin.ToString());
         // The marquee shows each message a few seconds, in turn.
-        TestGame.Until(() => TestGame.Text(Main + "/txt_talk").Contains("Good game all"), 40);
+        TestGame.Until(() => TestGame.Text(Main + "/txt_talk").Contains("My error, good game all"), 40);
         Close(Chat);
     }
 
@@ -651,11 +632,11 @@ public class SocialTests
         Join(Dragons);
         OpenChat();
         Assert.True(Driver.Toggle(Chat + "/tog_guild", true));
-        int coin = S.Player.coin;
+        int coin = State.Player.coin;
         Type(Chat + "/input_chat", "Hello guild");
         Click(Chat + "/btn_send");
         TestGame.Until(() => Row(Chat + "/content_chat", "txt_chat_content", "Hello guild") != null);
-        Assert.Equal(coin, S.Player.coin);
+        Assert.Equal(coin, State.Player.coin);
         Assert.True(Driver.Toggle(Chat + "/tog_public", true));
         TestGame.Until(() => Row(Chat + "/content_chat", "txt_chat_content", "Hello guild") == null);
         Close(Chat);
@@ -671,9 +652,9 @@ public class SocialTests
     {
         TestGame.Hall();
         MailRow mail;
-        lock (S)
+        lock (State)
         {
-            mail = S.SocialMail(title, "Mail for a test.", attachments);
+            mail = State.SocialMail(title, "Mail for a test.", attachments);
         }
         Push("MAIL_NEW");
         var mails = AppFacade.Instance.RetrieveProxy(MailProxy.NAME) as MailProxy;
@@ -709,16 +690,16 @@ public class SocialTests
             new Reward { type = "item", typeId = 8, quantity = 1 },
         };
         MailRow mail = NewMail("Two gifts", rewards);
-        int coin = S.Player.coin;
-        int cards = S.Items.Where(i => i.typeId == 8).Sum(i => i.quantity);
+        int coin = State.Player.coin;
+        int cards = State.Items.Where(i => i.typeId == 8).Sum(i => i.quantity);
         Click(Row(Mail + "/unread_item_list", "txt_name", mail.title) + "/btn_look");
         TestGame.Until(() => Rows(Mail + "/img_mail_content/sv_icon").Count == 2);
         Click(Mail + "/img_mail_content/btn_get");
 
         ShowsTip("我領取了郵件附件！");
-        TestGame.Until(() => mail.collectDateline > 0 && TestGame.Text(Main + "/txt_top_coin") == S.Player.coin.ToString());
-        Assert.Equal(coin + 700, S.Player.coin);
-        Assert.Equal(cards + 1, S.Items.Where(i => i.typeId == 8).Sum(i => i.quantity));
+        TestGame.Until(() => mail.collectDateline > 0 && TestGame.Text(Main + "/txt_top_coin") == State.Player.coin.ToString());
+        Assert.Equal(coin + 700, State.Player.coin);
+        Assert.Equal(cards + 1, State.Items.Where(i => i.typeId == 8).Sum(i => i.quantity));
         Assert.Null(Driver.Find(Mail + "/img_mail_content/btn_get"));
         Click(Mail + "/img_mail_content/btn_back");
         Close(Mail);
@@ -729,12 +710,18 @@ public class SocialTests
     [Fact]
     public void RankTabsShowTheListsTheOwnRankAndTheRewards()
     {
+        // The guild tab seen without a guild first: the own guild row is then filled for the guild joined.
+        NoGuild();
+        string rank = Popup + "/UIRank";
+        Click(Main + "/btn_list/btn_func");
+        Assert.True(Driver.Toggle(rank + "/top_guild", true));
+        TestGame.Until(() => Driver.Find(rank + "/my_guild_item_2") != null);
+        Close(rank);
         Join(Dragons);
         var ranks = AppFacade.Instance.RetrieveProxy(RankProxy.NAME) as RankProxy;
         ranks.SendRankList();
         TestGame.Until(() => ranks.GetMyRank(enRankTab.enRankTab_Guild) != null);
         Click(Main + "/btn_list/btn_func");
-        string rank = Popup + "/UIRank";
         var cfg = (AppFacade.Instance.RetrieveProxy(ConfigProxy.NAME) as ConfigProxy).Cfg.Rank;
 
         string[] tabs = { "top_rich", "top_win", "top_gift_point" };
@@ -748,10 +735,13 @@ public class SocialTests
         }
 
         Assert.True(Driver.Toggle(rank + "/top_guild", true));
-        int mineGuild = S.Guilds.OrderByDescending(g => g.guildCoin).ToList().FindIndex(g => g.gid == Dragons.gid) + 1;
+        int mineGuild = State.Guilds.OrderByDescending(g => g.guildCoin).ToList().FindIndex(g => g.gid == Dragons.gid) + 1;
         TestGame.Until(() => TestGame.Text(rank + "/my_guild_item/txt_name") == Dragons.name);
+        Assert.Equal("LV." + Dragons.level, TestGame.Text(rank + "/my_guild_item/txt_lv"));
+        Assert.NotNull(Driver.Find(rank + "/my_guild_item/img_country"));
+        Assert.NotNull(Driver.Find(rank + "/my_guild_item/txt_value"));
         Assert.Equal(cfg.GetReward(enRankTab.enRankTab_Guild, mineGuild)[0].quantity.ToString(), TestGame.Text(rank + "/my_guild_item/txt_reward_content"));
-        Assert.Equal(S.Guilds.Count, Rows(rank + "/guild_item_list").Count);
+        Assert.Equal(State.Guilds.Count, Rows(rank + "/guild_item_list").Count);
         Assert.Null(Driver.Find(rank + "/my_guild_item_2"));
         Close(rank);
         NoGuild();

@@ -78,7 +78,7 @@ public class UpdateTests
     }
 
     [Fact]
-    public void TheAccountListLeadsThroughLoadingToTheHall()
+    public void TheAccountPickedInTheListIsTheOneLoggedIn()
     {
         TestGame.Hall();
         SceneManager.LoadScene("Login");
@@ -89,8 +89,13 @@ public class UpdateTests
         {
             Assert.Contains("uid: " + accounts[i].uid + ",", TestGame.Text(list + "/item_login#" + i + "/txt_desc"));
         }
-        Assert.True(Driver.Click(list + "/item_login#0/btn_login"));
+        Assert.True(Driver.Click(list + "/item_login#1/btn_login"));
         TestGame.Until(() => SceneManager.GetActiveScene().name == "Loading");
         TestGame.Hall();
+        Assert.Equal(accounts[1].uid, TestGame.Server.State.Player.uid.ToString());
+        Assert.Equal("Mei", TestGame.Text("UIRoot/FixedRoot/UIMain/text_name"));
+        Assert.True(Driver.Click("UIRoot/FixedRoot/UIMain/btn_more/btn_func"));
+        TestGame.Until(() => TestGame.Text("UIRoot/PopupRoot/UISetting/txt_user_id") == "用户ID：" + accounts[1].uid);
+        TestGame.Close("UIRoot/PopupRoot/UISetting");
     }
 }
