@@ -36,7 +36,7 @@ namespace StubServer
                 }
                 if (S.Table != null && S.Table.Matching) throw new ServerError("ALREADY_IN_QUEUE", "You are already matching.");
 
-                var t = new Table { Zone = zone, Bet = (int)cfg["bet"], Games = S.TableGames, Matching = true, Queue = s, UserSeat = S.Random.Next(1, 5) };
+                var t = new Table { Zone = zone, Bet = (int)cfg["bet"], Games = S.TableGames, Matching = true, UserSeat = S.Random.Next(1, 5) };
                 int k = 0;
                 for (int seat = 1; seat <= 4; seat++) t.Profiles[seat] = seat == t.UserSeat ? S.Brief() : S.SeatPlayers[k++];
                 S.Table = t;

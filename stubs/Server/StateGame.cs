@@ -205,8 +205,8 @@ namespace StubServer
         public int Play;
         /// <summary>Still in the queue (queueComplete_s not yet sent).</summary>
         public bool Matching;
-        /// <summary>The match socket that queued, and the game socket that joined.</summary>
-        public Session Queue, Game;
+        /// <summary>The game socket that joined last.</summary>
+        public Session Game;
         public int UserSeat;
         public Profile[] Profiles = new Profile[5];
         public List<Card>[] Hands = new List<Card>[5];
