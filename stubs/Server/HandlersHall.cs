@@ -19,6 +19,11 @@ namespace StubServer
             {
                 JObject user = JObject.FromObject(S.Player);
                 user["items"] = JArray.FromObject(S.BagItems());
+                // A table whose game began and is not over keeps the user's seat: the client rejoins it.
+                Table t = S.Table;
+                bool inGame = t != null && t.Play > 0 && !t.Over;
+                user["inGame"] = inGame;
+                user["currentGameHost"] = inGame ? m_server.Address(Role.Game) : "";
                 return R(user);
             });
 
