@@ -261,6 +261,71 @@ public class OnlineGameTests
     }
 
     [Fact]
+    public void AfterARestartMidGameTheProgramRejoinsItsTableAndPlaysOn()
+    {
+        TestGame.Hall();
+        Buff buff = State.Player.buff;
+        int historyRecord = buff.historyRecord;
+        using (new ShortTable())
+        {
+            try
+            {
+                lock (State)
+                {
+                    buff.historyRecord = ServerState.Now() + 3600;
+                }
+                Assert.True(Driver.Click(Hall + "btn_start/btn_func"));
+                ReachTable();
+                Table table = State.Table;
+                int me = table.UserSeat;
+                // A card of mine is played, then the program restarts; the table goes on without it.
+                TestGame.Until(() =>
+                {
+                    if (MyTurn())
+                    {
+                        Driver.Click(MeView + "btn_hint");
+                        Driver.Click(MeView + "btn_play");
+                    }
+                    return Locked(s => table.Hands[me].Count < 13);
+                }, 60);
+                // The program restarts (as a new process, it holds no table mediator).
+                AppFacade.Instance.RemoveMediator(B2TableMediator.NAME);
+                MgrHelper.GameMgr.RestartGame();
+                TestGame.Until(() => SceneManager.GetActiveScene().name == "Loading");
+
+                // Back at the table, not the hall: my remaining cards and the game's moves.
+                TestGame.Until(() => SceneManager.GetActiveScene().name == "B2Game" && MyTurn()
+                    && Driver.Find(MeView + "hand_cards").transform.childCount == Locked(s => table.Hands[me].Count), 60);
+                string[] suits = { null, "clubs", "diamonds", "hearts", "spades" };
+                string[] nums = { null, "a", "2", "3", "4", "5", "6", "7", "8", "9", "10", "j", "q", "k" };
+                Transform hand = Driver.Find(MeView + "hand_cards").transform;
+                Assert.Equal(Locked(s => table.Hands[me].Select(c => "card_" + suits[c.suit] + "_" + nums[c.rank]).OrderBy(n => n).ToArray()),
+                    Enumerable.Range(0, hand.childCount).Select(i => hand.GetChild(i).name).OrderBy(n => n));
+                Assert.True(Driver.Click(TableView + "btn_record"));
+                TestGame.Until(() => Driver.Find("UIRoot/PopupRoot/UIFunctionHistory") != null);
+                Transform log = Driver.Find("UIRoot/PopupRoot/UIFunctionHistory/content").transform;
+                Assert.Equal(Locked(s => table.History.Select(m => m.Seat == me ? "item_log_me(Clone)" : "item_log_other(Clone)").ToArray()),
+                    Enumerable.Range(0, log.childCount).Select(i => log.GetChild(i)).Where(t => t.gameObject.activeSelf).Select(t => t.name));
+                Assert.True(Driver.Click(TableView + "btn_record"));
+
+                PlayToTheResult();
+                LeaveThroughTheResults();
+                // The table is over: a restart goes to the hall.
+                MgrHelper.GameMgr.RestartGame();
+                TestGame.Until(() => SceneManager.GetActiveScene().name == "Loading");
+                TestGame.Hall();
+            }
+            finally
+            {
+                lock (State)
+                {
+                    buff.historyRecord = historyRecord;
+                }
+            }
+        }
+    }
+
+    [Fact]
     public void AutoPlayStartsAfterMoreThanTwoUnansweredMoveRequests()
     {
         TestGame.Hall();
