@@ -286,8 +286,7 @@ public class OnlineGameTests
                     }
                     return Locked(s => table.Hands[me].Count < 13);
                 }, 60);
-                // The program restarts (as a new process, it holds no table mediator).
-                AppFacade.Instance.RemoveMediator(B2TableMediator.NAME);
+                // The program restarts.
                 MgrHelper.GameMgr.RestartGame();
                 TestGame.Until(() => SceneManager.GetActiveScene().name == "Loading");
 
