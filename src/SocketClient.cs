@@ -129,7 +129,7 @@ public class SocketClient
         try
         {
             p.client.EndConnect(ar);
-            p.client.GetStream().BeginRead(p.recvBuffer, 0, MAX_NET_BUFFER_SIZE, RecvThread, p);
+            p.client.GetStream().BeginRead(p.recvBuffer, 0, MAX_NET_BUFFER_SIZE, p.RecvThread, p.client);
             p.OnConnected();
         }
         catch (Exception)
@@ -162,15 +162,16 @@ public class SocketClient
     }
 
     //接收線程
-    static void RecvThread(IAsyncResult ar)
+    void RecvThread(IAsyncResult ar)
     {
-        SocketClient p = (SocketClient)ar.AsyncState;
+        SocketClient p = this;
 
         lock (p)
         {
-            TcpClient client = p.client;
+            TcpClient client = (TcpClient)ar.AsyncState;
 
-            // A read of a connection that was replaced or closed meanwhile ends in an exception;
+            // The connection the read was begun on (not p.client, which may be a newer one): a read
+            // of a connection that was replaced or closed meanwhile ends in an exception;
             // a break of the current one is seen by UpdateMsg.
             try
             {
@@ -180,7 +181,7 @@ public class SocketClient
                     if (read_len > 0)
                     {
                         p.RecvOk(read_len);
-                        client.GetStream().BeginRead(p.recvBuffer, 0, MAX_NET_BUFFER_SIZE, RecvThread, p);
+                        client.GetStream().BeginRead(p.recvBuffer, 0, MAX_NET_BUFFER_SIZE, p.RecvThread, client);
                     }
                     else
                     {
@@ -252,7 +253,7 @@ public class SocketClient
             return false;
         }
 
-        client.GetStream().BeginRead(recvBuffer, 0, MAX_NET_BUFFER_SIZE, RecvThread, this);
+        client.GetStream().BeginRead(recvBuffer, 0, MAX_NET_BUFFER_SIZE, RecvThread, client);
         return true;
     }
 
