@@ -12,15 +12,8 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween
-        {
-            if (t != null) t.m_OnUpdate = action;
-            return t;
-        }
-
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
-            if (t != null) t.m_Ease = ease;
             return t;
         }
 
@@ -35,34 +28,9 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetDelay<T>(this T t, float delay) where T : Tween
-        {
-            if (t != null) t.m_Delay = delay;
-            return t;
-        }
-
-        // -1 loops for ever; each loop restarts from the start values.
-        public static T SetLoops<T>(this T t, int loops) where T : Tween
-        {
-            if (t != null) t.m_Loops = loops == 0 ? 1 : loops;
-            return t;
-        }
-
         public static Sequence Append(this Sequence s, Tween t)
         {
             s.AppendTween(t);
-            return s;
-        }
-
-        public static Sequence Join(this Sequence s, Tween t)
-        {
-            s.JoinTween(t);
-            return s;
-        }
-
-        public static Sequence Insert(this Sequence s, float atPosition, Tween t)
-        {
-            s.InsertTween(atPosition, t);
             return s;
         }
 
@@ -75,12 +43,6 @@ namespace DG.Tweening
         public static Sequence PrependInterval(this Sequence s, float interval)
         {
             s.AddInterval(interval, true);
-            return s;
-        }
-
-        public static Sequence AppendCallback(this Sequence s, TweenCallback callback)
-        {
-            s.AddCallback(callback);
             return s;
         }
     }
@@ -101,29 +63,14 @@ namespace DG.Tweening
             return new Tweener(target, () => target.localScale, v => target.localScale = v, endValue, duration, -1);
         }
 
-        public static Tweener DOScale(this Transform target, float endValue, float duration)
-        {
-            return DOScale(target, new Vector3(endValue, endValue, endValue), duration);
-        }
-
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
             return new Tweener(target, () => target.position, v => target.position = v, endValue, duration, -1);
         }
 
-        public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            return new Tweener(target, () => target.position, v => target.position = new Vector3(v.x, target.position.y, target.position.z), new Vector3(endValue, 0f, 0f), duration, 0);
-        }
-
         public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
             return new Tweener(target, () => target.position, v => target.position = new Vector3(target.position.x, v.y, target.position.z), new Vector3(0f, endValue, 0f), duration, 1);
-        }
-
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
-        {
-            return new Tweener(target, () => target.localPosition, v => target.localPosition = v, endValue, duration, -1);
         }
 
         public static int DOKill(this Component target, bool complete = false)

@@ -11,8 +11,6 @@ namespace DG.Tweening
     // The eases the game names; every tween here runs linearly.
     public enum Ease
     {
-        Unset = 0,
-        Linear = 1,
         InOutQuad = 7,
         InOutQuint = 16
     }
@@ -20,24 +18,14 @@ namespace DG.Tweening
     public abstract class Tween
     {
         internal object m_Target;
-        internal float m_Delay;
-        internal int m_Loops = 1;
         internal bool m_Relative;
-        internal Ease m_Ease = Ease.Linear;
         internal TweenCallback m_OnComplete;
-        internal TweenCallback m_OnUpdate;
         internal bool m_Active = true;
         internal bool m_Nested;
         internal bool m_Started;
-        internal int m_LoopIndex;
         internal float m_CreatedAt = Time.realtimeSinceStartup;
 
-        internal abstract float LoopDuration { get; }
-
-        internal float FullDuration
-        {
-            get { return m_Loops < 0 ? float.PositiveInfinity : m_Delay + LoopDuration * m_Loops; }
-        }
+        internal abstract float Duration { get; }
 
         internal virtual void Begin()
         {
@@ -45,10 +33,7 @@ namespace DG.Tweening
 
         internal abstract void Render(float local);
 
-        // Back to the start of a loop.
-        internal abstract void Rewind();
-
-        // Moves to a time since the tween began (delay included); completes at the end.
+        // Moves to a time since the tween began; completes at the end.
         internal void Goto(float time)
         {
             if (!m_Active) return;
@@ -57,24 +42,15 @@ namespace DG.Tweening
                 m_Active = false;
                 return;
             }
-            float t = time - m_Delay;
-            if (t < 0f) return;
+            if (time < 0f) return;
             if (!m_Started)
             {
                 m_Started = true;
                 Begin();
             }
-            float d = LoopDuration;
-            bool end = m_Loops >= 0 && (d <= 0f || t >= d * m_Loops);
-            int k = end ? m_Loops - 1 : (d <= 0f ? 0 : (int)(t / d));
-            while (m_LoopIndex < k)
-            {
-                Render(d);
-                m_LoopIndex++;
-                Rewind();
-            }
-            Render(end ? d : t - k * d);
-            DOTween.Safe(m_OnUpdate);
+            float d = Duration;
+            bool end = d <= 0f || time >= d;
+            Render(end ? d : time);
             if (end && m_Active)
             {
                 m_Active = false;
@@ -82,17 +58,10 @@ namespace DG.Tweening
             }
         }
 
-        internal void Restart()
-        {
-            m_Active = true;
-            m_LoopIndex = 0;
-            if (m_Started) Rewind();
-        }
-
         internal void KillTween(bool complete)
         {
             if (!m_Active) return;
-            if (complete && m_Loops >= 0) Goto(FullDuration);
+            if (complete) Goto(Duration);
             m_Active = false;
         }
     }
@@ -119,7 +88,7 @@ namespace DG.Tweening
             DOTween.Add(this);
         }
 
-        internal override float LoopDuration
+        internal override float Duration
         {
             get { return m_Duration; }
         }
@@ -144,11 +113,6 @@ namespace DG.Tweening
             float p = m_Duration <= 0f ? 1f : Mathf.Clamp01(local / m_Duration);
             m_Set(m_From + (m_To - m_From) * p);
         }
-
-        internal override void Rewind()
-        {
-            m_Set(m_From);
-        }
     }
 
     public sealed class Sequence : Tween
@@ -157,20 +121,18 @@ namespace DG.Tweening
         {
             public float At;
             public Tween Tween;
-            public TweenCallback Callback;
-            public bool Fired;
         }
 
+        // In order of position: tweens are only appended.
         private readonly List<Item> m_Items = new List<Item>();
         private float m_Duration;
-        private float m_LastAt;
 
         internal Sequence()
         {
             DOTween.Add(this);
         }
 
-        internal override float LoopDuration
+        internal override float Duration
         {
             get { return m_Duration; }
         }
@@ -180,52 +142,16 @@ namespace DG.Tweening
             foreach (Item item in m_Items.ToArray())
             {
                 if (item.At > local) break;
-                if (item.Tween != null)
-                {
-                    item.Tween.Goto(local - item.At);
-                }
-                else if (!item.Fired)
-                {
-                    item.Fired = true;
-                    DOTween.Safe(item.Callback);
-                }
+                item.Tween.Goto(local - item.At);
             }
-        }
-
-        internal override void Rewind()
-        {
-            foreach (Item item in m_Items)
-            {
-                item.Fired = false;
-                item.Tween?.Restart();
-            }
-        }
-
-        // Kept in order of position; equal positions keep the order they were added in.
-        private void Put(Item item)
-        {
-            int i = m_Items.Count;
-            while (i > 0 && m_Items[i - 1].At > item.At) i--;
-            m_Items.Insert(i, item);
-        }
-
-        internal void InsertTween(float at, Tween t)
-        {
-            if (t == null) return;
-            DOTween.Adopt(t);
-            Put(new Item { At = at, Tween = t });
-            m_LastAt = at;
-            m_Duration = Math.Max(m_Duration, at + t.FullDuration);
         }
 
         internal void AppendTween(Tween t)
         {
-            InsertTween(m_Duration, t);
-        }
-
-        internal void JoinTween(Tween t)
-        {
-            InsertTween(m_LastAt, t);
+            if (t == null) return;
+            DOTween.Adopt(t);
+            m_Items.Add(new Item { At = m_Duration, Tween = t });
+            m_Duration += t.Duration;
         }
 
         internal void AddInterval(float interval, bool prepend)
@@ -233,14 +159,8 @@ namespace DG.Tweening
             if (prepend)
             {
                 foreach (Item item in m_Items) item.At += interval;
-                m_LastAt += interval;
             }
             m_Duration += interval;
-        }
-
-        internal void AddCallback(TweenCallback callback)
-        {
-            Put(new Item { At = m_Duration, Callback = callback });
         }
     }
 

@@ -32,7 +32,6 @@ namespace PureMVC.Interfaces
         void RemoveCommand(string notificationName);
         void RegisterProxy(IProxy proxy);
         IProxy RetrieveProxy(string proxyName);
-        IProxy RemoveProxy(string proxyName);
         void RegisterMediator(IMediator mediator);
         IMediator RetrieveMediator(string mediatorName);
         IMediator RemoveMediator(string mediatorName);

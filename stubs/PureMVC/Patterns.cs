@@ -67,11 +67,6 @@ namespace PureMVC.Patterns
                 RemoveObserver(notificationName, notificationName);
         }
 
-        public bool HasCommand(string notificationName)
-        {
-            return m_commands.ContainsKey(notificationName);
-        }
-
         public virtual void RegisterProxy(IProxy proxy)
         {
             m_proxies[proxy.ProxyName] = proxy;
@@ -82,17 +77,6 @@ namespace PureMVC.Patterns
         {
             IProxy proxy;
             return proxyName != null && m_proxies.TryGetValue(proxyName, out proxy) ? proxy : null;
-        }
-
-        public virtual IProxy RemoveProxy(string proxyName)
-        {
-            IProxy proxy = RetrieveProxy(proxyName);
-            if (proxy != null)
-            {
-                m_proxies.Remove(proxyName);
-                proxy.OnRemove();
-            }
-            return proxy;
         }
 
         public virtual void RegisterMediator(IMediator mediator)

@@ -17,8 +17,6 @@ namespace StubSdk
         public const string ClassName = "com.galrovex.sdk.UnityCallAndroid";
         public const string Uid = "100001";
 
-        // Billing answers unpaid; only tests set it.
-        public static bool Paid;
         public static int OfferCount = 3;
         // The access token of the last sign-in.
         public static string AccessToken { get; private set; }
@@ -77,13 +75,13 @@ namespace StubSdk
                     Answer("getItemsDetail", 0, string.Join("|", prices) + "||");
                     break;
                 case "purchaseStart":
-                    string pid = Arg(args, 1);
+                    // Billing never pays: result false and no order id.
                     Answer("purchaseStart", 0, JsonConvert.SerializeObject(new
                     {
-                        result = Paid,
-                        orderId = Paid ? "GPA.standin." + pid : "",
+                        result = false,
+                        orderId = "",
                         productId = Arg(args, 0),
-                        pid = pid,
+                        pid = Arg(args, 1),
                     }));
                     break;
                 case "getOfferCount":

@@ -92,13 +92,6 @@ namespace StubServer
             }
         }
 
-        /// <summary>A player the server knows (the player, a friend or another player), or null.</summary>
-        public Profile SocialProfile(int uid)
-        {
-            if (uid == Player.uid) return Brief();
-            return Friends.Concat(Others).FirstOrDefault(p => p.uid == uid);
-        }
-
         /// <summary>The gid of a player's guild, 0 for none.</summary>
         public int GuildIdOf(int uid)
         {

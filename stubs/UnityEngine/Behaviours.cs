@@ -150,13 +150,11 @@ namespace UnityEngine
         }
     }
 
+    // No animation here.
     public class Animator : Behaviour
     {
-        internal string m_State;
-
         public void Play(string stateName)
         {
-            m_State = stateName;
         }
     }
 
@@ -164,19 +162,16 @@ namespace UnityEngine
     {
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
-        public bool isPlaying { get; private set; }
 
+        // No sound output here.
         public void Play()
         {
-            isPlaying = !IsNull(clip);
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
 
-        // No sound output here.
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
         {
         }

@@ -27,11 +27,6 @@ namespace UnityEngine.Events
             m_Calls.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            m_Calls.RemoveAll(d => d.Equals(call));
-        }
-
         public void Invoke()
         {
             foreach (Delegate d in m_Calls.ToArray()) ((UnityAction)d)();
@@ -43,11 +38,6 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call)
         {
             m_Calls.Add(call);
-        }
-
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            m_Calls.RemoveAll(d => d.Equals(call));
         }
 
         public void Invoke(T0 arg0)

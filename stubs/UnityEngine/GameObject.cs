@@ -15,10 +15,6 @@ namespace UnityEngine
 
         public string tag { get; set; } = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, true)
         {
         }
@@ -196,11 +192,6 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string methodName)
-        {
-            SendMessage(methodName, null);
-        }
-
         // Calls the named method on every MonoBehaviour of this object; a receiver is required.
         public void SendMessage(string methodName, object value)
         {
@@ -255,26 +246,12 @@ namespace UnityEngine
             return m_GameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return m_GameObject.GetComponent(type);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return m_GameObject.GetComponentInParent<T>();
-        }
-
         public Component[] GetComponents(Type type)
         {
             return m_GameObject.GetComponents(type);
         }
 
         internal virtual void ResetForClone()
-        {
-        }
-
-        internal virtual void OnCloned()
         {
         }
     }

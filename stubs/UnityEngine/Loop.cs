@@ -37,7 +37,7 @@ namespace UnityEngine
             public float Rate;
         }
 
-        // Set by Application.Quit(); ends Run and RunFor.
+        // Set by Application.Quit(); ends RunFor and RunUntil.
         public static volatile bool QuitRequested;
 
         // Raised once a frame after coroutines (DOTween ticks here).
@@ -83,35 +83,6 @@ namespace UnityEngine
             }
         }
 
-        // Runs frames until Application.Quit().
-        public static void Run()
-        {
-            while (!QuitRequested)
-            {
-                Step();
-                Thread.Sleep(10);
-            }
-        }
-
-        // Sends OnApplicationPause(paused) / OnApplicationFocus(focus) to every live MonoBehaviour.
-        public static void ApplicationPause(bool paused)
-        {
-            Broadcast("OnApplicationPause", paused);
-        }
-
-        public static void ApplicationFocus(bool focus)
-        {
-            Broadcast("OnApplicationFocus", focus);
-        }
-
-        private static void Broadcast(string message, bool value)
-        {
-            foreach (Behaviour b in s_Behaviours.ToArray())
-            {
-                if (b is MonoBehaviour mb && b.isActiveAndEnabled) Send(mb, message, value);
-            }
-        }
-
         // One frame.
         public static void Step()
         {
@@ -119,7 +90,6 @@ namespace UnityEngine
             s_DeltaTime = now - s_FrameTime;
             s_FrameTime = now;
             s_FrameCount++;
-            Input.BeginFrame();
 
             Behaviour[] list = s_Behaviours.ToArray();
             foreach (Behaviour b in list)
@@ -156,7 +126,6 @@ namespace UnityEngine
             }
             RunDestroys();
             if (s_PendingScene != null) LoadPendingScene();
-            Input.EndFrame();
             s_Behaviours.RemoveAll(b => b.m_Destroyed);
         }
 
@@ -264,17 +233,6 @@ namespace UnityEngine
         {
             MethodInfo m = FindMethod(target.GetType(), message, 0);
             if (m != null) Call(target, m, null);
-        }
-
-        private static void Send(MonoBehaviour target, string message, bool value)
-        {
-            MethodInfo m = FindMethod(target.GetType(), message, 1);
-            if (m != null)
-            {
-                Call(target, m, new object[] { value });
-                return;
-            }
-            Send(target, message);
         }
 
         // An exception in a callback is logged and the frame goes on.
@@ -575,12 +533,6 @@ namespace UnityEngine.SceneManagement
         public string name
         {
             get { return m_Name; }
-        }
-
-        // Includes the DontDestroyOnLoad roots.
-        public GameObject[] GetRootGameObjects()
-        {
-            return Engine.Roots;
         }
     }
 }

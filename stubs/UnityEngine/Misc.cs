@@ -59,7 +59,6 @@ namespace UnityEngine
         }
 
         public static string persistentDataPath { get { return Folder("persistent"); } }
-        public static string dataPath { get { return Folder("data"); } }
         // On Android the packaged files are inside the package and read through WWW, so the path is a
         // URL (Unity: jar:file://...!/assets); here a file:// URL of the folder.
         public static string streamingAssetsPath
@@ -70,7 +69,6 @@ namespace UnityEngine
                 return platform == RuntimePlatform.Android ? new Uri(Path.GetFullPath(path)).AbsoluteUri : path;
             }
         }
-        public static string temporaryCachePath { get { return Folder("cache"); } }
 
         private static string Folder(string sub)
         {
@@ -82,7 +80,7 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
 
-        // Ends the frame loop (Engine.Run / RunFor).
+        // Ends the frame loop (Engine.RunFor / RunUntil).
         public static void Quit()
         {
             Engine.QuitRequested = true;
@@ -147,17 +145,6 @@ namespace UnityEngine
             Set(key, 'i', value.ToString(System.Globalization.CultureInfo.InvariantCulture));
         }
 
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            string v = Get(key, 'f');
-            return v != null && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, 'f', value.ToString("R", System.Globalization.CultureInfo.InvariantCulture));
-        }
-
         public static string GetString(string key, string defaultValue = "")
         {
             return Get(key, 's') ?? defaultValue;
@@ -166,19 +153,6 @@ namespace UnityEngine
         public static void SetString(string key, string value)
         {
             Set(key, 's', value ?? "");
-        }
-
-        public static bool HasKey(string key)
-        {
-            lock (s_Lock) return Data().ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            lock (s_Lock)
-            {
-                if (Data().Remove(key)) Write();
-            }
         }
 
         public static void Save()
@@ -201,7 +175,7 @@ namespace UnityEngine
         public bool logEnabled { get; set; } = true;
     }
 
-    // Writes to stderr. logger.logEnabled = false silences Log and LogWarning; errors always print.
+    // Writes to stderr. logger.logEnabled = false silences Log and LogFormat; errors always print.
     public static class Debug
     {
         private static readonly ILogger s_Logger = new Logger();
@@ -221,11 +195,6 @@ namespace UnityEngine
             if (s_Logger.logEnabled) Console.Error.WriteLine(string.Format(format, args));
         }
 
-        public static void LogWarning(object message)
-        {
-            if (s_Logger.logEnabled) Console.Error.WriteLine("Warning: " + message);
-        }
-
         public static void LogError(object message)
         {
             Console.Error.WriteLine("Error: " + message);
@@ -237,58 +206,20 @@ namespace UnityEngine
         }
     }
 
-    // Mouse state comes from a driver (the player or a test): it sets mousePosition and presses or
-    // releases a button; the next frame sees GetMouseButtonDown/Up.
+    // No mouse here: the commands act on the UI, so no button goes down or up.
     public static class Input
     {
-        private static readonly bool[] s_PendingDown = new bool[3];
-        private static readonly bool[] s_PendingUp = new bool[3];
-        private static readonly bool[] s_Down = new bool[3];
-        private static readonly bool[] s_Up = new bool[3];
-
         public static Vector3 mousePosition { get; set; }
         public static bool multiTouchEnabled { get; set; } = true;
 
         public static bool GetMouseButtonDown(int button)
         {
-            return button >= 0 && button < 3 && s_Down[button];
+            return false;
         }
 
         public static bool GetMouseButtonUp(int button)
         {
-            return button >= 0 && button < 3 && s_Up[button];
-        }
-
-        // Stand-in only.
-        public static void PressMouseButton(int button)
-        {
-            s_PendingDown[button] = true;
-        }
-
-        // Stand-in only.
-        public static void ReleaseMouseButton(int button)
-        {
-            s_PendingUp[button] = true;
-        }
-
-        internal static void BeginFrame()
-        {
-            for (int i = 0; i < 3; i++)
-            {
-                s_Down[i] = s_PendingDown[i];
-                s_Up[i] = s_PendingUp[i];
-                s_PendingDown[i] = false;
-                s_PendingUp[i] = false;
-            }
-        }
-
-        internal static void EndFrame()
-        {
-            for (int i = 0; i < 3; i++)
-            {
-                s_Down[i] = false;
-                s_Up[i] = false;
-            }
+            return false;
         }
     }
 

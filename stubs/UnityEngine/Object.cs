@@ -127,7 +127,6 @@ namespace UnityEngine
             root.name = source.name + "(Clone)";
             root.m_SceneRoot = true;
             foreach (Component c in made) Remap(c, map);
-            foreach (Component c in made) c.OnCloned();
 
             Engine.AddRoot(root);
             Engine.RefreshActivation(root);

@@ -154,11 +154,6 @@ namespace UnityEngine
             SetSiblingIndex(0);
         }
 
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
         public void SetSiblingIndex(int index)
         {
             if (ReferenceEquals(m_Parent, null))

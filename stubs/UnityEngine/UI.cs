@@ -250,7 +250,6 @@ namespace UnityEngine.UI
 
     public class ScrollRect : UIBehaviour
     {
-        public RectTransform content { get; set; }
         public float horizontalNormalizedPosition { get; set; }
         public float verticalNormalizedPosition { get; set; } = 1f;
     }
@@ -278,7 +277,6 @@ namespace UnityEngine.UI
 
     public class LayoutElement : UIBehaviour
     {
-        public float preferredWidth { get; set; } = -1f;
         public float preferredHeight { get; set; } = -1f;
     }
 }
