@@ -32,7 +32,7 @@ namespace StubServer
                 if (gem) S.Player.gem -= cost;
                 else S.Player.coin -= cost;
                 var reward = new List<Reward> { S.DrawFragment(gem) };
-                S.BoonGrant(reward);
+                S.Grant(reward);
                 return R(new { coin = S.Player.coin, gem = S.Player.gem, reward = reward });
             });
 
@@ -51,7 +51,7 @@ namespace StubServer
                 int fragmentId = (int)cfg["fragment_item_id"];
                 int need = (int)level["fragment"];
                 if (S.ShopItemCount(fragmentId) < need) throw new ServerError("NOT_ENOUGH_ITEM", "Not enough fragments.");
-                S.BoonTakeItem(fragmentId, need);
+                S.TakeItem(fragmentId, need);
                 int time = (int)level["time"];
                 if (time > 0) sticker.upgradeEndDateline = ServerState.Now() + time;
                 else sticker.level++;
@@ -84,7 +84,7 @@ namespace StubServer
                 if (mission.value < (int)cfg["value"]) throw new ServerError("REWARD_NOT_READY", "The task is not done.");
                 mission.collectDateline = ServerState.Now();
                 S.Activity += (int)cfg["activity"];
-                return R(S.BoonGrant(cfg["reward"]));
+                return R(S.Grant(ServerState.Rewards(cfg["reward"])));
             });
 
             On(Role.Lobby, "missionReward", (s, req) =>
@@ -95,7 +95,7 @@ namespace StubServer
                 if (S.RewardedActivity.Contains(activity)) throw new ServerError("REWARD_COLLECTED", "Already opened.");
                 if (S.Activity < activity) throw new ServerError("REWARD_NOT_READY", "Not enough activity.");
                 S.RewardedActivity.Add(activity);
-                return R(S.BoonGrant(cfg["reward"]));
+                return R(S.Grant(ServerState.Rewards(cfg["reward"])));
             });
 
             // The reply's level is the one collected; the client shows level + 1.
@@ -107,7 +107,7 @@ namespace StubServer
                 if (row.level >= (int)cfg["max_level"]) throw new ServerError("REWARD_COLLECTED", "Every level is collected.");
                 JToken level = cfg["level_list"]["level_" + row.level];
                 if (row.values[row.level] < (int)level["value"]) throw new ServerError("REWARD_NOT_READY", "The level is not reached.");
-                var reward = S.BoonGrant(level["reward"]);
+                var reward = S.Grant(ServerState.Rewards(level["reward"]));
                 row.level++;
                 return R(new { reward = reward, level = row.level - 1 });
             });
@@ -120,7 +120,7 @@ namespace StubServer
                 JToken cfg = S.Cfg("Sign_in", "list", "day_" + day);
                 if (day != S.SignInDay || cfg == null) throw new ServerError("INVALID_PARAMS", "Not today's sign-in.");
                 S.SignedToday = true;
-                return R(new { day = day, reward = S.BoonGrant(cfg["reward"]) });
+                return R(new { day = day, reward = S.Grant(ServerState.Rewards(cfg["reward"])) });
             });
 
             // The day's reward of LoginReward(); once taken, the next one opens the next day.
@@ -135,7 +135,7 @@ namespace StubServer
                     throw new ServerError("REWARD_NOT_READY", "The login reward is not open yet.");
                 }
                 var reward = next["reward"].ToObject<List<Reward>>();
-                S.BoonGrant(reward);
+                S.Grant(reward);
                 S.LoginRewardId++;
                 S.LoginRewardTakenDay = (int)next["startDateline"];
                 return R(new { reward = reward, nextReward = JObject.FromObject(LoginReward())["nextReward"] });
@@ -157,7 +157,7 @@ namespace StubServer
                 }
                 S.OnlineRewardLevel++;
                 S.OnlineRewardSince = ServerState.Now();
-                return R(new { reward = S.BoonGrant(cfg["reward"]) });
+                return R(new { reward = S.Grant(ServerState.Rewards(cfg["reward"])) });
             });
 
             // ---- activities: the detail's data by ActivityUtil.GetDatailType ----

@@ -37,7 +37,7 @@ namespace StubServer
                         {
                             return R(false);
                         }
-                        S.ShopTakeItem(id, 1);
+                        S.TakeItem(id, 1);
                         p.name = name;
                         return R(true);
                     case 7:
@@ -46,11 +46,11 @@ namespace StubServer
                         {
                             return R(false);
                         }
-                        S.ShopTakeItem(id, 1);
+                        S.TakeItem(id, 1);
                         p.monthCardEndDateline = ServerState.Now() + (int)S.Cfg("User", "Month_card", "life_time");
                         return R(true);
                 }
-                S.ShopTakeItem(id, quantity);
+                S.TakeItem(id, quantity);
                 switch (id)
                 {
                     case 8: case 9: case 10:
@@ -84,9 +84,9 @@ namespace StubServer
                 {
                     throw new ServerError("INVALID_PARAMS", "Item " + id + " cannot be sold.");
                 }
-                S.ShopTakeItem(id, quantity);
+                S.TakeItem(id, quantity);
                 var coins = new Reward { type = "currency", typeId = ServerState.CoinId, quantity = quantity * (int)cfg["coin"] };
-                return R(S.ShopGrant(new List<Reward> { coins }));
+                return R(S.Grant(new List<Reward> { coins }));
             });
 
             // A gem buy at the storeInfo price (the discount's gem, else the config's).
@@ -105,7 +105,7 @@ namespace StubServer
                     throw new ServerError("NOT_ENOUGH_GEM", "Not enough gems.");
                 }
                 S.Player.gem -= price;
-                List<Reward> product = S.ShopGrant(ServerState.Rewards(cfg["store_product"]));
+                List<Reward> product = S.Grant(ServerState.Rewards(cfg["store_product"]));
                 return R(new { gem = S.Player.gem, product = product });
             });
 
@@ -135,7 +135,7 @@ namespace StubServer
                     throw new ServerError("REWARD_COLLECTED", "Collected today.");
                 }
                 p.monthCardCollectDateline = now;
-                return R(S.ShopGrant(ServerState.Rewards(S.Cfg("User", "Month_card", "reward"))));
+                return R(S.Grant(ServerState.Rewards(S.Cfg("User", "Month_card", "reward"))));
             });
 
             On(Role.Lobby, "userBankruptcyAid", (s, req) =>
@@ -156,7 +156,7 @@ namespace StubServer
                     throw new ServerError("NO_AID_LEFT", "No aid left today.");
                 }
                 p.todayBankruptcyAidCount++;
-                return R(S.ShopGrant(ServerState.Rewards(S.Cfg("User", "Bankruptcy", "free_aid"))));
+                return R(S.Grant(ServerState.Rewards(S.Cfg("User", "Bankruptcy", "free_aid"))));
             });
         }
     }

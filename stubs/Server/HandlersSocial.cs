@@ -263,7 +263,7 @@ namespace StubServer
                 if (S.Membership.exchangeCount >= max) throw new ServerError("GUILD_EXCHANGE_USED", "No exchanges left today.");
                 if (S.Membership.contribution < cost) throw new ServerError("NOT_ENOUGH_CONTRIBUTION", "Not enough contribution.");
                 var reward = new List<Reward> { new Reward { type = "currency", typeId = ServerState.CoinId, quantity = 1000 * cost } };
-                foreach (var r in reward) S.SocialGive(r);
+                S.Grant(reward);
                 S.Membership.contribution -= cost;
                 S.Membership.exchangeCount++;
                 return R(new { reward = reward, contribution = cost, remainExchangeCount = max - S.Membership.exchangeCount });
@@ -309,7 +309,7 @@ namespace StubServer
             {
                 MailRow mail = FindMail(Str(req, "id"));
                 if (mail.attachments.Count == 0 || mail.collectDateline > 0) throw new ServerError("MAIL_NO_ATTACHMENT", "Nothing to take from this mail.");
-                foreach (var r in mail.attachments) S.SocialGive(r);
+                S.Grant(mail.attachments);
                 mail.collectDateline = ServerState.Now();
                 if (mail.openDateline == 0) mail.openDateline = mail.collectDateline;
                 return new { };

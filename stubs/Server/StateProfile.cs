@@ -25,7 +25,7 @@ namespace StubServer
             new Account { uid = "100003", token = "tok-100003", access_token = null },
         };
 
-        /// <summary>Redeems a gift code once: adds its currency to the player and returns its rewards.</summary>
+        /// <summary>Redeems a gift code once: gives its rewards to the player and returns them.</summary>
         public List<Reward> RedeemCode(string code)
         {
             List<Reward> rewards;
@@ -37,12 +37,7 @@ namespace StubServer
             {
                 throw new ServerError("CODE_ALREADY_REDEEMED", "The code is already redeemed.");
             }
-            foreach (var r in rewards)
-            {
-                if (r.typeId == CoinId) Player.coin += r.quantity;
-                else Player.gem += r.quantity;
-            }
-            return rewards;
+            return Grant(rewards);
         }
     }
 

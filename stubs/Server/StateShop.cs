@@ -1,6 +1,6 @@
 // Plain stand-in for the game's servers: the shop area's state and rules. Items used, opened and
 // sold, store buys, purchase orders (billing never pays them), the month card, the bankruptcy aid and
-// the VIP level that a typed VIP_UPGRADE push brings.
+// the VIP level that a typed VIP_UPGRADE push brings. Grant and TakeItem serve every area.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,7 +36,7 @@ namespace StubServer
         }
 
         /// <summary>Takes quantity of an item, or refuses with NOT_ENOUGH_ITEM.</summary>
-        public void ShopTakeItem(int typeId, int quantity)
+        public void TakeItem(int typeId, int quantity)
         {
             if (quantity <= 0 || ShopItemCount(typeId) < quantity)
             {
@@ -63,7 +63,7 @@ namespace StubServer
         }
 
         /// <summary>Adds rewards to the player: currency 1 coins, 2 gems; items to the bag; titles.</summary>
-        public List<Reward> ShopGrant(List<Reward> rewards)
+        public List<Reward> Grant(List<Reward> rewards)
         {
             foreach (var r in rewards)
             {
@@ -97,15 +97,15 @@ namespace StubServer
             {
                 throw new ServerError("NOT_ENOUGH_ITEM", "The box needs its key.");
             }
-            ShopTakeItem(typeId, quantity);
-            if (key > 0) ShopTakeItem(key, quantity);
+            TakeItem(typeId, quantity);
+            if (key > 0) TakeItem(key, quantity);
             var rewards = new List<Reward>();
             for (int i = 0; i < quantity; i++)
             {
                 Add(rewards, "currency", CoinId, 10 * (int)ItemCfg(typeId)["coin"]);
                 Add(rewards, "item", BoxItems[BoxesOpened++ % BoxItems.Length], 1);
             }
-            return ShopGrant(rewards);
+            return Grant(rewards);
         }
 
         private static void Add(List<Reward> list, string type, int typeId, int quantity)
@@ -153,12 +153,7 @@ namespace StubServer
             if ((string)push["name"] != "VIP_UPGRADE" || cfg == null || vip <= Player.vip) return;
             Player.vip = vip;
             Player.totalPurchaseGem = Math.Max(Player.totalPurchaseGem, (int)cfg["gem_need"]);
-            int id = Mails.Select(m => int.TryParse(m.id, out int n) ? n : 0).DefaultIfEmpty(0).Max() + 1;
-            Mails.Add(new MailRow
-            {
-                id = id.ToString(), title = "VIP" + vip + " gift", content = "Your gift for reaching VIP" + vip + ".",
-                createDateline = Now(), attachments = Rewards(cfg["reward"]),
-            });
+            SocialMail("VIP" + vip + " gift", "Your gift for reaching VIP" + vip + ".", Rewards(cfg["reward"]));
         }
     }
 }

@@ -1,6 +1,6 @@
 // Plain stand-in for the game's servers: the social state (friends, guilds, chat, mail). The guild
 // members, history and join requests of every guild, the players the server knows, and the rules
-// the social handlers share: joining and leaving a guild, mails and the rewards they carry.
+// the social handlers share: joining and leaving a guild, mails, and prices paid.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -155,26 +155,6 @@ namespace StubServer
             var mail = new MailRow { id = id.ToString(), title = title, content = content, createDateline = Now(), attachments = attachments ?? new List<Reward>() };
             Mails.Add(mail);
             return mail;
-        }
-
-        /// <summary>Gives the player a reward: coins (typeId 1), gems (2), an item or a title.</summary>
-        public void SocialGive(Reward r)
-        {
-            if (r.type == "currency")
-            {
-                if (r.typeId == CoinId) Player.coin += r.quantity;
-                else if (r.typeId == 2) Player.gem += r.quantity;
-            }
-            else if (r.type == "item")
-            {
-                var row = Items.FirstOrDefault(i => i.typeId == r.typeId);
-                if (row == null) Items.Add(new ItemRow { typeId = r.typeId, quantity = r.quantity, createDateline = Now() });
-                else row.quantity += r.quantity;
-            }
-            else if (r.type == "title" && !Player.availableTitle.Any(t => t.title == r.typeId))
-            {
-                Player.availableTitle.Add(new TitleRow { title = r.typeId });
-            }
         }
 
         /// <summary>Pays a price in coins (typeId 1) or gems (2); throws when the player has too few.</summary>

@@ -87,8 +87,8 @@ public class BoonTests
         lock (State)
         {
             int have = State.ShopItemCount(typeId);
-            if (have < quantity) State.BoonGrant(new List<Reward> { new Reward { type = "item", typeId = typeId, quantity = quantity - have } });
-            else State.BoonTakeItem(typeId, have - quantity);
+            if (have < quantity) State.Grant(new List<Reward> { new Reward { type = "item", typeId = typeId, quantity = quantity - have } });
+            else if (have > quantity) State.TakeItem(typeId, have - quantity);
         }
         User.SendMeImportantInfo();
         TestGame.Until(() => ItemUtil.GetNum(typeId.ToString()) == quantity);

@@ -31,7 +31,7 @@ public class ShopTests
         {
             if (State.ShopItemCount(typeId) < quantity)
             {
-                State.ShopGrant(new List<Reward> { new Reward { type = "item", typeId = typeId, quantity = quantity - State.ShopItemCount(typeId) } });
+                State.Grant(new List<Reward> { new Reward { type = "item", typeId = typeId, quantity = quantity - State.ShopItemCount(typeId) } });
             }
         }
         Sync();
