@@ -180,55 +180,59 @@ namespace StubPlayer
             Engine.RunFor(seconds);
         }
 
-        // A Button is clicked, a Toggle toggled; EventSystem's selected object is the clicked one.
-        private static string ClickResult(string path)
+        // Finds the control at path (get picks its component) and checks that it is active and
+        // interactable. Returns null, or the refusal as the command prints it.
+        private static string Reach<T>(string path, string kind, Func<GameObject, T> get, out T target) where T : Selectable
         {
+            target = null;
             GameObject go = Find(path);
             if (go == null)
             {
                 return "not found: " + path;
             }
-            var button = Get<Button>(go);
-            var toggle = Get<UnityEngine.UI.Toggle>(go);
-            Selectable target = (Selectable)button ?? toggle;
+            target = get(go);
             if (target == null)
             {
-                return "not a button: " + path;
+                return kind + ": " + path;
             }
             if (!target.IsActive() || !target.IsInteractable())
             {
                 return "not interactable: " + path;
             }
-            EventSystem.current.currentSelectedGameObject = go;
+            return null;
+        }
+
+        // A Button is clicked, a Toggle toggled; EventSystem's selected object is the clicked one.
+        private static string ClickResult(string path)
+        {
+            Selectable target;
+            string refused = Reach(path, "not a button", go => (Selectable)Get<Button>(go) ?? Get<UnityEngine.UI.Toggle>(go), out target);
+            if (refused != null)
+            {
+                return refused;
+            }
+            EventSystem.current.currentSelectedGameObject = target.gameObject;
             var data = new PointerEventData(EventSystem.current);
-            if (button != null)
+            if (target is Button button)
             {
                 button.OnPointerClick(data);
             }
             else
             {
-                toggle.OnPointerClick(data);
+                ((UnityEngine.UI.Toggle)target).OnPointerClick(data);
             }
             return "ok";
         }
 
         private static string ToggleResult(string path, bool on)
         {
-            GameObject go = Find(path);
-            if (go == null)
+            UnityEngine.UI.Toggle toggle;
+            string refused = Reach(path, "not a toggle", Get<UnityEngine.UI.Toggle>, out toggle);
+            if (refused != null)
             {
-                return "not found: " + path;
+                return refused;
             }
-            var toggle = Get<UnityEngine.UI.Toggle>(go);
-            if (toggle == null)
-            {
-                return "not a toggle: " + path;
-            }
-            if (!toggle.IsActive() || !toggle.IsInteractable())
-            {
-                return "not interactable: " + path;
-            }
-            EventSystem.current.currentSelectedGameObject = go;
+            EventSystem.current.currentSelectedGameObject = toggle.gameObject;
             toggle.isOn = on;
             return "ok";
         }
@@ -236,21 +240,13 @@ namespace StubPlayer
         // Sets the text (onValueChanged when it changes), then ends the edit (onEndEdit).
         private static string TypeResult(string path, string text)
         {
-            GameObject go = Find(path);
-            if (go == null)
+            InputField input;
+            string refused = Reach(path, "not an input field", Get<InputField>, out input);
+            if (refused != null)
             {
-                return "not found: " + path;
+                return refused;
             }
-            var input = Get<InputField>(go);
-            if (input == null)
-            {
-                return "not an input field: " + path;
-            }
-            if (!input.IsActive() || !input.IsInteractable())
-            {
-                return "not interactable: " + path;
-            }
-            EventSystem.current.currentSelectedGameObject = go;
+            EventSystem.current.currentSelectedGameObject = input.gameObject;
             input.text = text;
             input.onEndEdit.Invoke(input.text);
             return "ok";
@@ -258,19 +254,11 @@ namespace StubPlayer
 
         private static string SlideResult(string path, float value)
         {
-            GameObject go = Find(path);
-            if (go == null)
+            Slider slider;
+            string refused = Reach(path, "not a slider", Get<Slider>, out slider);
+            if (refused != null)
             {
-                return "not found: " + path;
-            }
-            var slider = Get<Slider>(go);
-            if (slider == null)
-            {
-                return "not a slider: " + path;
-            }
-            if (!slider.IsActive() || !slider.IsInteractable())
-            {
-                return "not interactable: " + path;
+                return refused;
             }
             slider.value = value;
             return "ok " + slider.value.ToString(CultureInfo.InvariantCulture);

@@ -1,8 +1,9 @@
 // Plain stand-in for the Unity player: what the prefabs hold beyond the placeholders that the code
 // fills in, as a Unity build holds it in its prefab files. Tab toggles are one ToggleGroup, and each
 // shows its panel while it is on (the call to GameObject.SetActive that a prefab sets on the toggle's
-// onValueChanged): the bag's two tabs (all on at first) and open-box counts, the store's three tabs,
-// the task screen's two tabs (daily on at first) and its locked-task row in the task list.
+// onValueChanged): the social screen's tabs, the mail and rank tabs, the bag's two tabs (all on at
+// first) and open-box counts, the store's three tabs, the task screen's two tabs (daily on at first)
+// and its locked-task row in the task list.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,23 +14,24 @@ namespace StubPlayer
         public static void Register()
         {
             // The social screen's guild and friend tabs (guild on at first; the guild panels and the
-            // joined guild's tabs under the guild tab's panel), the guild search field that shows its
-            // text in the label txt_input, the mail tabs, and the rank tabs (rich on at first), each
-            // showing the player's own row.
+            // joined guild's tabs, one group of their own, under the guild tab's panel), the guild
+            // search field that shows its text in the label txt_input, the mail tabs, and the rank tabs
+            // (rich on at first), each showing the player's own row.
             GameObject social = Resources.Load<GameObject>("UIPrefab/Hall/UISocial");
             Find(social.transform, "img_bg/pan_social/pan_guild/guild_un_join");
-            foreach (string name in new[] { "tab_event", "tab_member", "tab_examine" })
-            {
-                Find(social.transform, "img_bg/pan_social/pan_guild/guild_joined/" + name);
-            }
+            Tabs(Find(social.transform, "img_bg/pan_social/pan_guild/guild_joined"), "tab_event", null, "tab_member", null, "tab_examine", null);
             Tabs(social.transform, "tab_union", "img_bg/pan_social/pan_guild", "tab_friend", "img_bg/pan_social/pan_friend");
             Toggle(social.transform, "tab_union").isOn = true;
             GameObject guildSearch = Resources.Load<GameObject>("UIPrefab/Hall/UIGuildSearch");
             Find(guildSearch.transform, "if_search").GetComponent<InputLabel>().label = Find(guildSearch.transform, "if_search/txt_input").GetComponent<Text>();
             GameObject mail = Resources.Load<GameObject>("UIPrefab/Hall/UIMail");
             Tabs(mail.transform, "top_unread", null, "top_read", null);
-            Find(mail.transform, "top_unread").GetComponent<LateTabPanel>().panel = Find(mail.transform, "node_content/email_content/unread_item").gameObject;
-            Find(mail.transform, "top_read").GetComponent<LateTabPanel>().panel = Find(mail.transform, "node_content/email_content/read_item").gameObject;
+            foreach (string name in new[] { "unread", "read" })
+            {
+                TabPanel tab = Find(mail.transform, "top_" + name).GetComponent<TabPanel>();
+                tab.panel = Find(mail.transform, "node_content/email_content/" + name + "_item").gameObject;
+                tab.late = true;
+            }
             GameObject rank = Resources.Load<GameObject>("UIPrefab/Hall/UIRank");
             Tabs(rank.transform, "top_rich", "content/my_rich_item", "top_win", "content/my_win_item", "top_gift_point", "content/my_gift_item", "top_guild", "content/my_guild_item");
             Toggle(rank.transform, "top_rich").isOn = true;
@@ -81,20 +83,6 @@ namespace StubPlayer
         }
     }
 
-    // A tab toggle's panel where the view clears the toggle's listeners in its Awake (Unity keeps the
-    // calls a prefab sets): it follows the toggle from Start on.
-    public class LateTabPanel : MonoBehaviour
-    {
-        public GameObject panel;
-
-        void Start()
-        {
-            Toggle toggle = GetComponent<Toggle>();
-            panel.SetActive(toggle.isOn);
-            toggle.onValueChanged.AddListener(on => panel.SetActive(on));
-        }
-    }
-
     // An input field's label: the Text that shows what is typed.
     public class InputLabel : MonoBehaviour
     {
@@ -106,12 +94,25 @@ namespace StubPlayer
         }
     }
 
-    // A tab toggle's panel, shown while the toggle is on.
+    // A tab toggle's panel, shown while the toggle is on: it follows the toggle from Awake on, or
+    // from Start on when late (where the view clears the toggle's listeners in its Awake; Unity keeps
+    // the calls a prefab sets).
     public class TabPanel : MonoBehaviour
     {
         public GameObject panel;
+        public bool late;
 
         void Awake()
+        {
+            if (!late) Follow();
+        }
+
+        void Start()
+        {
+            if (late) Follow();
+        }
+
+        private void Follow()
         {
             Toggle toggle = GetComponent<Toggle>();
             panel.SetActive(toggle.isOn);
