@@ -112,12 +112,13 @@ namespace StubServer
             SignInDay = 3;
             SignedToday = false;
 
-            // Mission 1 done (reward waiting), 2 collected, 3 under way, 4 not begun, 5 VIP only.
+            // Missions 1 (play games) and 4 (send a gift) done with their rewards waiting, 2 collected,
+            // 3 under way, 5 VIP only.
             Activity = 20;
             Missions.Add(new MissionRow { id = 1, value = 3 });
             Missions.Add(new MissionRow { id = 2, value = 1, collectDateline = now - 3600 });
             Missions.Add(new MissionRow { id = 3, value = 2 });
-            Missions.Add(new MissionRow { id = 4, value = 0 });
+            Missions.Add(new MissionRow { id = 4, value = 1 });
             Missions.Add(new MissionRow { id = 5, value = 0 });
 
             // Achievement 1 under way, 2 with its level-1 target reached, 3 not begun.
