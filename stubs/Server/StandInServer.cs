@@ -225,10 +225,6 @@ namespace StubServer
                     result = reply.Payload;
                 }
                 replyPayload = result as string ?? JsonConvert.SerializeObject(result);
-                if (replyPayload.IndexOf("error", StringComparison.Ordinal) >= 0)
-                {
-                    Write("WARNING: reply to {0} holds the text \"error\"; the client will take it as an error", action);
-                }
             }
             catch (ServerError e)
             {

@@ -92,8 +92,8 @@ public static class TestGame
         lock (State)
         {
             int have = State.ShopItemCount(typeId);
-            if (have < quantity) State.ShopGrant(new List<Reward> { new Reward { type = "item", typeId = typeId, quantity = quantity - have } });
-            else if (have > quantity) State.ShopTakeItem(typeId, have - quantity);
+            if (have < quantity) State.Grant(new List<Reward> { new Reward { type = "item", typeId = typeId, quantity = quantity - have } });
+            else if (have > quantity) State.TakeItem(typeId, have - quantity);
         }
         User.SendMeImportantInfo();
         Until(() => ItemUtil.GetNum(typeId.ToString()) == quantity);
