@@ -336,7 +336,9 @@ public class SocketClient
                 continue;
             }
 
-            NetMsgError msgError = JsonUtil.DeserializeJsonToObject<NetMsgError>(msgRes.payload);
+            // Only a payload holding the word is read for a top-level error; the others go on unread.
+            NetMsgError msgError = msgRes.payload != null && msgRes.payload.IndexOf("error") != -1
+                ? JsonUtil.DeserializeJsonToObject<NetMsgError>(msgRes.payload) : null;
             if (msgError == null || msgError.error == null)
             {
                 if (CallBack != null)

@@ -19,8 +19,8 @@ namespace StubSdk
         public const string Uid = "382052";
 
         public static int OfferCount = 3;
-        // The access token of the last sign-in.
-        public static string AccessToken { get; private set; }
+        // The sample account's access token, which every sign-in gives.
+        public const string AccessToken = "YOUR_ACCESS_TOKEN_HERE";
 
         private static readonly List<KeyValuePair<int, string>> s_answers = new List<KeyValuePair<int, string>>();
 
@@ -40,7 +40,6 @@ namespace StubSdk
                     Answer("initSdk", 0, "");
                     break;
                 case "login":
-                    AccessToken = "YOUR_ACCESS_TOKEN_HERE";
                     Answer("login", 0, JsonConvert.SerializeObject(new
                     {
                         touchUser = new { uid = Uid, name = "Guest" + Uid, token = "tk." + rand, accessToken = AccessToken, googleId = "" },
