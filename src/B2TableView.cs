@@ -473,7 +473,7 @@ public class B2TableView : MonoBehaviour
     {
         if (m_meGameView != null)
         {
-            m_meGameView.SetActiveCtrl(false, null, false);
+            m_meGameView.SetActiveCtrl(active, null, false);
         }
     }
 
@@ -845,7 +845,7 @@ public class B2TableView : MonoBehaviour
         seq.Append(giftPrefab.transform.DOMove(timer, moveDurtationTimer).SetRelative().SetEase(Ease.InOutQuad));
 
         // 切换到结束动画
-        seq.PrependInterval(finishDelayTimer);
+        seq.AppendInterval(finishDelayTimer);
         seq.OnComplete(()=>{
             startItem.gameObject.SetActive(false);
             endItem.gameObject.SetActive(true);
