@@ -59,17 +59,20 @@ public class BagItemSellView : UIView
         var sellBtn = GoHelper.Get<Button>(transform, "btn_sell");
         sellBtn.onClick.AddListener(() =>
         {
+            sellBtn.interactable = false;
             var itemInfo = (KeyValuePair<string, int>)data;
             string typeId = itemInfo.Key;
             int num = m_selectNum;
             KeyValuePair<string, int> obj = new KeyValuePair<string, int>(typeId, num);
             AppFacade.Instance.SendNotification("ui_bag_sell_click", obj);
+            m_playing = false;
             Hide();
         });
 	}
     public override void Active()
     {
         base.Active();
+        GoHelper.Get<Button>(transform, "btn_sell").interactable = true;
 
         KeyValuePair<string, int> info = (KeyValuePair<string, int>)data;
         AppFacade.Instance.SendNotification("ui_bag_sell_view_init", info);

@@ -204,7 +204,7 @@ public class ShopTests
         Assert.True(Driver.Slide(sell + "/sli_num", 4));
         Assert.Equal("200", TestGame.Text(sell + "/txt_total_price"));
         Assert.True(Driver.Click(sell + "/btn_sell"));
-        TestGame.Until(() => TestGame.Text(Bag + "/txt_top_coin") == (coin + 200).ToString());
+        TestGame.Until(() => TestGame.Text(Bag + "/txt_top_coin") == (coin + 200).ToString() && Driver.Find(sell) == null);
         Assert.Equal(have - 4, State.ShopItemCount(101));
         TestGame.Until(() => Shows(Row("panel_all", 101), "Sticker 1 fragment", have - 4));
         Close(Bag);
