@@ -55,6 +55,7 @@ public class BagView : UIView
     /// reopen the panel.
     /// </summary>
     string m_boxTypeId = string.Empty;
+    Sequence m_resultSequence;
 
     public BagView()
         : base(UIType.Normal, UIMode.HideOther, UICollider.None)
@@ -162,7 +163,10 @@ public class BagView : UIView
             {
                 clearResultItemList();
 
-                m_openBoxNode.gameObject.SetActive(false);
+                if (ItemUtil.GetNum(m_boxTypeId) <= 0 || ItemUtil.GetKeyNum(m_boxTypeId) == 0)
+                {
+                    m_openBoxNode.gameObject.SetActive(false);
+                }
                 m_rewardNode.gameObject.SetActive(false);
             });
             
@@ -261,6 +265,12 @@ public class BagView : UIView
             });
         }
 
+        if (m_resultSequence != null)
+        {
+            m_resultSequence.Kill();
+            m_resultSequence = null;
+        }
+
         clearResultItemList();
 
         if (!m_openBoxNode.gameObject.activeInHierarchy)
@@ -278,6 +288,7 @@ public class BagView : UIView
 
         // 特效播完開獎
         Sequence sequence = DOTween.Sequence();
+        m_resultSequence = sequence;
         sequence.PrependInterval(3.2f);
         sequence.OnComplete(delegate
         {
@@ -285,7 +296,10 @@ public class BagView : UIView
             sw.PrependInterval(0.5f);
             sw.OnComplete(delegate
             {
-                boxAnimator.Play("idle_box");
+                if (boxAnimator != null)
+                {
+                    boxAnimator.Play("idle_box");
+                }
             });
 
 
@@ -354,6 +368,21 @@ public class BagView : UIView
                     {
                         for (int i = 0; i < item.quantity; i++)
                         {
+                            if (childNum >= onePageNum)
+                            {
+                                childNum = 0;
+                                curPageItem = Transform.Instantiate(m_rewardPageTemplate);
+                                curPageItem.SetParent(m_rewardPageTemplate.parent);
+                                curPageItem.gameObject.SetActive(true);
+                                curPageItem.localScale = Vector3.one;
+                                curPageItem.localPosition = Vector3.zero;
+                                pageNum++;
+                                m_resultItemList.Add(curPageItem);
+
+                                GridLayoutGroup pageGroup = curPageItem.GetComponent<GridLayoutGroup>();
+                                pageGroup.childAlignment = TextAnchor.MiddleLeft;
+                            }
+
                             Transform newItem = Transform.Instantiate(m_rewardItemTemplate);
                             GoHelper.Add<BagResultView>(newItem);
                             BagResultView resultView = newItem.GetComponent<BagResultView>();

@@ -147,7 +147,7 @@ public class ShopTests
     public void OpeningBoxesShowsTheirRewardsThreeToAPage()
     {
         TestGame.Hall();
-        Hold(11, 5);
+        Hold(11, 6);
         Hold(12, 1);
         Hold(3, 1);
         OpenBag();
@@ -165,8 +165,11 @@ public class ShopTests
         Assert.Equal(coin + 5000, State.Player.coin);
         Assert.Equal(boxes - 5, State.ShopItemCount(11));
         TestGame.Until(() => TestGame.Text(Bag + "/reward/page#0/item#0/txt_gmk") == "Coin×5000");
+        // One box is left, so back returns to the open panel.
         Assert.True(Driver.Click(Bag + "/reward/but_back"));
-        TestGame.Until(() => Driver.Find(Bag + "/reward") == null && Driver.Find(Bag + "/openbox") == null);
+        TestGame.Until(() => Driver.Find(Bag + "/reward") == null && TestGame.Text(Bag + "/openbox/txt_name") == "1個Gift box");
+        Assert.True(Driver.Click(Bag + "/openbox/img_bg_mask_2"));
+        TestGame.Until(() => Driver.Find(Bag + "/openbox") == null);
         TestGame.Until(() => TestGame.Text(Bag + "/txt_top_coin") == State.Player.coin.ToString());
 
         // A wood box next: its one key shows as "1/1", whatever the gift box's toggles held.
