@@ -289,7 +289,7 @@ public class BinaryStream
         {
             if (i % 9 == 8)
             {
-                msg = "data:";
+                msg += "\n" + this.mStream.GetBuffer()[mReadPos + i] + " ";
             }
             else
             {
@@ -297,5 +297,6 @@ public class BinaryStream
                 msg += (bytes[mReadPos + i]) + " ";
             }
         }
+        Debug.Log(msg);
     }
 }
