@@ -139,6 +139,10 @@ public class BoonMediator : Mediator
     {
         BoonProxy boonProxy = AppFacade.Instance.RetrieveProxy(BoonProxy.NAME) as BoonProxy;
         LoginInfoResult loginInfo = boonProxy.GetLoginRewardInfo();
+        if (loginInfo == null)
+        {
+            return;
+        }
         var nexStartTime = TimeUtil.GetLocalDateTimeFromUtc(loginInfo.nextReward.startDateline - loginInfo.userTimeZoneOffset);
         var nexEndTime = TimeUtil.GetLocalDateTimeFromUtc(loginInfo.nextReward.endDateline - loginInfo.userTimeZoneOffset);
         bool canReware = boonProxy.IsRewardableLogin();
