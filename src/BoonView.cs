@@ -93,7 +93,7 @@ public class BoonView : UIView
 
     public void SetItem_Sign(bool bRewardAble)
     {
-        Image itemIconFarme = GoHelper.Get<Image>(m_itemLogin, "img_title");
+        Image itemIconFarme = GoHelper.Get<Image>(m_itemSign, "img_title");
 
         m_btnSign.onClick.RemoveAllListeners();
         m_btnSign.onClick.AddListener(() =>
