@@ -77,7 +77,7 @@ public class ChatProxy : Proxy, IProxy
                     this.ChatRobot();
                 }));
             }
-            else if (this.m_chatSerrConNum++ == 10)
+            else if (this.m_chatSerrConNum++ >= 10)
             {
                 // The old count is compared before it increments: failures one to ten compare 0 to
                 // 9 and retry, and the eleventh failure compares 10 and shows this restart prompt.
