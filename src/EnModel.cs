@@ -619,7 +619,7 @@ public class CardsShuffleMgr
         int length = m_cards.Count;
         for (int i = 0; i < length; i++)
         {
-            int randomIndex = Random.Range(0, length);
+            int randomIndex = Random.Range(i, length);
             if (randomIndex == i)
             {
                 continue;
