@@ -80,16 +80,19 @@ public class GuildActivityRankItemView : MonoBehaviour
 
         if (m_imgCountry)
         {
+            m_imgCountry.gameObject.SetActive(true);
             string flagName = StringUtil.GetFlagName(Country);
             m_imgCountry.sprite = PathUtil.GetFlag(flagName);
         }
 
         if (m_txtLevel)
         {
+            m_txtLevel.gameObject.SetActive(true);
             m_txtLevel.text = string.Format("LV.{0}", Level);
         }
         
         m_txtName.text = UserName;
+        m_txtValue.gameObject.SetActive(true);
         m_txtValue.text = Value;
         
         if (Reward == null)
