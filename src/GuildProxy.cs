@@ -26,15 +26,19 @@ public class GuildProxy : Proxy, IProxy
     {
 		UserInfoResult = res.result;
 
+        Gid = res.result.gid;
+
         if (res.result.gid > 0)
         {
-			Gid = res.result.gid;
-
 			if (res.result.gid > 0)
             {
                 SendInfo();
                 SendHistory();
             }
+        }
+        else
+        {
+            AppFacade.Instance.SendNotification("view_social_init_view");
         }
     }
 
@@ -190,11 +194,6 @@ public class GuildProxy : Proxy, IProxy
         {
             TipsNoticeView.getInstance.ShowTips(StringUtil.GetI18nText("txt_guild_apply_for_agree"));
 
-            if (answer != "accept")
-            {
-                return;
-            }
-
             for (var i = 0; i < RequestList.Count; i++)
             {
                 var guildRequestVo = RequestList[i];
@@ -206,10 +205,15 @@ public class GuildProxy : Proxy, IProxy
                 }
             }
 
-            SendMembers();
-
             AppFacade.Instance.SendNotification("view_guild_check_member_tips", RequestList.Count);
             AppFacade.Instance.SendNotification("view_guild_apply_for_SET_data");
+
+            if (answer != "accept")
+            {
+                return;
+            }
+
+            SendMembers();
 
             SendHistory();
 
