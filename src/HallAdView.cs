@@ -147,7 +147,7 @@ public class HallAdView : MonoBehaviour, IBeginDragHandler, IEndDragHandler
             flag = eventData.delta.x < 0 ? pages.Count - 1 : 0;            
         }
         m_bDrag = false;
-        if (flag != m_curIndex)
+        if (flag != m_curIndex && flag >= 0)
         {
             togList[m_curIndex].isOn = false;
             m_curIndex = flag;
