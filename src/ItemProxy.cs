@@ -255,6 +255,8 @@ public class ItemProxy : Proxy, IProxy
             userProxy.SendMeImportantInfo();
             UserResResult userInfo = userProxy.UserInfo;
             userInfo.buff.doubleExp = res.result.doubleExp;
+            AppFacade.Instance.SendNotification("ui_VIEW_HALL_UPDATE_INFO", null);
+            AppFacade.Instance.SendNotification("ui_bag_view_currency", null);
         });
     }
 
