@@ -29,6 +29,7 @@ public class MeGameView : MonoBehaviour {
     {
         //clear
         GoHelper.ClearChild(m_handCardsList);
+        m_handCardsView.Clear();
         ClearPlayCards();
         SetActiveCtrl(false);
 
@@ -136,6 +137,7 @@ public class MeGameView : MonoBehaviour {
     public void ClearTableCards()
     {
         GoHelper.ClearChild(m_handCardsList);
+        m_handCardsView.Clear();
         ClearPlayCards();
     }
 
