@@ -129,5 +129,9 @@ public class ModifyUserInfoView : UIView
 		{
 			AppFacade.Instance.SendNotification("view_user_rename_update_btn");
 		}
+		else
+		{
+			SetValue_ReNameBtnActive(false);
+		}
 	}
 }
