@@ -113,6 +113,7 @@ public class LoginScene : MonoBehaviour
                 UnityEngine.Debug.Log(res.Payload);
             }
         }
+        www.Dispose();
     }
 
     string SortedDictionary2String(Dictionary<string, string> dict)

@@ -127,6 +127,7 @@ public class NetworkManager : Manager
                 }
             }
         }
+        www.Dispose();
     }
     #endregion
 }

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction
+    public class WWW : CustomYieldInstruction, IDisposable
     {
         private static readonly HttpClient s_Http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
         private volatile bool m_Done;
@@ -54,6 +54,11 @@ namespace UnityEngine
         public override bool keepWaiting
         {
             get { return !m_Done; }
+        }
+
+        public void Dispose()
+        {
+            m_Bytes = null;
         }
 
         private void Begin(WWWForm form)
