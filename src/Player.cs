@@ -77,9 +77,9 @@ public class Player
     {
         Debug.Log("----- 是否胜利 site :" + m_tableSite);
 
-		// Checks only the real card list, so the result means something only for seats whose cards
-		// were given through InitHandCards(List) or AddHandCard.
-		bool victory = m_handCards.Count == 0 ? true : false;
+		// Uses the card count that GetHandCardCount picks for this seat, so it works for seats
+		// that keep only a count as well as for the local seat.
+		bool victory = GetHandCardCount() == 0 ? true : false;
 		return victory;
     }
 
