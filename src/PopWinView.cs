@@ -66,8 +66,13 @@ public class PopWinView : UIView
 
         if (m_title != null)
         {
-            var imgName = Singleton<NativeCache>.Instance.GetImgName(winPlayer.profile.title);
-            m_title.sprite = PathUtil.GetImage(imgName);
+            bool hasTitle = winPlayer.profile.title != 0;
+            m_title.gameObject.SetActive(hasTitle);
+            if (hasTitle)
+            {
+                var imgName = Singleton<NativeCache>.Instance.GetImgName(winPlayer.profile.title);
+                m_title.sprite = PathUtil.GetImage(imgName);
+            }
         }
 
         //动画
