@@ -87,5 +87,14 @@ public class ResourceManager : Manager {
     {
         if (shared != null)
             shared.Unload(true);
+        if (bundles != null)
+        {
+            foreach (AssetBundle ab in bundles.Values)
+            {
+                if (ab != null)
+                    ab.Unload(true);
+            }
+            bundles.Clear();
+        }
     }
 }
