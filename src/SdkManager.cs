@@ -671,8 +671,12 @@ public class SdkManager : MonoBehaviour
 
     public void OnGetOfferCount(int code, string msg)
     {
-        // The code is ignored, and msg must be integer text or int.Parse throws. The count goes to
-        // the hall view as the offer number.
+        // A failure code is ignored, and on success msg must be integer text or int.Parse throws.
+        // The count goes to the hall view as the offer number.
+        if (code != (int)SdkConst.SUCCESS)
+        {
+            return;
+        }
         int count = int.Parse(msg);
         AppFacade.Instance.SendNotification(NotiConst.VIEW_HALL_OFFER_NUM, count);
     }
