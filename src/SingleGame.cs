@@ -344,7 +344,7 @@ public class SingleGame
             AllMoveResult result = new AllMoveResult();
             p.result = result;
             result.result = win ? "win" : "lose";
-            result.cardLeft = win ? 0 : 1;
+            result.cardLeft = win ? 0 : cardLeftList.Count;
             result.cardLeftCount10Multiplier = win ? 0 : 1;
             result.cardLeftCount13Multiplier = win ? 0 : 1;
             result.cardLeftRank2Multiplier = win ? 0 : 1;
