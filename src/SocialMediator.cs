@@ -374,6 +374,10 @@ public class SocialMediator : Mediator, IMediator
         GuildProxy guildProxy = AppFacade.Instance.RetrieveProxy(GuildProxy.NAME) as GuildProxy;
         MessageBoxTitleCallback msgBoxCallback = new MessageBoxTitleCallback();
         msgBoxCallback.title = StringUtil.GetI18nText("txt_guild_dismiss_title");
+        if (guildProxy.Members == null)
+        {
+            return;
+        }
         int createtime = guildProxy.Info.createDateline;
         System.DateTime dt = TimeUtil.GetLocalDateTimeFromUtc(createtime);
         string dataStr = string.Format("{0:d}", dt);
