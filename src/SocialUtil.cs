@@ -17,7 +17,7 @@ public class SocialUtil
         int c = 0;
         if (ItemUtil.IsGem(package.type, package.type_id))
         {
-            c = package.quantity * cfg.vip_donate_1_gem_to_coin * cfg.donate_coin_to_1_guild_coin;
+            c = package.quantity * cfg.vip_donate_1_gem_to_coin / cfg.donate_coin_to_1_guild_coin;
         }
         else
         {
