@@ -16,6 +16,7 @@ public class SocketMgr
     private string m_ip = string.Empty;
     private enSocketState m_socketState;
     private Dictionary<string, SocketTempVo> m_msgSendQueue = new Dictionary<string, SocketTempVo>();
+    private Queue<string> m_msgSendOrder = new Queue<string>();
     private Dictionary<string, ProcessNetMessage> m_msgRecvCallBack = new Dictionary<string, ProcessNetMessage>();
     private Dictionary<string, object> m_msgTempQueue = new Dictionary<string, object>();
 
@@ -169,6 +170,7 @@ public class SocketMgr
         socketTempVo.action = action;
         socketTempVo.payload = payload;
         m_msgSendQueue.Add(msgId, socketTempVo);
+        m_msgSendOrder.Enqueue(msgId);
     }
     #endregion
 
@@ -206,6 +208,7 @@ public class SocketMgr
 
         m_socketState = enSocketState.enOffline;
         m_msgSendQueue.Clear();
+        m_msgSendOrder.Clear();
         m_tryConnectTime = TimeUtil.GetUtcTime();
         m_tryCnt = 1;
         m_msgTempQueue.Clear();
@@ -335,9 +338,9 @@ public class SocketMgr
         {
             if (m_msgSendQueue.Count > 0)
             {
-                var firstQueue = m_msgSendQueue.First();
-                m_socketClient.SendMessage(m_serverType, firstQueue.Key, firstQueue.Value);
-                m_msgSendQueue.Remove(firstQueue.Key);
+                string firstKey = m_msgSendOrder.Dequeue();
+                m_socketClient.SendMessage(m_serverType, firstKey, m_msgSendQueue[firstKey]);
+                m_msgSendQueue.Remove(firstKey);
             }
         }
     }
