@@ -55,12 +55,18 @@ public class StickerDrawView : UIView
         if (m_gemDraw != null)
         {
             m_gemDraw.onClick.AddListener(() => {
+                m_gemDraw.interactable = false;
+                if (m_coinDraw != null)
+                    m_coinDraw.interactable = false;
                 AppFacade.Instance.SendNotification("view_sticker_send_draw", StickerDrawType.Gem);
             });
         }
         if (m_coinDraw != null)
         {
             m_coinDraw.onClick.AddListener(() => {
+                m_coinDraw.interactable = false;
+                if (m_gemDraw != null)
+                    m_gemDraw.interactable = false;
                 AppFacade.Instance.SendNotification("view_sticker_send_draw", StickerDrawType.Coin);
             });
         }
