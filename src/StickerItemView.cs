@@ -139,7 +139,7 @@ public class StickerItemView : MonoBehaviour
                 break;
             case StickerState.Upgrade:
                 {
-                    if (m_info.level > 1)
+                    if (m_info.level > 0)
                     {
                         m_btName.text = "裝備";
                         m_set.interactable = true;
