@@ -188,7 +188,7 @@ public class StickerUtil {
     /// <returns></returns>
     public static string GetUpgadetBarValue(StickerInfoVo info)
     {
-        return TimeUtil.TimeSpan2Hms(info.upgradeEndDateline);
+        return TimeUtil.TimeSpan2Hms(info.upgradeEndDateline - TimeUtil.GetUtcTime());
     }
 
     public static string GetIcon(int id)
