@@ -25,7 +25,7 @@ public class StoreActivityView : UIView
     public void OnInitView(List<StoreActivityInfo> filters)
     {
         CreateItem(filters);
-        if (filters.Count >= m_pageCapacity)
+        if (filters.Count > m_pageCapacity)
         {
             m_btnPrev.gameObject.SetActive(true);
             m_btnNext.gameObject.SetActive(true);
