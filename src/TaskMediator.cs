@@ -223,14 +223,7 @@ public class TaskMediator : Mediator, IMediator
 
         lstActivityBox.Sort((MissionActivityCfgVo a, MissionActivityCfgVo b) =>
         {
-            if (a.activity < b.activity)
-            {
-                return -1;
-            }
-            else
-            {
-                return 1;
-            }
+            return a.activity.CompareTo(b.activity);
         });
 
         int count = 0;
@@ -303,7 +296,7 @@ public class TaskMediator : Mediator, IMediator
             totalCur += star;
             totalMax += achievementVo.max_level;
 
-            int levelIndex = star;
+            int levelIndex = star >= achievementVo.max_level ? achievementVo.max_level - 1 : star;
             AchievementLevelCfgVo achievementLevelVo = achievementVo.GetLevelInfo(levelIndex);
 
             if (achievementLevelVo == null)
@@ -362,7 +355,7 @@ public class TaskMediator : Mediator, IMediator
         AchievementBaseCfgVo achievementBaseCfgVo = configProxy.Cfg.Achievement;
         AchievementCfgVo achievementVo = achievementBaseCfgVo.GetAchievement(achievementId);
         int Star = achievementInfo.level;
-        AchievementLevelCfgVo achievementLevelVo = achievementVo.GetLevelInfo(Star);
+        AchievementLevelCfgVo achievementLevelVo = achievementVo.GetLevelInfo(Star >= achievementVo.max_level ? achievementVo.max_level - 1 : Star);
 
         AchievementItemView itemView = View.CreateAchievementItem(achievementId);
 
