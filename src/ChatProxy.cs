@@ -44,14 +44,14 @@ public class ChatProxy : Proxy, IProxy
         NetHelper.Instance.Send(enServerType.Chat, "sendMessage", req,
         new SocketCallBackOne<ChatMsgRes>((ChatMsgRes res) =>
         {
-            ((INotifier)AppFacade.Instance).SendNotification("view_chat_send_guild_msg_res", res);
+            AppFacade.Instance.SendNotification("view_chat_send_guild_msg_res", res);
             if (channel == enChatChannel.Public)
             {
                 // Coins are deducted only when the server replies to a public message, and only
                 // from the local user info; the hall view is then told to refresh.
-                UserProxy retrieveProxy = AppFacade.Instance.RetrieveProxy(UserProxy.NAME) as UserProxy;
-                retrieveProxy.UserInfo.coin -= 10;
-                ((INotifier)AppFacade.Instance).SendNotification("ui_VIEW_HALL_UPDATE_INFO");
+                UserProxy userProxy = AppFacade.Instance.RetrieveProxy(UserProxy.NAME) as UserProxy;
+                userProxy.UserInfo.coin -= 10;
+                AppFacade.Instance.SendNotification("ui_VIEW_HALL_UPDATE_INFO");
             }
         }));
     }
@@ -59,18 +59,18 @@ public class ChatProxy : Proxy, IProxy
     public void ConnectChatServer()
     {
         LoadingProxy proxy = AppFacade.Instance.RetrieveProxy(LoadingProxy.NAME) as LoadingProxy;
-        UserProxy retrieveProxy = AppFacade.Instance.RetrieveProxy(UserProxy.NAME) as UserProxy;
-        if ((proxy != null) && (retrieveProxy != null))
+        UserProxy userProxy = AppFacade.Instance.RetrieveProxy(UserProxy.NAME) as UserProxy;
+        if ((proxy != null) && (userProxy != null))
         {
             // The address is split on the colon; index 0 is used as the host and index 1 is parsed
             // as the port.
-            string[] strArray = proxy.ServersCfg.servers.chat.address.Split(new char[] { ':' });
-            bool flag = NetHelper.Instance.TcpConnectSync(enServerType.Chat, strArray[0], int.Parse(strArray[1]));
-            if (flag)
+            string[] address = proxy.ServersCfg.servers.chat.address.Split(new char[] { ':' });
+            bool connected = NetHelper.Instance.TcpConnectSync(enServerType.Chat, address[0], int.Parse(address[1]));
+            if (connected)
             {
                 Debug.Log("连接聊天服务器成功");
                 UserLoginReq req = new UserLoginReq();
-                req.token = retrieveProxy.Token;
+                req.token = userProxy.Token;
                 // Once the login reply arrives, ChatRobot is called.
                 NetHelper.Instance.Send(enServerType.Chat, "userLogin", req, new SocketCallBackOne<UserLoginRes>(delegate (UserLoginRes res) {
                     Debug.Log("------- 登录聊天服务器成功");
@@ -95,12 +95,12 @@ public class ChatProxy : Proxy, IProxy
     private void OnChatMessage(NetMsg msg)
     {
         // A payload that deserializes to null is ignored.
-        ChatNoticeRes obj2 = JsonUtil.DeserializeJsonToObject<ChatNoticeRes>(msg.res.payload);
-        if (obj2 != null)
+        ChatNoticeRes notice = JsonUtil.DeserializeJsonToObject<ChatNoticeRes>(msg.res.payload);
+        if (notice != null)
         {
-            this.CachaMessage(obj2);
-            ((INotifier)AppFacade.Instance).SendNotification("view_chat_notice_message", obj2);
-            ((INotifier)AppFacade.Instance).SendNotification("ui_view_chat_message", new NotiMsgVo(NotiMsgType.Chat, obj2.userProfile.name, obj2.message));
+            this.CachaMessage(notice);
+            AppFacade.Instance.SendNotification("view_chat_notice_message", notice);
+            AppFacade.Instance.SendNotification("ui_view_chat_message", new NotiMsgVo(NotiMsgType.Chat, notice.userProfile.name, notice.message));
         }
     }
 
