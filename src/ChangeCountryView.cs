@@ -20,9 +20,9 @@ public class ChangeCountryView : UIView
 	{
 		base.Awake(go);
 		m_itemList = GoHelper.Get<Transform>(base.transform, "content");
-		ScrollDynamicContent component = m_itemList.GetComponent<ScrollDynamicContent>();
-		component.initItemView = InitItemView;
-		component.Init(NativeCache.Instance.GetCountryNativeCfg().Count);
+		ScrollDynamicContent scrollContent = m_itemList.GetComponent<ScrollDynamicContent>();
+		scrollContent.initItemView = InitItemView;
+		scrollContent.Init(NativeCache.Instance.GetCountryNativeCfg().Count);
 	}
 
 	public override void Active()
@@ -58,9 +58,9 @@ public class ChangeCountryView : UIView
 
 	public void InitItemView(int nIndex, Transform item)
 	{
-		Button component = item.GetComponent<Button>();
-		component.onClick.RemoveAllListeners();
-		component.onClick.AddListener(OnClick_Item);
+		Button button = item.GetComponent<Button>();
+		button.onClick.RemoveAllListeners();
+		button.onClick.AddListener(OnClick_Item);
 		ChangeCountryItemView changeCountryItemView = item.GetComponent<ChangeCountryItemView>();
 		if (changeCountryItemView == null)
 		{
@@ -72,8 +72,8 @@ public class ChangeCountryView : UIView
 
 	private void OnClick_Item()
 	{
-		ChangeCountryItemView component = EventSystem.current.currentSelectedGameObject.GetComponent<ChangeCountryItemView>();
-		CountryResVo resVo = component.Country;
+		ChangeCountryItemView itemView = EventSystem.current.currentSelectedGameObject.GetComponent<ChangeCountryItemView>();
+		CountryResVo resVo = itemView.Country;
 		enCountryUI countryUI = (enCountryUI)(int)data;
 		switch (countryUI)
 		{

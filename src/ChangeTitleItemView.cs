@@ -33,33 +33,33 @@ public class ChangeTitleItemView : MonoBehaviour
 
 	public void SetGetData()
 	{
-		Image component = base.transform.Find("img_title").GetComponent<Image>();
-		if (component != null)
+		Image titleImage = base.transform.Find("img_title").GetComponent<Image>();
+		if (titleImage != null)
 		{
-			component.sprite = PathUtil.GetTitle(NativeCache.Instance.GetImgName(GetVo.title));
+			titleImage.sprite = PathUtil.GetTitle(NativeCache.Instance.GetImgName(GetVo.title));
 		}
-		Text component2 = base.transform.Find("txt_time").GetComponent<Text>();
-		if (component2 != null)
+		Text timeText = base.transform.Find("txt_time").GetComponent<Text>();
+		if (timeText != null)
 		{
 			if (GetVo.expireDateline == 0)
 			{
-				component2.gameObject.SetActive(false);
+				timeText.gameObject.SetActive(false);
 			}
 			else
 			{
 				int num = TimeUtil.TimeStamp2Day(GetVo.expireDateline);
-				component2.text = string.Format(NativeCache.Instance.GetTitleTimeText(GetVo.title), num);
+				timeText.text = string.Format(NativeCache.Instance.GetTitleTimeText(GetVo.title), num);
 			}
 		}
-		Text component3 = base.transform.Find("txt_desc").GetComponent<Text>();
-		if (component3 != null)
+		Text descText = base.transform.Find("txt_desc").GetComponent<Text>();
+		if (descText != null)
 		{
-			component3.text = NativeCache.Instance.GetTitleDescText(GetVo.title);
+			descText.text = NativeCache.Instance.GetTitleDescText(GetVo.title);
 		}
-		Button component4 = base.transform.Find("btn_equ").GetComponent<Button>();
-		if (component4 != null)
+		Button equipButton = base.transform.Find("btn_equ").GetComponent<Button>();
+		if (equipButton != null)
 		{
-			component4.onClick.AddListener(delegate
+			equipButton.onClick.AddListener(delegate
 			{
 				AppFacade.Instance.SendNotification("view_user_title_send_update", m_getVo);
 			});
@@ -68,30 +68,30 @@ public class ChangeTitleItemView : MonoBehaviour
 
 	public void SetUnGetData()
 	{
-		Image component = base.transform.Find("img_title").GetComponent<Image>();
-		if (component != null)
+		Image titleImage = base.transform.Find("img_title").GetComponent<Image>();
+		if (titleImage != null)
 		{
-			component.sprite = PathUtil.GetTitle(NativeCache.Instance.GetImgName(UnGetVo.id));
+			titleImage.sprite = PathUtil.GetTitle(NativeCache.Instance.GetImgName(UnGetVo.id));
 		}
-		Text component2 = base.transform.Find("txt_time").GetComponent<Text>();
-		if (component2 != null)
+		Text timeText = base.transform.Find("txt_time").GetComponent<Text>();
+		if (timeText != null)
 		{
-			component2.gameObject.SetActive(false);
+			timeText.gameObject.SetActive(false);
 		}
-		Text component3 = base.transform.Find("txt_desc").GetComponent<Text>();
-		if (component3 != null)
+		Text descText = base.transform.Find("txt_desc").GetComponent<Text>();
+		if (descText != null)
 		{
-			component3.text = NativeCache.Instance.GetTitleDescText(UnGetVo.id);
+			descText.text = NativeCache.Instance.GetTitleDescText(UnGetVo.id);
 		}
-		Button component4 = base.transform.Find("btn_equ").GetComponent<Button>();
-		if (component4 != null)
+		Button equipButton = base.transform.Find("btn_equ").GetComponent<Button>();
+		if (equipButton != null)
 		{
-			component4.gameObject.SetActive(false);
+			equipButton.gameObject.SetActive(false);
 		}
-		Button component5 = base.transform.Find("btn_equ/txt_epu").GetComponent<Button>();
-		if (component5 != null)
+		Button equipLabel = base.transform.Find("btn_equ/txt_epu").GetComponent<Button>();
+		if (equipLabel != null)
 		{
-			component5.gameObject.SetActive(false);
+			equipLabel.gameObject.SetActive(false);
 		}
 	}
 }

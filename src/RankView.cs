@@ -230,21 +230,21 @@ public class RankView : UIView
             reward = lvo == null ? null : lvo[0];
             changeRank = rank - myRank.lastRank;
         }
-        PlayerRankItemView component = tranMy.GetComponent<PlayerRankItemView>();
-        if (component == null)
+        PlayerRankItemView myRankItem = tranMy.GetComponent<PlayerRankItemView>();
+        if (myRankItem == null)
         {
-            component = GoHelper.Add<PlayerRankItemView>(tranMy);
+            myRankItem = GoHelper.Add<PlayerRankItemView>(tranMy);
         }
-        component.UserName = userInfo.name;
-        component.UserID = userInfo.uid;
-        component.AvatarID = userInfo.avatar;
-        component.Rank = rank;
-        component.ChangeRank = changeRank;
-        component.Value = value;
-        component.Country = userInfo.country;
-        component.Level = userInfo.level;
-        component.Reward = reward;
-        component.InitView();
+        myRankItem.UserName = userInfo.name;
+        myRankItem.UserID = userInfo.uid;
+        myRankItem.AvatarID = userInfo.avatar;
+        myRankItem.Rank = rank;
+        myRankItem.ChangeRank = changeRank;
+        myRankItem.Value = value;
+        myRankItem.Country = userInfo.country;
+        myRankItem.Level = userInfo.level;
+        myRankItem.Reward = reward;
+        myRankItem.InitView();
 
         ScrollDynamicContent dyContent = m_playerDynamicContent;
         if (dyContent == null)
