@@ -174,26 +174,26 @@ public class SdkManager : MonoBehaviour
     public static void GetItemsDetail(Dictionary<string, ProductCfgVo> dict)
     {
 
-        string subject = string.Empty;
+        string productIds = string.Empty;
 
         foreach (KeyValuePair<string, ProductCfgVo> kv in dict)
         {
             string str = kv.Value.channel.touch.google_play;
             // Each id is followed by a separator, so for products with ids "a" and "b" the string
             // becomes "a|b|". The ids are in the dictionary's enumeration order.
-            subject = subject + str + "|";
+            productIds = productIds + str + "|";
         }
 
 
         // This drops the trailing separator, turning "a|b|" into "a|b". An empty dictionary leaves
         // an empty string, which is still sent to the SDK.
-        if (subject.Length > 0)
+        if (productIds.Length > 0)
         {
-            subject = subject.Substring(0, subject.Length - 1);
+            productIds = productIds.Substring(0, productIds.Length - 1);
         }
         if (AppConst.OpenSDK)
         {
-            CallSdkFunc("getItemsDetail", subject);
+            CallSdkFunc("getItemsDetail", productIds);
         }
     }
 
@@ -323,7 +323,7 @@ public class SdkManager : MonoBehaviour
     private void OnInitSDKResult(int code, string msg)
     {
         //初始化成功
-        if (code == (int)SdkConst.SUCCESS)
+        if (code == SdkConst.SUCCESS)
         {
             // On success, LoadingProxy is told the SDK is ready. A failed init shows nothing and
             // does not call the proxy.
@@ -352,7 +352,7 @@ public class SdkManager : MonoBehaviour
     public static void OnLoginGoogleGame(int code, string msg)
     {
 
-        if (code == 0)
+        if (code == SdkConst.SUCCESS)
         {
             Debug.Log("登錄Google Game 成功！");
             string msg_prefix = "登錄Google Game 成功！";
@@ -377,7 +377,7 @@ public class SdkManager : MonoBehaviour
     public static void OnSetUserAndLogout(int code, string msg)
     {
 
-        if (code == 0)
+        if (code == SdkConst.SUCCESS)
         {
             TouchUser userinfo = JsonUtil.DeserializeJsonToObject<TouchUser>(msg);
 
@@ -425,7 +425,7 @@ public class SdkManager : MonoBehaviour
         // failure. If a game user already exists for this account, the player is offered a switch
         // to it. Otherwise the account is bound to the current user, with a confirmation first
         // only when the current user already has a googleId.
-        if (code == 0)
+        if (code == SdkConst.SUCCESS)
         {
 
             SdkUser sd = JsonUtil.DeserializeJsonToObject<SdkUser>(msg);
@@ -513,7 +513,7 @@ public class SdkManager : MonoBehaviour
     public static void OnBindNetworkUser(int code, string msg)
     {
 
-        if (code == 0)
+        if (code == SdkConst.SUCCESS)
         {
             TouchUser userinfo = JsonUtil.DeserializeJsonToObject<TouchUser>(msg);
 
@@ -549,7 +549,7 @@ public class SdkManager : MonoBehaviour
     {
         // A failed exit callback shows nothing. On success the player confirms in a dialog, and
         // only the right button logs out of the SDK before quitting.
-        if (code == (int)SdkConst.SUCCESS)
+        if (code == SdkConst.SUCCESS)
         {
 
             MessageBoxTitleCallback cb = new MessageBoxTitleCallback();
@@ -562,7 +562,7 @@ public class SdkManager : MonoBehaviour
 
             cb.rightBtnCb = () =>
             {
-                if (code == (int)SdkConst.SUCCESS)
+                if (code == SdkConst.SUCCESS)
                 {
                     DoLogout();
                     Application.Quit();
@@ -581,7 +581,7 @@ public class SdkManager : MonoBehaviour
     private void OnPurchaseStart(int code, string msg)
     {
 
-        if (code == (int)SdkConst.SUCCESS)
+        if (code == SdkConst.SUCCESS)
         {
 
             // Data is a second JSON object. Its result tells whether the payment went through, and
@@ -621,7 +621,7 @@ public class SdkManager : MonoBehaviour
     /// <param name="msg"></param>
     private void OnAddCurrency(int code, string msg)
     {
-        if (code == (int)SdkConst.SUCCESS)
+        if (code == SdkConst.SUCCESS)
         {
             UserProxy userProxy = AppFacade.Instance.RetrieveProxy(UserProxy.NAME) as UserProxy;
             // On success the user's important info is requested again so currency shown in the
@@ -639,7 +639,7 @@ public class SdkManager : MonoBehaviour
     /// <param name="msg"></param>
     public void OnGetItemsDetail(int code, string msg)
     {
-        if (code == (int)SdkConst.SUCCESS)
+        if (code == SdkConst.SUCCESS)
         {
             // Removes the last two characters of the reply before splitting. For example,
             // "1.99|2.99xy" becomes "1.99|2.99", which yields the entries "1.99" and "2.99". A
@@ -673,7 +673,7 @@ public class SdkManager : MonoBehaviour
     {
         // A failure code is ignored, and on success msg must be integer text or int.Parse throws.
         // The count goes to the hall view as the offer number.
-        if (code != (int)SdkConst.SUCCESS)
+        if (code != SdkConst.SUCCESS)
         {
             return;
         }
