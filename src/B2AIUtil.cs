@@ -2061,7 +2061,7 @@ public class B2AIUtil:IAIUtil {
 			{enCardNum.enA, enCardNum.en2, enCardNum.en3, enCardNum.en4, enCardNum.en5}
 		};
 
-		enCardNum[] flux = {enCardNum.en2, enCardNum.enA, enCardNum.enK, enCardNum.enQ, enCardNum.enJ, enCardNum.en10, enCardNum.en9, enCardNum.en8, enCardNum.en7, enCardNum.en5};
+		enCardNum[] straightKeys = {enCardNum.en2, enCardNum.enA, enCardNum.enK, enCardNum.enQ, enCardNum.enJ, enCardNum.en10, enCardNum.en9, enCardNum.en8, enCardNum.en7, enCardNum.en5};
 
 		m_straight.Clear();
 		m_card2straight.Clear();
@@ -2069,7 +2069,7 @@ public class B2AIUtil:IAIUtil {
 		int count1 = straight.GetLength(0);
 		int count2 = straight.GetLength(1);
 		for(int i = 0; i < count1; i++) {
-			enCardNum n = flux[i];
+			enCardNum n = straightKeys[i];
 			List<enCardNum> vo = new List<enCardNum>();
 			for(int j = 0;j < count2; j++){
 				enCardNum num = straight[i, j];
@@ -2084,7 +2084,7 @@ public class B2AIUtil:IAIUtil {
 				}
 			}
 
-			m_straight.Add(flux[i], vo);
+			m_straight.Add(straightKeys[i], vo);
 
 		}
 	}

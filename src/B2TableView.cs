@@ -460,7 +460,7 @@ public class B2TableView : MonoBehaviour
             }
             else
             {
-                m_meGameView.DeadEnd(m_selectCardView);
+                m_meGameView.DealEnd(m_selectCardView);
 
                 callback();
             }

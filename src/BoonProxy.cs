@@ -181,7 +181,7 @@ public class BoonProxy : Proxy, IProxy
     /// Returns true if either the online or the login reward is claimable now. The online reward is
     /// checked first and short-circuits. Month card and code rewards are not counted.
     /// </summary>
-    public bool GetRewardableNum()
+    public bool IsRewardable()
     {
         if (this.IsRewardableOnline())
         {

@@ -221,8 +221,8 @@ public class HallMediator : Mediator
     private void SetBoonTipsNum()
     {
         var pxyBoon = AppFacade.Instance.RetrieveProxy(BoonProxy.NAME) as BoonProxy;
-        bool num = pxyBoon.GetRewardableNum();
-        this.View.SetValue_Boon(num);
+        bool rewardable = pxyBoon.IsRewardable();
+        this.View.SetValue_Boon(rewardable);
     }
     
     private void ShowSignInView()

@@ -231,7 +231,7 @@ public class MeGameView : MonoBehaviour {
         m_handCardsView.Add(cardView);
     }
 
-    public void DeadEnd(CardSelectView view)
+    public void DealEnd(CardSelectView view)
     {
         SetActive1stPalyTips(false);
         view.InitHandCardsView(m_handCardsView);
