@@ -19,7 +19,7 @@ public class DailyTaskItemView : MonoBehaviour {
     public void InitView()
     {
         Image vip = GoHelper.Get<Image>(this.transform, "img_hint");
-        if ((bool)vip)
+        if (vip)
             vip.gameObject.SetActive(VipOnly ? true : false);
 
         Text text = GoHelper.Get<Text>(this.transform, "txt_title");

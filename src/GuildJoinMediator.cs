@@ -89,7 +89,7 @@ public class GuildJoinMediator : Mediator
             recordView.GuildId = baseInfo.gid;
             recordView.Country = baseInfo.country;
             recordView.GuildName = baseInfo.name;
-            recordView.GuildLevel = (int)baseInfo.level;
+            recordView.GuildLevel = baseInfo.level;
             recordView.Rank = baseInfo.rank;
             recordView.CurRoleNum = baseInfo.population;
             recordView.MaxRoleNum = vo == null ? 0 : vo.max_member;

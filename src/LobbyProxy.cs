@@ -134,7 +134,7 @@ public class LobbyProxy : Proxy, IProxy
         //处理游戏服连接
         var delayTween = DOTween.Sequence();
         delayTween.PrependInterval(1f);
-        delayTween.OnComplete(() => { TryLoginGameServer((LoginCallBack)delegate
+        delayTween.OnComplete(() => { TryLoginGameServer(delegate
         {
             Debug.Log("------- 登录牌局伺服成功");
             //跳转到游戏界面
