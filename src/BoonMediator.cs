@@ -98,7 +98,7 @@ public class BoonMediator : Mediator
         else
         {
             MessageBoxTitleCallback data = new MessageBoxTitleCallback();
-            int num = ItemUtil.GetNum("7");
+            int num = ItemUtil.GetNum(ItemConst.MonthCard);
             if (num > 0)
             {
                 data.title = StringUtil.GetI18nText("txt_boom_monthcard_tips_title");
@@ -109,7 +109,7 @@ public class BoonMediator : Mediator
                 data.rightBtnCb = delegate ()
                 {
                     var itemProxy = AppFacade.Instance.RetrieveProxy(ItemProxy.NAME) as ItemProxy;
-                    itemProxy.SendItemUse("7", 1);
+                    itemProxy.SendItemUse(ItemConst.MonthCard, 1);
                     ProtocolUserRes protocol = new ProtocolUserRes();
                     NetHelper.Instance.Send<string>(enServerType.Hall, protocol.GetAction(), protocol.GetPayLoad(), delegate (string msg)
                     {

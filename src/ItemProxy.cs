@@ -182,19 +182,19 @@ public class ItemProxy : Proxy, IProxy
         req.id = typeId;
         req.quantity = num;
         req.data = null;
-        if(typeId == "8" || typeId == "9" || typeId == "10") {
+        if(typeId == ItemConst.DoubleExp_4h || typeId == ItemConst.DoubleExp_24h || typeId == ItemConst.DoubleExp_7d) {
             SendUseDoubleExpItem(req);
-        } else if(typeId == "16" || typeId == "17" || typeId == "18") {
+        } else if(typeId == ItemConst.RecordCardTool_4h || typeId == ItemConst.RecordCardTool_24h || typeId == ItemConst.RecordCardTool_7d) {
             SendUseRecodeCardToolItem(req);
-        } else if (typeId == "19" || typeId == "20" || typeId == "21") {
+        } else if (typeId == ItemConst.HistoryRecordTool_4h || typeId == ItemConst.HistoryRecordTool_24h || typeId == ItemConst.HistoryRecordTool_7d) {
             SendUseHistoryRecordToolItem(req);
-        } else if(typeId == "22") {
+        } else if(typeId == ItemConst.HighLevelAIAutoTool) {
             SendUseHighLvAIAutoToolItem(req);
-        } else if(typeId == "23") {
+        } else if(typeId == ItemConst.PlayTipsTool) {
             SendUsePlayTipsToolItem(req);
-        } else if(typeId == "24") {
+        } else if(typeId == ItemConst.Eraser) {
             SendUseEraseToolItem(req);
-        }else if(typeId == "7") {
+        }else if(typeId == ItemConst.MonthCard) {
             SendUseMonthCard(req);
         }else
             SendUseNormalItem(req);

@@ -146,7 +146,7 @@ public class LoadingProxy : Proxy
 			req.token = p.Token;
 			NetHelper.Instance.Send<UserLoginRes>(enServerType.Hall, "userLogin", req, msg =>
 			{
-				AppFacade.Instance.SendNotification("view_update_message", new LoadingValue(57, "玩家連接遊戲..."));
+				AppFacade.Instance.SendNotification("view_update_message", new LoadingValue(AppConst.LoadingCfg2Msg, "玩家連接遊戲..."));
 				ProtocolMgr pMgr = AppFacade.Instance.GetManager<ProtocolMgr>("ProtocolMgr");
 				pMgr.Run(() =>
 				{

@@ -34,9 +34,9 @@ public class SingleGame
     int m_lastPlayer = -1;
     List<CardVo> m_lastCards = null;
     int m_curGameIndex = 1;
-    int m_maxGameIndex = 4;
-    int[] m_accCoin = new int[4];
-    int[] m_accExp = new int[4];
+    int m_maxGameIndex = SelectConst.FullGameTimes;
+    int[] m_accCoin = new int[SelectConst.FullMan];
+    int[] m_accExp = new int[SelectConst.FullMan];
     int m_RobotThinkTime = 0;
     int m_StartTime = 0;
     int m_lastEndTime = 0;
@@ -61,8 +61,8 @@ public class SingleGame
     {
         m_SingleGame = true;
         m_curGameIndex = 1;
-        m_accCoin = new int[4];
-        m_accExp = new int[4];
+        m_accCoin = new int[SelectConst.FullMan];
+        m_accExp = new int[SelectConst.FullMan];
         NetHelper.Instance.SetModel(enGameModel.enSingleGame);
     }
 
@@ -195,7 +195,7 @@ public class SingleGame
 
         string[] names = new string[] { "me", "next", "opp", "prev" };
         enTableSite[] sites = new enTableSite[] { enTableSite.Me, enTableSite.Next, enTableSite.Face, enTableSite.Front };
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SelectConst.FullMan; i++)
         {
             BriefUserInfoVo vo = new BriefUserInfoVo();
             vo.avatar = 1;
@@ -215,7 +215,7 @@ public class SingleGame
         JoinRes res = new JoinRes();        
         StatusRespondStatus status = new StatusRespondStatus();
         status.players = new List<TablePlayerInfo>();
-        for (int i = 0; i < 4; i++ )
+        for (int i = 0; i < SelectConst.FullMan; i++ )
         {
             TablePlayerInfo info = new TablePlayerInfo();
             info.player = i + 1;
@@ -242,7 +242,7 @@ public class SingleGame
         AddSendQueue(string.Empty, "start_s", null);
 
         m_curPlayer = -1;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SelectConst.FullMan; i++)
         {
             if (m_curPlayer > 0)
                 break;
@@ -322,7 +322,7 @@ public class SingleGame
         }
         else
         {
-            m_curPlayer = m_curPlayer + 1 > 4 ? 1 : m_curPlayer + 1;
+            m_curPlayer = m_curPlayer + 1 > SelectConst.FullMan ? 1 : m_curPlayer + 1;
             m_RobotThinkTime = TimeUtil.GetUtcTime();
             AddRequestMove();
         }        
@@ -334,7 +334,7 @@ public class SingleGame
         res.nextGame = m_curGameIndex > m_maxGameIndex ? false : true;
         res.nextGameStartDateline = TimeUtil.GetUtcTime();
         res.players = new List<AllMovePlayer>();
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < SelectConst.FullMan; i++)
         {
             List<CardVo> cardLeftList = m_cardList[i];
             AllMovePlayer p = new AllMovePlayer();
