@@ -66,8 +66,7 @@ public class B2AI : MonoBehaviour
 			return null;
 		}
 		List<CardVo> firstCardList = cardNumDict[firstCardNum];
-		CardListVo ret = new CardListVo(firstCardList);
-		return ret;
+		return new CardListVo(firstCardList);
     }
 
     /// <summary>

@@ -1500,9 +1500,7 @@ public class B2AIUtil:IAIUtil {
 			totalScore += rstScore;
 		}
 
-		int retValue = totalScore;
-
-		return retValue;
+		return totalScore;
 	}
 
 	public static List<CardListVo> GetAllStraight(List<CardVo> myCards) {

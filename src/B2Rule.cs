@@ -104,8 +104,7 @@ public class B2Rule : ICardRule
 	/// <returns></returns>
 	public static B2CardSuit GetCardSuit(CardListVo cards)
 	{
-		B2CardSuit suit = B2RuleUtil.GetCardSuit(cards);
-		return suit;
+		return B2RuleUtil.GetCardSuit(cards);
 	}
 
 	/// <summary>

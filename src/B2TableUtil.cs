@@ -208,12 +208,11 @@ public class B2TableUtil
 
     public static void ClearPlayCards(Transform list)
     {
-        var trs = list.transform;
-        trs.DOKill();
-        trs.localScale = new Vector3(1.8f, 1.8f, 1);
+        list.DOKill();
+        list.localScale = new Vector3(1.8f, 1.8f, 1);
 
-        var rto = Vector3.one - trs.localScale;
-        trs.DOScale(rto, 0.35f).SetRelative().SetEase(Ease.InOutQuint);
+        var rto = Vector3.one - list.localScale;
+        list.DOScale(rto, 0.35f).SetRelative().SetEase(Ease.InOutQuint);
     }
 
     public static void CreateMiniCardItem(Transform list, CardVo vo)
