@@ -15,8 +15,7 @@ public class SocketMgr
     private SocketClient m_socketClient;
     private string m_ip = string.Empty;
     private enSocketState m_socketState;
-    private Dictionary<string, SocketTempVo> m_msgSendQueue = new Dictionary<string, SocketTempVo>();
-    private Queue<string> m_msgSendOrder = new Queue<string>();
+    private Queue<KeyValuePair<string, SocketTempVo>> m_msgSendQueue = new Queue<KeyValuePair<string, SocketTempVo>>();
     private Dictionary<string, ProcessNetMessage> m_msgRecvCallBack = new Dictionary<string, ProcessNetMessage>();
     private Dictionary<string, object> m_msgTempQueue = new Dictionary<string, object>();
 
@@ -169,8 +168,7 @@ public class SocketMgr
         SocketTempVo socketTempVo = new SocketTempVo();
         socketTempVo.action = action;
         socketTempVo.payload = payload;
-        m_msgSendQueue.Add(msgId, socketTempVo);
-        m_msgSendOrder.Enqueue(msgId);
+        m_msgSendQueue.Enqueue(new KeyValuePair<string, SocketTempVo>(msgId, socketTempVo));
     }
     #endregion
 
@@ -208,7 +206,6 @@ public class SocketMgr
 
         m_socketState = enSocketState.enOffline;
         m_msgSendQueue.Clear();
-        m_msgSendOrder.Clear();
         m_tryConnectTime = TimeUtil.GetUtcTime();
         m_tryCnt = 1;
         m_msgTempQueue.Clear();
@@ -338,9 +335,8 @@ public class SocketMgr
         {
             if (m_msgSendQueue.Count > 0)
             {
-                string firstKey = m_msgSendOrder.Dequeue();
-                m_socketClient.SendMessage(m_serverType, firstKey, m_msgSendQueue[firstKey]);
-                m_msgSendQueue.Remove(firstKey);
+                var firstQueue = m_msgSendQueue.Dequeue();
+                m_socketClient.SendMessage(m_serverType, firstQueue.Key, firstQueue.Value);
             }
         }
     }
