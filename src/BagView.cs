@@ -315,6 +315,19 @@ public class BagView : UIView
             int onePageNum = 3;
             Transform curPageItem = null;
 
+            Transform NewPage(TextAnchor alignment)
+            {
+                Transform page = Transform.Instantiate(m_rewardPageTemplate);
+                page.SetParent(m_rewardPageTemplate.parent);
+                page.gameObject.SetActive(true);
+                page.localScale = Vector3.one;
+                page.localPosition = Vector3.zero;
+                pageNum++;
+                m_resultItemList.Add(page);
+                page.GetComponent<GridLayoutGroup>().childAlignment = alignment;
+                return page;
+            }
+
             foreach (var item in list)
             {
                 ItemGeneralVo vo = ItemUtil.GetItemGeneralVo(ObjectUtil.RewardVo2RewardCfgVo(item));
@@ -330,32 +343,14 @@ public class BagView : UIView
 
                 if (curPageItem == null)
                 {
-                    curPageItem = Transform.Instantiate(m_rewardPageTemplate);
-                    curPageItem.SetParent(m_rewardPageTemplate.parent);
-                    curPageItem.gameObject.SetActive(true);
-                    curPageItem.localScale = Vector3.one;
-                    curPageItem.localPosition = Vector3.zero;
+                    curPageItem = NewPage(TextAnchor.MiddleCenter);
                     childNum = 0;
-                    pageNum++;
-                    m_resultItemList.Add(curPageItem);
-
-                    GridLayoutGroup gridGroup = curPageItem.GetComponent<GridLayoutGroup>();
-                    gridGroup.childAlignment = TextAnchor.MiddleCenter;
                 }
 
                 if (childNum >= onePageNum)
                 {
                     childNum = 0;
-                    curPageItem = Transform.Instantiate(m_rewardPageTemplate);
-                    curPageItem.SetParent(m_rewardPageTemplate.parent);
-                    curPageItem.gameObject.SetActive(true);
-                    curPageItem.localScale = Vector3.one;
-                    curPageItem.localPosition = Vector3.zero;
-                    pageNum++;
-                    m_resultItemList.Add(curPageItem);
-
-                    GridLayoutGroup gridGroup = curPageItem.GetComponent<GridLayoutGroup>();
-                    gridGroup.childAlignment = TextAnchor.MiddleLeft;
+                    curPageItem = NewPage(TextAnchor.MiddleLeft);
                 }
 
                 // A non-stackable item gets one view per copy, each with count 1, so a quantity of
@@ -371,16 +366,7 @@ public class BagView : UIView
                             if (childNum >= onePageNum)
                             {
                                 childNum = 0;
-                                curPageItem = Transform.Instantiate(m_rewardPageTemplate);
-                                curPageItem.SetParent(m_rewardPageTemplate.parent);
-                                curPageItem.gameObject.SetActive(true);
-                                curPageItem.localScale = Vector3.one;
-                                curPageItem.localPosition = Vector3.zero;
-                                pageNum++;
-                                m_resultItemList.Add(curPageItem);
-
-                                GridLayoutGroup pageGroup = curPageItem.GetComponent<GridLayoutGroup>();
-                                pageGroup.childAlignment = TextAnchor.MiddleLeft;
+                                curPageItem = NewPage(TextAnchor.MiddleLeft);
                             }
 
                             Transform newItem = Transform.Instantiate(m_rewardItemTemplate);
