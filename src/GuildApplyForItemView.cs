@@ -29,7 +29,7 @@ public class GuildApplyForItemView : MonoBehaviour
         {
             m_country = GoHelper.Get<Image>(transform, "img_country");
         }
-        m_country.sprite = PathUtil.GetImage(StringUtil.GetFlagName(Country));
+        m_country.sprite = PathUtil.GetFlag(StringUtil.GetFlagName(Country));
 
         if (m_avatar == null)
         {

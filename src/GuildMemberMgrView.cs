@@ -74,7 +74,7 @@ public class GuildMemberMgrView : UIView
         txt_rank.color = ColorUtil.GetGuildColor(member.role);
 
         var bg_info = GoHelper.Get<Image>(m_panConfirm, "bg_info");
-        bg_info.sprite = PathUtil.GetImage(StringUtil.GetFlagName(member.profile.country));
+        bg_info.sprite = PathUtil.GetFlag(StringUtil.GetFlagName(member.profile.country));
         PopupHelper.Popup(m_panConfirm.Find("node_content"), null);
     }
 

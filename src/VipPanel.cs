@@ -82,6 +82,7 @@ public class VipView : UIView
         
         m_leftBtn = GoHelper.Get<Button>(this.transform, "btn_left");
         m_rightBtn = GoHelper.Get<Button>(this.transform, "btn_right");
+        m_help = GoHelper.Get<Transform>(this.transform, "pan_help");
     }
 
     public override void Active()

@@ -515,6 +515,8 @@ public class SocialTests
         Click(Social + "/btn_audit");
         string apply = Popup + "/UIGuildApplyFor";
         TestGame.Until(() => Row(apply + "/audit_content", "txt_name_member", request.profile.name) != null);
+        Sprite flag = PathUtil.GetFlag(StringUtil.GetFlagName(request.profile.country));
+        Assert.Same(flag, Driver.Find(Row(apply + "/audit_content", "txt_name_member", request.profile.name) + "/img_country").GetComponent<Image>().sprite);
         Click(Row(apply + "/audit_content", "txt_name_member", request.profile.name) + "/btn_adopt");
         TestGame.Until(() => Row(apply + "/audit_content", "txt_name_member", request.profile.name) == null);
         Assert.Contains(State.GuildMembers[guild.gid], m => m.uid == request.uid);
@@ -533,6 +535,7 @@ public class SocialTests
         Click(Row(members, "txt_name_member", request.profile.name) + "/btn_kick");
         string confirm = Popup + "/UIGuildMemberMgr/ui_confirm";
         TestGame.Until(() => TestGame.Text(confirm + "/txt_name_info") == request.profile.name);
+        Assert.Same(flag, Driver.Find(confirm + "/bg_info").GetComponent<Image>().sprite);
         Assert.Contains(State.GuildMembers[guild.gid], m => m.uid == request.uid);
         Click(confirm + "/btn_yes");
         TestGame.Until(() => Row(members, "txt_name_member", request.profile.name) == null && Driver.Find(confirm) == null);
